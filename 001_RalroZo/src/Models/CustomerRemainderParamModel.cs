@@ -1,0 +1,19 @@
+using Utils;
+using RalroZo.Utils;
+using static RalroZo.Utils.EnumManager;
+using Microsoft.Extensions.Options;
+
+using RalroZo.Entities;
+namespace RalroZo.Models
+{
+    /// <summary>
+    /// Balance query for a customer, narrowed by whichever optional account parts are set.
+    /// </summary>
+    public class CustomerRemainderParamModel
+    {
+        public long CustomerCode { get; set; }
+        public long? MoainCode { get; set; }
+        public long? CostCenterCode { get; set; }
+        public long? ProjectCode { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace RalroZo.Models
+{
+    /// <summary>
+    /// Carries only a lock serial.
+    /// </summary>
+    public class LockSerialParamModel
+    {
+        public string? LockSerial { get; set; }
+    }
+}
