@@ -27,7 +27,7 @@ using Swashbuckle.AspNetCore.Swagger;
 using Swashbuckle.AspNetCore.SwaggerGen;
 using Swashbuckle.AspNetCore.SwaggerUI;
 using Utils;
-using WebMarkupMin.AspNetCore3;
+using WebMarkupMin.AspNetCoreLatest;
 
 namespace ObvoMex
 {

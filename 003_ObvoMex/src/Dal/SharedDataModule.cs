@@ -1,9 +1,8 @@
-using ObvoMex.Models.SystemSyncModel;
+using static ObvoMex.Models.SystemSyncModel;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Threading.Tasks;
-using TeamToolsStandard;
 using Utils;
 
 namespace ObvoMex.Dal

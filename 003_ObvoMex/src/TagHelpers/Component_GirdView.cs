@@ -8,7 +8,6 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using ObvoMex.Models;
-using TeamToolsStandard;
 using Utils;
 
 namespace ObvoMex.TagHelpers

@@ -3,8 +3,6 @@ using Microsoft.AspNetCore.Mvc.Rendering;
 using Microsoft.AspNetCore.Mvc.ViewFeatures;
 using System.Text;
 using System;
-using ObvoMex.MyEditorService;
-using ObvoMex.InferfaceModels;
 using HtmlAgilityPack;
 using System.Data.SqlClient;
 using System.Collections.Generic;

@@ -1,8 +1,6 @@
 using Microsoft.AspNetCore.Razor.TagHelpers;
 using Microsoft.AspNetCore.Mvc.Rendering;
 using System;
-using ObvoMex.MyEditorService;
-using ObvoMex.InferfaceModels;
 using HtmlAgilityPack;
 using System.Data.SqlClient;
 using Microsoft.AspNetCore.SignalR;

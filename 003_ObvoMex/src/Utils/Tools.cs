@@ -159,7 +159,7 @@ namespace ObvoMex.Utils
         public static string GetCriteriaFromGridSql(string gridFilter, string keyField = null, string selectionCriteria = null, bool isConvertToPersian = false)
         {
             var result = gridFilter.IsNotEmpty() && gridFilter.Contains("^")
-                ? "where " + gridFilter.Split('~').Aggregate("", (current, parameter) => current + (current.IsEmpty() ? "" : " AND ") + ConvertFilterString(parameter, isConvertToPersian))
+                ? "where " + gridFilter.Split('~').Select(parameter => ConvertFilterString(parameter, isConvertToPersian)).Where(criteria => criteria.IsNotEmpty()).DefaultIfEmpty("1=1").Join(" AND ")
                 : gridFilter.IsNotEmpty()
                     ? gridFilter
                     : "where 1=1";
@@ -320,7 +320,7 @@ namespace ObvoMex.Utils
                     if (!result) throw new Exception("تعداد کاراکترهای کلمه عبور بایستی حداقل " + ContextManager.PasswordPolicy.MinLength + " و حداکثر " + ContextManager.PasswordPolicy.MaxLength + " و همچنین شامل حداقل یک عدد و یک کاراکتر انگلیسی باشد.");
                     break;
                 case PasswordPolicyType.High:
-                    result = new Regex("(^(?=.*\\d)(?=.*[!@#$%^&*])(?=.*[a-z])(?=.*[A-Z]).{" + ContextManager.PasswordPolicy.MinLength + "," + ContextManager.PasswordPolicy.MaxLength + "}$").IsMatch(password);
+                    result = new Regex("^(?=.*\\d)(?=.*[!@#$%^&*])(?=.*[a-z])(?=.*[A-Z]).{" + ContextManager.PasswordPolicy.MinLength + "," + ContextManager.PasswordPolicy.MaxLength + "}$").IsMatch(password);
                     if (!result) throw new Exception("تعداد کاراکترهای کلمه عبور بایستی حداقل " + ContextManager.PasswordPolicy.MinLength + " و حداکثر " + ContextManager.PasswordPolicy.MaxLength + " و همچنین شامل حداقل یک عدد، یک کاراکتر انگلیسی بزرگ، یک کاراکتر انگلیسی کوچک و یک کاراکتر خاص باشد.");
                     break;
             }
