@@ -1,6 +1,6 @@
 using RalroZo.Dal;
+using static RalroZo.Dal.GeneralServices;
 using RalroZo.Models;
-using RalroZo.Models.Proxy.Models;
 using RalroZo.Services;
 using RalroZo.Utils;
 using Microsoft.AspNetCore.Mvc;
@@ -15,17 +15,10 @@ using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
 using System.Web;
-using TeamToolsStandard;
 using Utils;
 using System.Xml.Linq;
-using TeamToolsStandard.BonyadSystemServiceRef;
-using TeamToolsStandard.BonyadSystemV6ServiceRef;
-using TeamToolsStandard.ExcelReaderServiceRef;
 using System.Linq.Expressions;
-using static TeamToolsStandard.BonyadSystemV6ServiceRef.TMSBonyadSystemV6Client;
 using Quartz.Util;
-using RalroZo.Extensions;
-using RalroZo.Models.Proxy.Models;
 
 namespace RalroZo
 {

@@ -7,6 +7,7 @@ using System.Linq;
 using System.IO;
 using System.Threading.Tasks;
 using RalroZo.Dal;
+using static RalroZo.Dal.GeneralServices;
 using RalroZo.Models;
 using RalroZo.Services;
 using RalroZo.Utils;

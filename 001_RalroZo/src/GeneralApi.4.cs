@@ -1,4 +1,5 @@
 using RalroZo.Dal;
+using static RalroZo.Dal.GeneralServices;
 using RalroZo.Models;
 using RalroZo.Services;
 using RalroZo.Utils;
@@ -7,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using Microsoft.AspNetCore.Mvc;
 using Utils;
 
 namespace RalroZo
@@ -19,7 +21,8 @@ namespace RalroZo
         /// serialized JSON for the client to review. The first invalid row stops the whole import
         /// with an error, and nothing from that sheet is kept.
         /// </summary>
-        public async Task<JsonResultModel> ImportExcelAsync(ImportExcelModel model)
+        [HttpPost]
+        public async Task<JsonResultModel> ImportExcelAsync(ImportExcelParamModel model)
         {
             // Decimal places allowed for the base currency. The discount and bank branches compare
             // typed fractional digits against it; for example, with 2 allowed, "12.345" has three
@@ -51,7 +54,7 @@ namespace RalroZo
                     {
                         // The barcode column holds comma-separated codes. When any are present the
                         // product is typed as barcoded; an empty cell types it as no barcode.
-                        dataTable.Rows[i][2].ToStringEmpty().Split(',').ForEach(x => product.Tags.Add(x));
+                        dataTable.Rows[i][2].ToStringEmpty().Split(',').ForEach(x => product.Barcodes.Add(new BarcodeModel { Barcode = x }));
                         product.BarcodeType = (long)Enums.BarcodeType.Barcode;
                     }
                     else product.BarcodeType = (long)Enums.BarcodeType.None;
@@ -131,10 +134,10 @@ namespace RalroZo
                         artikl.ProductSerialNumber = dataTable.Rows[i][column++].ToString();
                     artikl.UnitName = dataTable.Rows[i][column++].ToString();
                     var unitData = allUnitList.FirstOrDefault(p => p.Name.Trim() == artikl.UnitName.Trim());
-                    // The tax row is matched by comparing its UnitName field against the product
-                    // id, and the result is read at the Tax and Toll lines below without a null
-                    // check, so every product id in the sheet needs an entry in productTaxes.
-                    var productTax = productTaxes.FirstOrDefault(p => p.UnitName.Trim() == artikl.ProductId.Trim());
+                    // The tax row is matched by product id, and the result is read at the Tax and
+                    // Toll lines below without a null check, so every product id in the sheet
+                    // needs an entry in productTaxes.
+                    var productTax = productTaxes.FirstOrDefault(p => p.ProductId.Trim() == artikl.ProductId.Trim());
                     if (unitData == null)
                         return RaiseError<JsonResultModel>(new ErrorApiModel { Message = string.Format(ErrorManager.GetInstance().Format_Row_UnitNameNotValid.Message, i) });
                     artikl.UnitCode = unitData.Code;

@@ -5,14 +5,13 @@ namespace RalroZo
   using Microsoft.AspNetCore.Mvc;
   using System.Data.SqlClient;
   using RalroZo.Models;
-  using Utils;
+  using global::Utils;
   using RalroZo.Services;
   using ObvoMex.Utils;
   using RalroZo.Dal;
   using Microsoft.AspNetCore.Routing;
   using Newtonsoft.Json;
   using RalroZo.Utils;
-  using ObvoMex.Services;
 
   #endregion
 

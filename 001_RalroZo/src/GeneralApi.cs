@@ -6,9 +6,7 @@ using System.Collections.Generic;
 using System.Management;
 using System.Threading.Tasks;
 using Utils;
-using RalroZo.Constants;
 using RalroZo.Dal;
-using RalroZo.Entities;
 using RalroZo.Models;
 using RalroZo.Services;
 using RalroZo.Utils;
@@ -16,10 +14,7 @@ using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Newtonsoft.Json;
 using ObvoMex.Models;
-using ObvoMex.Utils.Exceptions;
-using Select.HtmlToPdf;
 using static RalroZo.Utils.ErrorManager;
-using GeneralLog = ObvoMex.Utils.GeneralLog;
 using NoAuthorized = ObvoMex.Utils.NoAuthorized;
 
 namespace RalroZo
@@ -82,9 +77,9 @@ namespace RalroZo
         /// </summary>
         [NoAuthorized]
         [HttpPost]
-        public List<ConfigViewModel> InitServers()
+        public List<CodeNameStringModel> InitServers()
         {
-            var result = new List<ConfigViewModel>();
+            var result = new List<CodeNameStringModel>();
             // Cloud installs get an empty list here, so clients never see local customer servers
             // there.
             if (ConfigurationManager.AppSettings.IsCloud) return result;
@@ -93,7 +88,7 @@ namespace RalroZo
             // ConnectionSections; reordering that list changes which customer each code selects.
             for (var i = 0; i < customerConfigs.Count; i++)
             {
-                var model = new ConfigViewModel
+                var model = new CodeNameStringModel
                 {
                     Name = customerConfigs[i].CustomerName,
                     Code = i.ToString()

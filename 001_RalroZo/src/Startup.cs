@@ -3,13 +3,14 @@ namespace RalroZo
     #region References
 
     using Utils;
+    using global::Utils;
     using System;
     using ObvoMex;
-    using Select.HtmlToPdf;
     using Microsoft.AspNetCore.Hosting;
     using Microsoft.AspNetCore.Http;
     using System.Threading.Tasks;
     using Microsoft.AspNetCore.Routing;
+    using Microsoft.AspNetCore.Builder;
     using RalroZo.Models;
     using WebOptimizer;
     using RalroZo.Dal;
@@ -19,7 +20,6 @@ namespace RalroZo
     using ObvoMex.Utils;
     using Microsoft.Extensions.DependencyInjection;
     using Microsoft.AspNetCore.SignalR;
-    using RalroZo.Queries;
     using ObvoMex.Interfaces;
 
     #endregion

@@ -4,7 +4,6 @@ namespace RalroZo
 
     using RalroZo.Dal;
     using RalroZo.Models;
-    using RalroZo.Queries;
     using RalroZo.Utils;
     using ObvoMex.Utils;
     using System;
@@ -16,7 +15,8 @@ namespace RalroZo
     using System.Threading.Tasks;
     using System.Transactions;
     using System.Xml.Linq;
-    using static Utils.TextExtensions;
+    using global::Utils;
+    using static global::Utils.TextExtensions;
 
     #endregion
 

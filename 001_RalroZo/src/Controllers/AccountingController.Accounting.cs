@@ -3,7 +3,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using RalroZo.Dal;
 using RalroZo.Models;
-using RalroZo.Models.ViewModels;
+using static RalroZo.Models.ViewModels;
 using Microsoft.AspNetCore.Mvc;
 using ObvoMex.Models;
 using Utils;
@@ -25,8 +25,8 @@ namespace RalroZo.Controllers
             // With no "code" query the page opens on an empty model for a new entry; with one, the
             // record is looked up by that code.
             if (GetQuery("code").IsNotEmpty())
-                standard = (await AccountingServices.GetStandardSummeryListAsync(null, pActionType: 1,
-                    pWhere: "WHERE Code = " + GetQuery("code").ToLong())).FirstOrDefault();
+                standard = (await AccountingServices.GetStandardSummeryListAsync(null, -1,
+                    "WHERE Code = " + GetQuery("code").ToLong(), null)).FirstOrDefault();
 
             return View(standard);
         }
@@ -129,8 +129,8 @@ namespace RalroZo.Controllers
             ViewBag.CurrencyConquest = GetQuery("taseer").IsEmpty() ? "0" : "1";
             // The heading list is loaded with balances for the current year of the login; acccode
             // -1 is passed as is.
-            var moainList = await AccountingServices.GetMoainListAsync(acccode: -1, withBalance: true,
-                yearcode: BaseController.LoginInfo.CurrentYear);
+            var moainList = await AccountingServices.GetMoainListAsync(-1, true,
+                BaseController.LoginInfo.CurrentYear, null);
             var currencyList = await GeneralServices.GetCurrencyListAsync();
             var result = new InvoiceSaveViewModel {MoainList = moainList, CurrencyList = currencyList};
             return View(result);

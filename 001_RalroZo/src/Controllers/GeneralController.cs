@@ -7,7 +7,7 @@ using System.Xml.Linq;
 using Microsoft.AspNetCore.Mvc;
 using RalroZo.Dal;
 using RalroZo.Models;
-using RalroZo.Models.ViewModels;
+using static RalroZo.Models.ViewModels;
 using RalroZo.Utils;
 using ObvoMex.Utils;
 using Utils;

@@ -13,16 +13,13 @@ using NUglify;
 using NUglify.JavaScript;
 using ObvoMex;
 using ObvoMex.Utils;
-using Select.HtmlToPdf;
 using Microsoft.AspNetCore.SignalR;
 using WebOptimizer;
 using Utils;
 using RalroZo.Dal;
 using RalroZo.Models;
 using RalroZo.Utils;
-using RalroZo.Models.ViewModels;
-using RalroZo.Models.CommonViewModels;
-using static RalroZo.Utils.ConstManager.FormModesEnum;
+using static RalroZo.Models.ViewModels;
 using ObvoMex.Models;
 
 

@@ -17,9 +17,7 @@ using Utils;
 using RalroZo.Dal;
 using RalroZo.Models;
 using RalroZo.Utils;
-using RalroZo.Models.ViewModels;
-using RalroZo.Models.CommonViewModels;
-using static RalroZo.Utils.ConstManager.FormModesEnum;
+using static RalroZo.Models.ViewModels;
 using System.Data;
 
 

@@ -2,8 +2,7 @@ namespace RalroZo.Controllers
 {
     using RalroZo.Dal;
     using RalroZo.Models;
-    using RalroZo.Models.ViewModels;
-    using RalroZo.Services.SignalR;
+    using static RalroZo.Models.ViewModels;
     using RalroZo.Utils;
     using Microsoft.AspNetCore.Mvc;
     using ObvoMex.Models;
@@ -202,7 +201,7 @@ namespace RalroZo.Controllers
         {
             // Only active factors with State 1 are offered, in Priority order, so the ruling form
             // lists them in that sequence.
-            List<HD_RevenueTypes> wageFactor = await SalaryServices.GetSalaryFactorsAsync(null, null,false, "WHERE IsActive=1 AND [State] = 1", orderBy: "Priority");
+            List<HD_RevenueTypes> wageFactor = await SalaryServices.GetSalaryFactorsAsync(null, null,false, "WHERE IsActive=1 AND [State] = 1", sort: "Priority");
 
             // A missing or non-numeric query value becomes -1. The service is then called with -1
             // for a new ruling.
@@ -320,7 +319,7 @@ namespace RalroZo.Controllers
             string receiptCode = GetQuery("code");
             // take: 1 limits the query to one receipt. A missing or unknown code gives a null
             // WageReceipt.
-            WageReceiptModel receipt = (await SalaryServices.GetWageReceiptListAsync(whereClause: "WHERE Code=" + receiptCode.ToLong(-1), take: 1)).FirstOrDefault();
+            WageReceiptModel receipt = (await SalaryServices.GetWageReceiptListAsync(null, null, null, null, null, "WHERE Code=" + receiptCode.ToLong(-1), -1)).FirstOrDefault();
             // Factors in States 1, 2 and 3 are loaded together and then split below by IsDec.
             IList<HD_RevenueTypes> wageFactor = await SalaryServices.GetSalaryFactorsAsync(null, null, false, "WHERE IsActive=1 AND ([State] = 2 OR [State] = 1 OR [State] = 3)");
 

@@ -6,11 +6,10 @@ using ObvoMex.Utils;
 using System.Threading.Tasks;
 using RalroZo.Dal;
 using RalroZo.Models;
-using RalroZo.Models.ViewModels;
+using static RalroZo.Models.ViewModels;
 using RalroZo.Utils;
 using ObvoMex.Models;
 using Utils;
-using RalroZo.Assets.Resources;
 
 namespace RalroZo.Controllers
 {
@@ -303,7 +302,7 @@ namespace RalroZo.Controllers
                 // The code is turned into a number before it goes into the condition, so only
                 // numeric text reaches the query; FirstOrDefault gives null when no group matches.
                 string condition = " WHERE Code = " + GetQuery("code").ToLong();
-                productGroup = (await SaleServices.GetProductGroupListAsync(condition: condition)).FirstOrDefault();
+                productGroup = (await SaleServices.GetProductGroupListAsync(filter: condition)).FirstOrDefault();
             }
             else
             {
@@ -362,7 +361,7 @@ namespace RalroZo.Controllers
             ProductModel product = new ProductModel();
             string productGroupId = "";
             long code = GetQuery("code").ToLong();
-            List<ProductGroupModel> productGroupList = await SaleServices.GetProductGroupListAsync(orderBy: "FullNamePath", getAll:true);
+            List<ProductGroupModel> productGroupList = await SaleServices.GetProductGroupListAsync(sort: "FullNamePath");
             // Each group's display name is replaced with its full path so the picker shows the
             // hierarchy; the list is ordered by that path.
             foreach (ProductGroupModel item in  productGroupList)
@@ -456,7 +455,7 @@ namespace RalroZo.Controllers
         [NoAuthorized]
         public IActionResult Barcode(string code)
         {
-            byte[] barcodeImage = BarcodeLinear.BarcodeGenerate(code, 142, 78);
+            byte[] barcodeImage = global::Utils.Barcode.BarcodeGenerate(code, 142, 78);
             return new FileContentResult(barcodeImage, "image/jpeg");
         }
     }

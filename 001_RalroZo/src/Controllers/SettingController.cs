@@ -1,6 +1,6 @@
 using RalroZo.Dal;
 using RalroZo.Models;
-using RalroZo.Models.ViewModels;
+using static RalroZo.Models.ViewModels;
 using RalroZo.Utils;
 using Microsoft.AspNetCore.Mvc;
 using Newtonsoft.Json;
@@ -219,7 +219,7 @@ namespace RalroZo.Controllers
                 string reducedType = config.Where(x => x.Param == "AnbarSanadMoadelKasrAnbar").FirstOrDefault().Value;
                 // Only store-state document types are loaded, so a saved code that names another
                 // kind of type shows no name.
-                List<DocumentTypeModel> documentTypeList = await SaleServices.GetDocumentTypeListAsync(documentTypeState: EnumManager.DocumentTypeState.Store); ;
+                List<DocumentTypeModel> documentTypeList = await SaleServices.GetDocumentTypeListAsync(state: EnumManager.DocumentTypeState.Store); ;
 
                 // A name is looked up only for a positive code; otherwise AddedTypeName is never
                 // set and the view sees it as null.

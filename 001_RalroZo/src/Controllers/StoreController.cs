@@ -1,5 +1,5 @@
 using RalroZo.Dal;
-using RalroZo.Models.ViewModels;
+using static RalroZo.Models.ViewModels;
 using RalroZo.Utils;
 using Microsoft.AspNetCore.Mvc;
 using ObvoMex.Models;

@@ -944,13 +944,13 @@ namespace RalroZo.Dal
                            ,ImageL1)
                      VALUES
                            ((SELECT ISNULL(MAX(Code),0)+1 FROM Gn_Recycle_Bin)
-                           ,@DoGroupName
+                           ,@SanadName
                            ,GETDATE()
-                           ,@DoKeyValues
-                           ,@DoUserName
-                           ,@DoDocumentDate
+                           ,@SanadKey
+                           ,@UserName
+                           ,@SanadDocDate
                            ," + ConstManager.LoginInfo.BranchCode.NullIf() + @"
-                           ,@DoImage)
+                           ,@Image)
             ";
             return sql;
         }

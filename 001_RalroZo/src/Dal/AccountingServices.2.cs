@@ -401,7 +401,7 @@ namespace RalroZo.Dal
         #endregion
 
         #region tafsil group 
-        public static async Task<List<TafsiliGroupModel>> GetTafsilGroupListAsync(TafsilLevelEnum level, string filter, string sort, int pageNo, string selectedCode = null, string search = null)
+        public static async Task<List<TafsiliGroupModel>> GetTafsilGroupListAsync(TafsilLevelEnum level, string filter = null, string sort = null, int pageNo = -1, string selectedCode = null, string search = null)
         {
             filter = AppTools.GetCriteriaFromGrid(filter, search, null, null, "Code");
             sort   = AppTools.GetGridSort(sort, "Code DESC", selectedCode);
@@ -443,7 +443,7 @@ namespace RalroZo.Dal
             return tafsilModel;
         }
 
-        public static async Task<List<TafsilViewModel>> GetTafsilListAsync(long CodeMoain, long CodeTafsilGrp, TafsilLevelEnum LevelA, int PageNo, string filter, string sort, int RecordCount)
+        public static async Task<List<TafsilViewModel>> GetTafsilListAsync(long CodeMoain = -1, long CodeTafsilGrp = -1, TafsilLevelEnum LevelA = TafsilLevelEnum.None, int PageNo = -1, string filter = null, string sort = null, int RecordCount = -1)
         {
             string sqlCommand;
 

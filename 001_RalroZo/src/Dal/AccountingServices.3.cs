@@ -12,7 +12,7 @@ using static RalroZo.Utils.EnumManager;
 
 namespace RalroZo.Dal
 {
-    public class AccountingServices: BaseService
+    public partial class AccountingServices: BaseService
     {
         public static async Task<List<CodeNameViewModel>> GetTafsilMoainListAsync(long? tafsilGroupCode ,string filter, string sort, int pageNo)
         {
@@ -56,8 +56,8 @@ namespace RalroZo.Dal
                 FromDate = fromDate.GetSystemDate(),
                 ToDate = toDate.GetSystemDate(),
                 MoainCode = moainCode,
-                FromDoc = fromDoc,
-                ToDoc = toDoc,
+                FromNo = fromDoc,
+                ToNo = toDoc,
                 BranchCode = branchCode,
             };
 
@@ -232,7 +232,7 @@ namespace RalroZo.Dal
             return returnValue;
         }
 
-        public static async Task<ResultModel> DeleteTafsilAsync(long tafsilCode, long tafsilId, SqlConnection connection = null)
+        public static async Task<ResultModel> DeleteTafsilAsync(long tafsilCode, long tafsilId = -1, SqlConnection connection = null)
         {
             ResultModel returnValue = new ();
             if (tafsilCode < 0 && tafsilId < 0)
@@ -399,7 +399,7 @@ namespace RalroZo.Dal
                 CurrencyCode = currencyCode,
                 CurrencyRate = currencyRate,
                 ToDate = toDate.IsEmpty()? DateTime.Now:toDate.GetSystemDate(),
-                BaseCurrencyCod = ConstManager.LoginInfo.BaseCurrencyCode,
+                BaseCurrencyCode = ConstManager.LoginInfo.BaseCurrencyCode,
                 Year = ConstManager.LoginInfo.CurrentYear,
             });
 

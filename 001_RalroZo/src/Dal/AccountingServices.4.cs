@@ -12,7 +12,7 @@ namespace RalroZo.Dal
     using System.Linq;
     using Newtonsoft.Json;
 
-    public class AccountingServices : BaseService
+    public partial class AccountingServices : BaseService
     {
         public static async Task<List<DocumentHeaderViewModel>> GetSanadListAsync(long AzCode, long TaCode, long SalMali, long SanadType, long StateSanad, long SabtState, string AzDate, string TaDate, string FilterSt, string sort, int PageNo, int? documentStateCode = null)
         {

@@ -253,13 +253,13 @@ namespace RalroZo.Dal
                     sqlCommand = AccountingQuery.DoRecycleDocumentSql();
                 }
                 sqlCommand += GeneralQuery.InsertLogSql(
-                        tbl_Name: tblName,
-                        keys: "SalMali;Code",
-                        orderBy: "",
-                        action: "Del",
-                        sql: TextManager.GetInstance().DeleteAccountingDocument,
-                        sqlresultkey: (year + ";" + item.Header.Code).QuotedNullIf("null"),
-                        sqlParams: sqlParam
+                        tblname: tblName,
+                        keyname: "SalMali;Code",
+                        keyValueOld: "",
+                        operationName: "Del",
+                        description: TextManager.GetInstance().DeleteAccountingDocument,
+                        keyValueNew: (year + ";" + item.Header.Code).QuotedNullIf("null"),
+                        parameters: sqlParam
                         );
                 await DataAccess.ExecuteCommandWithTranAsync(connection, sqlCommand, sqlParam);
             }
@@ -335,7 +335,7 @@ namespace RalroZo.Dal
                 var sqlParam = AppTools.GetDictionary(
                     new
                     {
-                        SanadName = (item.CodeSanadState == 1) ? "N'Notesanad'" : "N'Hesab'",
+                        SanadName = (item.CodeSanadState == 1) ? "Notesanad" : "Hesab",
                         SanadKey = item.Code + ";" + item.SalMali,
                         UserName = ConstManager.LoginInfo.UserName,
                         SanadDocDate = item.Doc_DateM,
@@ -344,13 +344,13 @@ namespace RalroZo.Dal
                 );
 
                 var sqlLog = GeneralQuery.InsertLogSql(
-                    tbl_Name: (item.CodeSanadStateMain == 1) ? "NoteSanad" : "TblSanad",
-                    keys: "SalMali;Code",
-                    orderBy: "",
-                    action: "Del",
-                    sql: TextManager.GetInstance().DeleteAccountingDocument,
-                    sqlresultkey: (item.SalMaliMain + ";" + item.CodeSanadMain).QuotedNullIf("null"),
-                    sqlParams: sqlParam
+                    tblname: (item.CodeSanadStateMain == 1) ? "NoteSanad" : "TblSanad",
+                    keyname: "SalMali;Code",
+                    keyValueOld: "",
+                    operationName: "Del",
+                    description: TextManager.GetInstance().DeleteAccountingDocument,
+                    keyValueNew: (item.SalMaliMain + ";" + item.CodeSanadMain).QuotedNullIf("null"),
+                    parameters: sqlParam
                 );
 
                 sqlCommand = AccountingQuery.DoRecycleDocumentSql();

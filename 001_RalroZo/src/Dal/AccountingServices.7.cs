@@ -35,12 +35,12 @@ namespace RalroZo.Dal
                 return returnValue;
             }
             // از کد بر روی اکانت واقعی استفاده کنیم
-            long fromTafsilCode = await BaseService.GetCodeOfIdAccountAsync(fromTafsilId);
-            long fromCostCenterCode = await BaseService.GetCodeOfIdAccountAsync(fromCostCenterId);
-            long fromProjectCode = await BaseService.GetCodeOfIdAccountAsync(fromProjectId);
-            long toTafsilCode = await BaseService.GetCodeOfIdAccountAsync(toTafsilId);
-            long toCostCenterCode = await BaseService.GetCodeOfIdAccountAsync(toCostCenterId);
-            long toProjectCode = await BaseService.GetCodeOfIdAccountAsync(toProjectId);
+            long fromTafsilCode = await GetCodeOfIdAccountAsync(fromTafsilId);
+            long fromCostCenterCode = await GetCodeOfIdAccountAsync(fromCostCenterId);
+            long fromProjectCode = await GetCodeOfIdAccountAsync(fromProjectId);
+            long toTafsilCode = await GetCodeOfIdAccountAsync(toTafsilId);
+            long toCostCenterCode = await GetCodeOfIdAccountAsync(toCostCenterId);
+            long toProjectCode = await GetCodeOfIdAccountAsync(toProjectId);
             //خط تایید شده یک سند و قطعی باشد
             string sqlCommand = $@" 
                                 SELECT COUNT(*) 
@@ -182,7 +182,7 @@ namespace RalroZo.Dal
         {
             //فیلتر درنظر گرفتن زیرشاخه
             filter = AppTools.GetCriteriaFromGrid(filter,
-                                 isNumberCol: "Code");
+                                 fieldId: "Code");
             sort = sort.IsEmpty() ? "Code" : sort;
             DateTime? fromDateEn = AzDate.GetSystemDate();
             DateTime? toDateEn = TaDate.GetSystemDate();
@@ -247,7 +247,7 @@ namespace RalroZo.Dal
             {
                 FromDate = fromDate.IsEmpty() ? ConstManager.LoginInfo.StartSalMali : fromDate.GetSystemDate(),
                 ToDate = toDate.IsEmpty() ? ConstManager.LoginInfo.EndSalMali : toDate.GetSystemDate(),
-                SalMali = ConstManager.LoginInfo.CurrentYear,
+                Year = ConstManager.LoginInfo.CurrentYear,
                 TafsilCode = tafsilCode
             });
             sqlParam.Add("MoainCodeList", moainCodeList);
@@ -433,7 +433,7 @@ namespace RalroZo.Dal
         public static async Task<List<BankConflictHeaderModel>> GetBankConflictListAsync(string filter, string sort, int pageNo)
         {
             if (filter.IsEmpty() || filter.Contains("^"))
-                filter = AppTools.GetCriteriaFromGrid(filter, isNumberCol: "Code");
+                filter = AppTools.GetCriteriaFromGrid(filter, fieldId: "Code");
 
             sort = AppTools.GetGridSort(sort);
             string sqlCommand = AccountingQuery.GetBankConflictListSql();
@@ -469,7 +469,7 @@ namespace RalroZo.Dal
             var result = await DataAccess.GetTempDataSetAsync<ManualBankTurnoverViewModel>(GetConnection(), sqlCommand,
                 new
                 {
-                    fromCode = conflictBankCode,
+                    ConflictBankCode = conflictBankCode,
                     toDate = toDate.GetSystemDate(),
                     fromDate = fromDate.GetSystemDate()
                 });

@@ -1,6 +1,5 @@
 using RalroZo.Models;
 using RalroZo.Utils;
-using RalroZo.Utils.MessageBox;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
@@ -426,9 +425,9 @@ namespace RalroZo.Dal
             {
                 document.Code,
                 document.Summery,
-                document.SalMali,
-                document.Doc_DateM,
-                document.Reg_DateM
+                Year = document.SalMali,
+                DocumentDate = document.Doc_DateM,
+                RegDate = document.Reg_DateM
             }.GetDictionary();
 
             // Line parameters are suffixed with the line index, such as Debit0 and Debit1. They

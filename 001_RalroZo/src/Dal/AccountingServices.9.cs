@@ -24,7 +24,7 @@ namespace RalroZo.Dal
 			Dictionary<string, object> documentParam = AppTools.GetDictionary(new
 			{
 				Code = document.Code, Summery = document.Summery
-				, SalMali = document.SalMali, Doc_DateM = document.Doc_DateM, Reg_DateM = document.Reg_DateM
+				, Year = document.SalMali, DocumentDate = document.Doc_DateM, RegDate = document.Reg_DateM
 			});
 			var sqlCommand = new StringBuilder();
 			// BeforSqlExec runs in the same command, before the header insert. The scalar this
@@ -333,7 +333,7 @@ namespace RalroZo.Dal
 			{
 				var mandeh = dataSet.GetFieldValue("mandeh", i).ToDecimal(-1);
 				var stateMandehHesab = dataSet.GetFieldValue("StateMandehHesab", i).ToLong(-1);
-				var radif = dataSet.GetFieldValue("Radif", i).ToLong(-1);
+				var radif = dataSet.GetFieldValue("Radif", i).ToInt(-1);
 				var namemoain = dataSet.GetFieldValue("Namemoain", i).ToString();
 				switch (stateMandehHesab)
 				{
@@ -423,14 +423,14 @@ namespace RalroZo.Dal
 					                                           .Format_TafsilNumber_WithName_ByRegisteringDocumentBalanceCalculatedMoreThanCreditLimit_BalanceOfDocument
 					                                           .Message, dataSet.GetFieldValue("Id", i)
 					                                           , dataSet.GetFieldValue("Name", i),
-					                                           dataSet.GetFieldValue("mandeh", i).ToNumber(baseDecimalCount)) +
+					                                           dataSet.GetFieldValue("mandeh", i).ToStringEmpty().ToNumber(baseDecimalCount)) +
 				                                           (dataSet.GetFieldValue("EtebarBD", i).ToDecimal(-1) > 0
 					                                            ? " " + TextManager.GetInstance().DebtCreditCeiling + ": " +
-					                                              dataSet.GetFieldValue("EtebarBD", i).ToNumber(baseDecimalCount)
+					                                              dataSet.GetFieldValue("EtebarBD", i).ToStringEmpty().ToNumber(baseDecimalCount)
 					                                            : "") +
 				                                           (dataSet.GetFieldValue("EtebarBs", i).ToDecimal(-1) > 0
 					                                            ? " " + TextManager.GetInstance().CreditCreditCeiling + ": " +
-					                                              dataSet.GetFieldValue("EtebarBs", i).ToNumber(baseDecimalCount)
+					                                              dataSet.GetFieldValue("EtebarBs", i).ToStringEmpty().ToNumber(baseDecimalCount)
 					                                            : ""));
 			}
 

@@ -459,7 +459,7 @@ namespace RalroZo.Dal
         #endregion
         #region acc_moain
 
-        public static async Task<List<MoainLiteModel>> GetMoainListAsync(long kolCode, bool checkActive, long year, string filter, int pageNo, string selectedCode)
+        public static async Task<List<MoainLiteModel>> GetMoainListAsync(long kolCode, bool checkActive, long year, string filter, int pageNo = -1, string selectedCode = null)
         {
             string sort = "Code";
             // The fixed "Code" sort is passed through the grid helper along with the selected

@@ -1640,7 +1640,7 @@ namespace RalroZo.Dal
             if (lang.IsEmpty())
                 lang = "Fa";
 
-            string filter = lang == "Fa"
+            string filter = lang.Equals("Fa", StringComparison.OrdinalIgnoreCase)
                 ? "AND (Lang IS NULL OR Lang = 'Fa') "
                 : "AND Lang = " + lang.QuotedNullIf("null");
 

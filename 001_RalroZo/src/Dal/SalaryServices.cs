@@ -592,7 +592,7 @@ namespace RalroZo.Dal
 			#endregion Education
 
 			#region Workshop
-			public static async Task<List<WorkShopModel>> GetWorkshopsAsync(string filter, string sort, int pageNo)
+			public static async Task<List<WorkShopModel>> GetWorkshopsAsync(string filter = null, string sort = null, int pageNo = -1)
 			{
 				filter = AppTools.GetCriteriaFromGrid(filter);
 
@@ -781,7 +781,7 @@ namespace RalroZo.Dal
 			#endregion Workshop
 
 			#region CostCenter
-			public static async Task<List<CostCenterModel>> GetCostCentersAsync(string filter, string sort, int pageNo)
+			public static async Task<List<CostCenterModel>> GetCostCentersAsync(string filter = null, string sort = null, int pageNo = -1)
 			{
 				filter = AppTools.GetCriteriaFromGrid(filter);
 
@@ -1229,7 +1229,7 @@ namespace RalroZo.Dal
 
 				string sqlCommand = SalaryQuery.GetInsuranceRatesSql(insurRateCode, contractTypeCode);
 
-				var sqlParam = new { ContractTypeCode = contractTypeCode, Code = insurRateCode };
+				var sqlParam = new { CodeContractTypes = contractTypeCode, InsurRateCode = insurRateCode };
 
 				var result = await DataAccess.GetTempDataSetAsync<InsuranceRateModel>(GetConnection(), sqlCommand, pageNo, sort, filter, null, sqlParam);
 
@@ -1562,7 +1562,7 @@ namespace RalroZo.Dal
 
 				var sqlCommand = SalaryQuery.InsertWageReceiptSql();
 
-				var sqlParam = new { RulingCode = rulingCode, YearMonth = yearMonth, WorkshopCode = workshopCode, ReceiptTypeCode = receiptTypeCode, DecimalCount = ConstManager.LoginInfo.BaseCurrencyDecimalCount };
+				var sqlParam = new { RulingCode = rulingCode, YearMonth = yearMonth, WorkshopCode = workshopCode, ReceiptTypeCode = receiptTypeCode, Round = ConstManager.LoginInfo.BaseCurrencyDecimalCount };
 
 				await DataAccess.ExecuteCommandAsync(GetConnection(), sqlCommand, sqlParam);
 

@@ -6,7 +6,7 @@ using Utils;
 
 namespace RalroZo.Dal 
 {
-  public class SaleQuery 
+  public partial class SaleQuery 
   {
     public static string GetProductListWithStockSql()
     {

@@ -4,7 +4,7 @@ using E = RalroZo.Utils.EnumManager;
 
 namespace RalroZo.Dal
 {
-    public class SaleQuery
+    public partial class SaleQuery
     {
         public static string GetSaleReportHybridBrowsingSql(E.SaleLevels level)
         {

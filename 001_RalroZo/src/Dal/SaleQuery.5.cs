@@ -7,7 +7,7 @@ using RalroZo.Utils;
 
 namespace RalroZo.Dal
 {
-    public class SaleQuery
+    public partial class SaleQuery
     {
         public static string GetTaxOldSql()
         {
@@ -213,7 +213,7 @@ namespace RalroZo.Dal
         /// list are returned. Optional filters are added only when their value is present or
         /// greater than zero.
         /// </summary>
-        public static string GetProductTurnoverListSql(string fromDate, string toDate, long? productGroupCode, bool? haveDocument, long? accDocumnetCode)
+        public static string GetProductTurnoverListSql(string fromDate = null, string toDate = null, long? productGroupCode = null, bool? haveDocument = null, long? accDocumnetCode = null)
         {
             string sql = $@" 
                 SELECT * 

@@ -9,7 +9,7 @@ using Utils;
 
 namespace RalroZo.Dal
 {
-    public class SaleServices: BaseService
+    public partial class SaleServices: BaseService
     {
         #region ProductAreas
         public static async Task<ResultModel> UpdateProductAsync(ProductParamModel product)
@@ -376,7 +376,7 @@ namespace RalroZo.Dal
         #endregion
 
         #region ProductGroupedProperty
-        public static async Task<List<ProductPriceModel>> GetProductPricePropertyAsync(long storeCode, string filter, string sort, int pageNo)
+        public static async Task<List<ProductPriceModel>> GetProductPricePropertyAsync(long storeCode, string filter, string sort, int pageNo = -1)
         {
             var sqlParam = new { StoreCode = storeCode };
 
@@ -394,7 +394,7 @@ namespace RalroZo.Dal
         }
 
         public static async Task<List<ProductGroupedByPropertyModel>> GetProductGroupedByPropertyListAsync(
-            long productGroupCode, string filter, string sort, int pageNo)
+            long productGroupCode = 0, string filter = null, string sort = null, int pageNo = -1)
         {
             // The grid filter is turned into SQL criteria, with "Code" passed as its column
             // argument.
@@ -449,7 +449,7 @@ namespace RalroZo.Dal
             return result;
         }
 
-        public static async Task<List<ProductUnitPriceModel>> GetProductUnitPriceListAsync(long priceListCode, bool isInput, string productId)
+        public static async Task<List<ProductUnitPriceModel>> GetProductUnitPriceListAsync(long priceListCode, bool isInput, string productId = null)
         {
             // With no Id given, code 0 is passed and the query receives no specific product.
             var productCode = 0L;

@@ -21,7 +21,7 @@ namespace RalroZo.Dal
             var sqlParam = new
             {
                 StoreCode = storeCode,
-                Serial = serialNumber,
+                SerialNumber = serialNumber,
                 Year = ConstManager.LoginInfo.CurrentYear
             };
 
@@ -73,7 +73,7 @@ namespace RalroZo.Dal
             return result;
         }
 
-        public static async Task<List<ProductLiteWithBarcodeModel>> GetProductItemListAsync( long productGroupCode, bool service, long? storeCode, string filter, string sort, int pageNo)
+        public static async Task<List<ProductLiteWithBarcodeModel>> GetProductItemListAsync( long productGroupCode, bool service, long? storeCode = null, string filter = null, string sort = null, int pageNo = -1)
         {
             var sqlcommand = SaleQuery.GetProductItemsSql(productGroupCode, service,storeCode);
 
@@ -198,7 +198,7 @@ namespace RalroZo.Dal
                 ProductCode = productCode,
                 UnitCode = unitCode,
                 PartCode = partCode,
-                ToDate = toDateEn
+                toDateEn = toDateEn
             });
 
             return result.ToDecimal();
@@ -250,7 +250,7 @@ namespace RalroZo.Dal
             var sqlParam = new
             {
                 StoreCode = storeCode,
-                ToDate = DateExtensions.GetSystemDate(date),
+                Date = DateExtensions.GetSystemDate(date),
                 Year = ConstManager.LoginInfo.CurrentYear
             };
 

@@ -499,14 +499,14 @@ namespace RalroZo.Dal
         /// <summary>
         /// The filter string is passed to the data access helper alongside the fixed query.
         /// </summary>
-        public static async Task<List<BarcodeTemplateModel>> GetBarcodeTemplateListAsync(string filter)
+        public static async Task<List<BarcodeTemplateModel>> GetBarcodeTemplateListAsync(string filter = null)
         {
             var sqlCommand = SaleQuery.GetBarcodeTemplateListSql();
 
             var result = await global::Utils.DataAccess.GetTempDataSetAsync<BarcodeTemplateModel>(
                         GetConnection(),
                         sqlCommand,
-                        filter: filter);
+                        0, null, filter);
 
             return result;
         }

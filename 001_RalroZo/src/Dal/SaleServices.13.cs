@@ -11,7 +11,7 @@ using Utils;
 
 namespace RalroZo.Dal
 {
-    public class SaleServices : BaseService
+    public partial class SaleServices : BaseService
     {
         #region User cash service
 
@@ -372,7 +372,7 @@ namespace RalroZo.Dal
                 FromDate = (fromDate.IsNotEmpty() ? fromDate + " 00:00:00" : "").GetSystemDate(),
                 ToDate = (toDate.IsNotEmpty() ? toDate + " 23:59:59" : "").GetSystemDate(),
                 Year = ConstManager.LoginInfo.CurrentYear,
-                UserCodes = userCodes
+                UserCodeList = userCodes
             };
 
             string sqlcommand = SaleQuery.GetAllPosOpenCloseListSql(userCodes, fromDate, toDate);
@@ -414,10 +414,10 @@ namespace RalroZo.Dal
         /// <param name="filter">کوئری فیلتر</param>
         /// <param name="sort">کوئری مرتب سازی</param>
         /// <param name="pageNo">شماره صفحه</param>
-        public async static Task<List<MyPayment>> GetPosPaymentListAsync(long posSystemCode, string filter, string sort, int pageNo)
+        public async static Task<List<MyPayment>> GetPosPaymentListAsync(long posSystemCode, string filter = null, string sort = null, int pageNo = -1)
         {
             string sqlcommand = SaleQuery.GetPosPaymentListSql(posSystemCode);
-            var sqlParam = new { SystemCode = posSystemCode, UserCode = ConstManager.LoginInfo.UserCode };
+            var sqlParam = new { PosSystemCode = posSystemCode, UserCode = ConstManager.LoginInfo.UserCode };
             List<MyPayment> result = await DataAccess.GetTempDataSetAsync<MyPayment>(GetConnection(), sqlcommand, pageNo, sort, filter, "*", sqlParam);
 
             foreach (var item in result)
@@ -548,7 +548,7 @@ namespace RalroZo.Dal
         /// <param name="pageNo">شماره صفحه</param>
         /// <param name="search">جستجو</param>
         /// <param name="selectedCode">کد انتخاب شده</param>
-        public async static Task<List<StoreModel>> GetStoreListAsync(EnumManager.StoreCreditType creditType, EnumManager.StoreType? storeType, string filter, string sort, int pageNo, string search = null, string selectedCode = null)
+        public async static Task<List<StoreModel>> GetStoreListAsync(EnumManager.StoreCreditType creditType = EnumManager.StoreCreditType.All, EnumManager.StoreType? storeType = null, string filter = null, string sort = null, int pageNo = -1, string search = null, string selectedCode = null)
         {
             sort = AppTools.GetGridSort(sort, "Code", selectedCode);
             filter = AppTools.GetCriteriaFromGrid(filter, search, null, null, "Code");

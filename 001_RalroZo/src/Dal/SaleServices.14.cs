@@ -7,7 +7,7 @@ using Utils;
 
 namespace RalroZo.Dal
 {
-    public class SaleServices : BaseService
+    public partial class SaleServices : BaseService
     {
         public static async Task<StoreModel> GetStoreAsync(long storeCode)
         {
@@ -91,7 +91,7 @@ namespace RalroZo.Dal
             {
                 StoreCode = storeCode
                 ,
-                InventoryDate = date.GetSystemDate()
+                Date = date.GetSystemDate()
                 ,
                 sourceYear = sourceYear
             });
@@ -99,7 +99,7 @@ namespace RalroZo.Dal
             // the closing document carries quantities only, with its document type setting the
             // direction. For example, a remainder of -12 becomes 12.
             foreach (var item in saleDocument.Artikles)
-                item.Amount = item.Amount.Abs();
+                item.Amount = System.Math.Abs(item.Amount);
             return saleDocument;
         }
 
@@ -134,7 +134,7 @@ namespace RalroZo.Dal
         {
             var sqlCommand = SaleQuery.GetStoreHandlingDetailSql();
             var result = await DataAccess.GetTempDataSetAsync<StoreHandlingDetailModel>(GetConnection(), sqlCommand, pageNo, sort: sort, filter: filter
-                , param: new { Code = code, InventoryDate = date.GetSystemDate() });
+                , param: new { Code = code, Date = date.GetSystemDate() });
 
             return result;
         }
@@ -272,7 +272,7 @@ namespace RalroZo.Dal
             // All tag counts are saved in one transaction, so a failure leaves none of the list
             // applied.
             sqlCommand = SaleQuery.SaveTagCountingSql(tagCountingList);
-            await DataAccess.ExecuteCommandWithTranAsync(GetConnection(), sqlCommand);
+            await DataAccess.ExecuteCommandWithTranAsync(GetConnection(), sqlCommand, new { Code = storeHandlingCode });
             return returnValue;
         }
 
@@ -288,7 +288,7 @@ namespace RalroZo.Dal
                                                                             sqlCommand,
                                                                             new
                                                                             {
-                                                                                StoreCode = storeHandlingCode,
+                                                                                Code = storeHandlingCode,
                                                                                 InventoryDate = storeHandling.StartDateLocal.GetSystemDate()
                                                                             });
             // When there are no differing articles, the result is marked failed and an empty
@@ -341,7 +341,7 @@ namespace RalroZo.Dal
                                                                             sqlCommand,
                                                                             new
                                                                             {
-                                                                                StoreCode = storeHandlingCode,
+                                                                                Code = storeHandlingCode,
                                                                                 InventoryDate = storeHandling.StartDateLocal.GetSystemDate()
                                                                             });
             if (articles.Count == 0)
@@ -386,7 +386,7 @@ namespace RalroZo.Dal
             };
             // An empty criteria name is passed together with the raw filter and sort. Only the
             // valid or invalid choice changes the SQL text.
-            var result = await DataAccess.GetTempDataSetAsync<ProductLiteModel>(GetConnection(), sqlcommand, pageNo, sort: sort, filter: filter, criteriaName: "", param: sqlParam);
+            var result = await DataAccess.GetTempDataSetAsync<ProductLiteModel>(GetConnection(), sqlcommand, pageNo, sort: sort, filter: filter, fields: "", param: sqlParam);
             return result;
         }
 

@@ -9,7 +9,7 @@ using Utils;
 
 namespace RalroZo.Dal
 {
-    public class SaleServices : BaseService
+    public partial class SaleServices : BaseService
     {
         public async static Task<ResultModel> DeleteUnitAsync(long unitCode)
         {
@@ -74,7 +74,7 @@ namespace RalroZo.Dal
             return returnValue;
         }
 
-        public async static Task<List<UnitModel>> GetUnitListAsync(string filter, string sort, int pageNo)
+        public async static Task<List<UnitModel>> GetUnitListAsync(string filter = null, string sort = null, int pageNo = -1)
         {
             var sqlcommand = SaleQuery.GetUnitListSql();
 
@@ -216,7 +216,7 @@ namespace RalroZo.Dal
             var sqlParam = new {ParentCode = parentCode};
 
             var result = await DataAccess.GetTempDataSetAsync<ProductGroupModel>(GetConnection(), sqlcommand, pageNo,
-                sort, filter, sqlParamValue: sqlParam);
+                sort, filter, param: sqlParam);
 
             return result;
         }
@@ -229,7 +229,7 @@ namespace RalroZo.Dal
 
             var sqlCommand = SaleQuery.GetProductLinkedGroupSql();
 
-            var result = await DataAccess.GetTempDataSetAsync<ProductLinkedGroupModel>(GetConnection(), sqlCommand, pageNo, sort, filter, sqlParamValue: new { Code = code });
+            var result = await DataAccess.GetTempDataSetAsync<ProductLinkedGroupModel>(GetConnection(), sqlCommand, pageNo, sort, filter, param: new { Code = code });
 
             return result;
         }
@@ -506,7 +506,7 @@ namespace RalroZo.Dal
             return returnValue;
         }
 
-        public async static Task<List<DocumentTypeModel>> GetDocumentTypeListAsync(EnumManager.DocumentTypeState? state, string filter, string sort, int pageNo)
+        public async static Task<List<DocumentTypeModel>> GetDocumentTypeListAsync(EnumManager.DocumentTypeState? state = null, string filter = null, string sort = null, int pageNo = -1)
         {
             var sqlcommand = SaleQuery.GetDocumentTypeListSql(state);
 
@@ -540,7 +540,7 @@ namespace RalroZo.Dal
             return result;
         }
 
-        public async static Task<long> GetTopDocumentTypeAsync(long parentCode, SqlConnection connection = null)
+        public async static Task<long> GetTopDocumentTypeAsync(long parentCode = (long)EnumManager.DocumentTypeParentCode.Sale, SqlConnection connection = null)
         {
             // The parent code is a long and is formatted straight into the SQL. The lowest code
             // under that parent is returned, or -1 when none exists. A supplied connection is used
@@ -570,7 +570,7 @@ namespace RalroZo.Dal
 
             // The values are already part of the generated script, so no parameter dictionary is
             // passed.
-            await DataAccess.ExecuteCommandWithTranAsync(GetConnection(), sqlCommand, sqlParamValue: null);
+            await DataAccess.ExecuteCommandWithTranAsync(GetConnection(), sqlCommand, param: null);
 
             returnValue.FinalMessage.Add(TextManager.GetInstance().InsertPriceListWasSuccessful);
 

@@ -3,6 +3,7 @@ using System.Threading.Tasks;
 using System.Data;
 using RalroZo.Models;
 using RalroZo.Utils;
+using Utils;
 
 using static Utils.TextExtensions;
 using static Utils.DataAccess;
@@ -16,7 +17,7 @@ namespace RalroZo.Dal
     /// valued. All of it is scoped to the logged-in fiscal year and, where set, the logged-in
     /// branch.
     /// </summary>
-    public class SaleServices : BaseService
+    public partial class SaleServices : BaseService
     {
         //ثبت مبالغ ریالی - فرم  
 
@@ -67,7 +68,7 @@ namespace RalroZo.Dal
 
             // If the result cannot be read as a number, it becomes -1. That passes the check
             // below, the same as a count of zero.
-            var count = (await GetSqlResultAsync(GetConnection(), sqlCommand, sqlParam)).ToLong(-1);
+            var count = (await DataAccess.GetSqlResultAsync(GetConnection(), sqlCommand, sqlParam)).ToLong(-1);
 
             // One unreviewed line blocks the whole run. The message reports how many lines are
             // unreviewed.
@@ -102,7 +103,7 @@ namespace RalroZo.Dal
             // Rows come in order of document date followed by edit time, or insert time where
             // there is no edit. The per-line statements are appended in that order, so each line
             // is priced after the earlier movements it depends on.
-            var dataset = await GetTempDataSetAsync(GetConnection(), sqlCommand, sqlParam);
+            var dataset = await DataAccess.GetTempDataSetAsync(GetConnection(), sqlCommand, sqlParam);
 
             // Runs before any per-line statement appended below, in the same batch. Lines whose
             // model is not in the auto-priced list take a stored value straight from their own
@@ -190,7 +191,7 @@ namespace RalroZo.Dal
 
             // The bulk update, all per-line statements and the log run in one transaction. A
             // failure in any of them leaves none of the values saved.
-            await ExecuteCommandWithTranAsync(GetConnection(), sqlCommand + sqlLog, sqlParam);
+            await DataAccess.ExecuteCommandWithTranAsync(GetConnection(), sqlCommand + sqlLog, sqlParam);
 
             returnValue.FinalMessage.Add(TextManager.GetInstance().MakeRialStoreDocumentWasSuccessful);
 
@@ -230,7 +231,7 @@ namespace RalroZo.Dal
                                 AND Rz.DateM >= @Date 
                                 AND Rz.Code_Hs_SanadAn IS NOT NULL ";
 
-            var count = (await GetSqlResultAsync(GetConnection(), sqlCommand, sqlParam)).ToLong(-1);
+            var count = (await DataAccess.GetSqlResultAsync(GetConnection(), sqlCommand, sqlParam)).ToLong(-1);
 
             if (count > 0)
             {
@@ -246,7 +247,7 @@ namespace RalroZo.Dal
                 WHERE SalMali = {year}
                 AND Code_Hs_Sanad IS NOT NULL 
                 AND RegDateM >= @Date";
-            count = (await GetSqlResultAsync(GetConnection(), sqlCommand, sqlParam)).ToLong(-1);
+            count = (await DataAccess.GetSqlResultAsync(GetConnection(), sqlCommand, sqlParam)).ToLong(-1);
 
             if (count > 0)
             {
@@ -281,7 +282,7 @@ namespace RalroZo.Dal
             // The trailing "1" or "0" marks whether the log entry is for making values or clearing
             // them. The date text is written as the user entered it.
             var sqlLog = GeneralQuery.InsertLogSql("RizFactor", "GeymatTamamshodeh", null, "Edit", TextManager.GetInstance().DeleteRialStoreDocumentFromDate + " : " + $"{fromDate}", "0", sqlParam);
-            await ExecuteCommandWithTranAsync(GetConnection(), sqlCommand + sqlLog, sqlParam);
+            await DataAccess.ExecuteCommandWithTranAsync(GetConnection(), sqlCommand + sqlLog, sqlParam);
 
             returnValue.FinalMessage.Add(TextManager.GetInstance().DeleteRialStoreDocumentWasSuccessful);
 
@@ -326,7 +327,7 @@ namespace RalroZo.Dal
             ";
             // Applies the same review gate as SaveRialStoreAsync. When it fails, the result
             // carries the error and Data stays unset.
-            var count = (await GetSqlResultAsync(GetConnection(), sqlCommand, sqlParam)).ToLong(-1);
+            var count = (await DataAccess.GetSqlResultAsync(GetConnection(), sqlCommand, sqlParam)).ToLong(-1);
             if (count > 0)
             {
                 result.ErrorMessage.Add(string.Format(ErrorManager.GetInstance().Format_InSelectedRangeNumberOf_DocumentArtikleNotControlled_MakeRialImpossible.Message, count));
@@ -345,7 +346,7 @@ namespace RalroZo.Dal
             ";
             // DISTINCT gives each document serial once, even when the document has several
             // zero-price lines.
-            var dt = await GetTempDataSetAsync<long>(GetConnection(), sqlCommand, sqlParam);
+            var dt = await DataAccess.GetTempDataSetAsync<long>(GetConnection(), sqlCommand, sqlParam);
             if (dt.Count > 0)
             {
                 // The message lists every blocking serial, joined by commas.
@@ -384,7 +385,7 @@ namespace RalroZo.Dal
                  ORDER BY Rz.DateF + ISNULL(EditTime,InsertTime) + ' ' + CAST(Rz.code as varchar(50))
             ";
             // When nothing matches, Data holds an empty set and Result keeps its default state.
-            var dataset = await GetTempDataSetAsync<StoreRialDatasetModel>(GetConnection(), sqlCommand, sqlParam);
+            var dataset = await DataAccess.GetTempDataSetAsync<StoreRialDatasetModel>(GetConnection(), sqlCommand, sqlParam);
 
             return new RialStoreDataSet { Result = result, Data = dataset };
         }

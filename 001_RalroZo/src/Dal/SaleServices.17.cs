@@ -1,4 +1,3 @@
-using Models;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,7 +11,7 @@ using static RalroZo.Utils.EnumManager;
 
 namespace RalroZo.Dal
 {
-    public class SaleServices : BaseService
+    public partial class SaleServices : BaseService
     {
         public static async Task<ResultModel> SaveRialStoreByArticleCodeAsync(List<StoreRialDatasetModel> data, bool isSaveInState, string toDate, List<long> productGroupCodeList, List<long> productCodeList, bool log)
         {
@@ -59,7 +58,7 @@ namespace RalroZo.Dal
                         if (count <= 0)
                         {
                             returnValue.Result = false;
-                            returnValue.ErrorMessage.Add(ErrorManager.GetInstance().Format_StoreDocumentsWereSuccessfullyRialededBeforeInvoiceSerialTolid_AnErrorOccurred.Message.Format(item.FactorSerial));
+                            returnValue.ErrorMessage.Add(string.Format(ErrorManager.GetInstance().Format_StoreDocumentsWereSuccessfullyRialededBeforeInvoiceSerialTolid_AnErrorOccurred.Message, item.FactorSerial));
                             return returnValue;
                         }
 
@@ -122,7 +121,7 @@ namespace RalroZo.Dal
             catch (Exception ex)
             {
                 returnValue.Result = false;
-                returnValue.ErrorMessage.Add(ErrorManager.GetInstance().Format_StoreDocumentsWereSuccessfullyRialededBeforeInvoiceSerial_AnErrorOccurred.Message.Format(data[0].FactorSerial, data[0].ArticleCode));
+                returnValue.ErrorMessage.Add(string.Format(ErrorManager.GetInstance().Format_StoreDocumentsWereSuccessfullyRialededBeforeInvoiceSerial_AnErrorOccurred.Message, data[0].FactorSerial, data[0].ArticleCode));
                 returnValue.ErrorDescription.Add(ex.Message);
                 if (ex is SqlException)
                 {
@@ -209,10 +208,10 @@ namespace RalroZo.Dal
             var sqlCommand = SaleQuery.GetStoreReportHybridBrowsingSql(level);
             sqlCommand = sqlCommand.Replace("@@WhereSt", sqlwhere);
 
+            sqlCommand += " WHERE 1=1 ";
+
             if (hasOnlyTurnover)
             {
-                sqlCommand += " WHERE 1=1 ";
-
                 if (level == 4)
                     sqlCommand += " AND (AmountIn > 0 OR AmountOut > 0)";
 

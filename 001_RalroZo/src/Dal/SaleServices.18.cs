@@ -9,7 +9,7 @@ using Utils;
 
 namespace RalroZo.Dal
 {
-    public class SaleServices : BaseService
+    public partial class SaleServices : BaseService
     {
        #region :::::::::::::::::::[ گردش فروش]:::::::::::::::::::
 
@@ -55,7 +55,7 @@ namespace RalroZo.Dal
                 ToDate = toDate.GetSystemDate("23:59:59")
             };
 
-            var datalist = await DataAccess.GetTempDataSetAsync<SaleTurnoverModel>(GetConnection(), sqlCommand, pageNo, sort, filter, sqlParam: sqlParam);
+            var datalist = await DataAccess.GetTempDataSetAsync<SaleTurnoverModel>(GetConnection(), sqlCommand, pageNo, sort, filter, param: sqlParam);
 
             foreach (var item in datalist)
             {
@@ -316,7 +316,7 @@ namespace RalroZo.Dal
             var sqlCommand = SaleQuery.GetProductTurnoverListSql(fromDate, toDate, productGroupCode, haveDocument, accDocumnetCode);
             var sqlParam = new
             {
-                AccDocumnetCode  = accDocumnetCode,
+                AccDocumentCode  = accDocumnetCode,
                 ProductGroupCode = productGroupCode
             };
             var result = await DataAccess.GetTempDataSetAsync<ProductTurnoverModel>(GetConnection(), sqlCommand, pageNo, sort, filter, "*", sqlParam);

@@ -8,9 +8,7 @@ using Utils;
 using Dapper;
 using static RalroZo.Models.AllEnums;
 using static RalroZo.Utils.ConstManager;
-using static RalroZo.Utils.DictionaryManager;
 using static RalroZo.Utils.EnumManager;
-using static Utils.CodingForms;
 using static Utils.DateExtensions;
 using static Utils.TextExtensions;
 using Directory = System.IO.Directory;
@@ -19,7 +17,7 @@ using System.Data.SqlClient;
 
 namespace RalroZo.Dal
 {
-    public class SaleServices: BaseService
+    public partial class SaleServices: BaseService
     {
         // ساخت سند حسابداری جدید برای مستندات انبار/فروش
         public static async Task<ResultModel> InsertStoreAccDocumentAsync(List<long> factorArticleCodeList, string documentDate, string summery)
@@ -476,7 +474,7 @@ namespace RalroZo.Dal
                                     sqlCommand,
                                     new
                                     {
-                                        ReserveCode = reserveCode,
+                                        Code = reserveCode,
                                         SaleSystemCode = saleSystemCode
                                     });
 

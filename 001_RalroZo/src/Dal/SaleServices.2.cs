@@ -1,4 +1,3 @@
-using Dalnotra_WyRubik_Shared.Dal;
 using RalroZo.Models;
 using RalroZo.Utils;
 using System;
@@ -11,7 +10,7 @@ using Utils;
 
 namespace RalroZo.Dal
 {
-    public class SaleServices : BaseService
+    public partial class SaleServices : BaseService
     {
         /// <summary>
         /// Checks each line of the document in order and stops at the first failing rule, so at

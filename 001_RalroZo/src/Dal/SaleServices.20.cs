@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Threading.Tasks;
 using RalroZo.Models;
-using RalroZo.Models.DtoModels;
 using RalroZo.Utils;
 using Utils;
 

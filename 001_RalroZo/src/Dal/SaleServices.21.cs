@@ -1,6 +1,5 @@
 using RalroZo.Models;
 using RalroZo.Utils;
-using IntraPersian.PersianNumbersToWords;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -12,7 +11,7 @@ using Utils;
 
 namespace RalroZo.Dal
 {
-    public class SaleServices : BaseService
+    public partial class SaleServices : BaseService
     {
         /// <summary>
         /// Returns the ResultModel unchanged when both checks pass, so Result keeps whatever

@@ -20,7 +20,7 @@ namespace RalroZo.Dal
             string sqlCommand = SaleQuery.GetArticleListSql(top, isAll, isSaleDocument);
             // When isSaleDocument is false, every parent document type is allowed. When it is
             // true, only sale types are allowed.
-            var sqlParam = new { year = year, serial = factorSerial, typeList = ConstManager.DocumentTypeParentList().Where(x => x.IsSaleDocument || !isSaleDocument).Select(x => x.Code).ToList() };
+            var sqlParam = new { Year = year, FactorSerial = factorSerial, ParentCodeList = ConstManager.DocumentTypeParentList().Where(x => x.IsSaleDocument || !isSaleDocument).Select(x => x.Code).ToList() };
             var result = await DataAccess.GetTempDataSetAsync<SaleArticleViewModel>(GetConnection(connection), sqlCommand, pageNo, sort, filter, param: sqlParam);
             // Every product row is loaded once here and matched in memory, so the loop does not
             // query per line.

@@ -8,7 +8,6 @@ using static RalroZo.Utils.ConstManager;
 using System.Data.SqlClient;
 using System.Collections.Generic;
 using Microsoft.AspNetCore.Mvc;
-using static RalroZo.Utils.CompanyInfoManager;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Http;
 
@@ -22,7 +21,7 @@ namespace RalroZo.Dal
 		/// before are reused. Any step that fails returns at once, so earlier writes on the
 		/// connection are not undone here.
 		/// </summary>
-		public static async Task<ResultModel> EditAnSanadServisecAsync(SqlConnection connection, AnDocument Ansanad, List<TrsDocumentArtiklDto> TrsRizSanad, List<PaymentPartDetailModel> paymentPartList, decimal RoundsanadValue, string BeforSqlExec = "")
+		public static async Task<ResultModel> EditAnSanadServisecAsync(SqlConnection connection, AnDocument Ansanad, List<TrsDocumentArtiklDto> TrsRizSanad, List<PaymentPartDetailModel> paymentPartList, decimal RoundsanadValue = 0, string BeforSqlExec = "")
         {
             ResultModel returnValue = await ValidateFactorAsync(Ansanad, EnumManager.OperationMode.Update , connection);
             if (!returnValue.Result) return returnValue;

@@ -1,14 +1,11 @@
 using RalroZo.Models;
 using RalroZo.Utils;
-using Select.HtmlToPdf;
-using ObvoMex.Core.Model.Public;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Threading.Tasks;
-using TeamToolsStandard;
 using Utils;
 
 namespace RalroZo.Dal
@@ -59,7 +56,7 @@ namespace RalroZo.Dal
             }
 
             #region Returned Invoice
-            if (documentTypeParentCode == (long)EnumManager.FactorChildType.SaleReturnInvoice)
+            if (documentTypeParentCode == (long)EnumManager.DocumentTypeParentCode.ReturnSale)
             {
                 sqlCommand = $@" 
                     SELECT DISTINCT RzIn.Factor_No
@@ -189,7 +186,7 @@ namespace RalroZo.Dal
 
                 if (accDocumentCode > 0)
                 {
-                    returnValue = await AccountingServices.DeleteDocumentServicesAsync(connection, new List<string>() { accDocumentCode.ToString() }, Ansanad.Salmali, false, true, sqlCommand);
+                    returnValue = await AccountingServices.DeleteDocumentServicesAsync(connection, new List<string>() { accDocumentCode.ToString() }, Ansanad.Salmali, false, true, sqlCommand, "Anbar");
                     if (returnValue.Result.Not()) { return returnValue; }
                 }
 
@@ -213,7 +210,7 @@ namespace RalroZo.Dal
                     new List<string>() { accDocumentCode.ToString() },
                     Ansanad.Salmali,
                     false,
-                    true, sqlCommand
+                    true, sqlCommand, "Anbar"
                    );
                 if (returnValue.Result.Not()) { return returnValue; }
             }
@@ -249,7 +246,7 @@ namespace RalroZo.Dal
 
             if (returnValue.Result.Not()) { return returnValue; }
 
-            if (Ansanad.SanadType.ParentCode == (long)EnumManager.FactorChildType.SaleReturnInvoice)
+            if (Ansanad.SanadType.ParentCode == (long)EnumManager.DocumentTypeParentCode.ReturnSale)
             {
                 AnDocument anDocumentinverse = new AnDocument();
                 long documentTypeInverseCode = (await DataAccess.GetSqlResultAsync(connection, $@"SELECT C = dbo.Fn_Gn_GetKeyValue(N'AnbarSanadMoadelEnteghalAnbar',N'Public')")).ToLong(-1);

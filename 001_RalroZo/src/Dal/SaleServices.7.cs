@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using RalroZo.Areas.Payroll.Dal;
-using RalroZo.Dal.Repository;
-using RalroZo.Dal.Repository.Interfaces;
 using RalroZo.Models;
 using RalroZo.Utils;
 using Microsoft.AspNetCore.Http;
@@ -14,14 +11,13 @@ using System.Data.SqlClient;
 using Utils;
 using static Utils.DataAccess;
 using static Utils.TextExtensions;
-using RalroZo.Areas.UserPanel.Dal;
 using System.Net.Http;
 
 namespace RalroZo.Dal
 {
     public partial class SaleServices :  BaseService
     {
-        public static async System.Threading.Tasks.Task<ResultModel> DoDeleteAnSanadMultiAsync(SqlConnection connection, List<long> CodeAnsanads, string BeforSqlExec)
+        public static async System.Threading.Tasks.Task<ResultModel> DoDeleteAnSanadMultiAsync(SqlConnection connection, List<long> CodeAnsanads, string BeforSqlExec = "")
         {
             var returnValue = new ResultModel();
             List<long> deletedItem = new List<long>();
@@ -49,10 +45,10 @@ namespace RalroZo.Dal
 
 
 
-                var dataset = await GetTempDataSetAsync(connection, sqlcomand);
-                var stateInOut = GetFieldValue(dataset, "StateInOut").ToLong();
-                var isEffectInventory = GetFieldValue(dataset, "IsEffectInventory").ToBool();
-                var parentCode = GetFieldValue(dataset, "CodeMoadel").ToLong();
+                var dataset = await DataAccess.GetTempDataSetAsync(connection, sqlcomand);
+                var stateInOut = DataAccess.GetFieldValue(dataset, "StateInOut").ToLong();
+                var isEffectInventory = DataAccess.GetFieldValue(dataset, "IsEffectInventory").ToBool();
+                var parentCode = DataAccess.GetFieldValue(dataset, "CodeMoadel").ToLong();
                 // Documents whose type parent code is 14 or 15 are handled as one half of a
                 // transfer pair. Both halves are deleted together.
                 var isEnteghalAnbar = (parentCode == 14 || parentCode == 15);
@@ -71,7 +67,7 @@ namespace RalroZo.Dal
                                            AND RzIn.Factor_No = {item.NullIf("null")}";
 
                         CodesanadIn = item;
-                        CodeSanadOut = (await GetSqlResultAsync(connection, sqlcomand)).ToLong();
+                        CodeSanadOut = (await DataAccess.GetSqlResultAsync(connection, sqlcomand)).ToLong();
                         deletedItem.Add(CodeSanadOut);
                     }
                     else
@@ -84,7 +80,7 @@ namespace RalroZo.Dal
                                            INNER JOIN RizFactor Rzout WITH(NOLOCK) ON rzin.CodeRizMabna = Rzout.Code 
                                            WHERE Rzout.SalMali = {year}
                                            AND Rzout.Factor_No = {item.NullIf("null")}";
-                        CodesanadIn = (await GetSqlResultAsync(connection, sqlcomand)).ToLong();
+                        CodesanadIn = (await DataAccess.GetSqlResultAsync(connection, sqlcomand)).ToLong();
                         CodeSanadOut = item;
                         deletedItem.Add(CodesanadIn);
                     }
@@ -180,14 +176,14 @@ namespace RalroZo.Dal
 
             var sqlCommand = " \r\n                               SELECT Fc.Gatee,\r\n                                      Ty.Name,\r\n                                      documentTypeParentCode = Ty.codeMoadel,\r\n                                      codeHssanad = Fc.CodeHsSanad, \r\n                                      Fc.CodePosSystem,\r\n                                      FactorNumber = Fc.Id \r\n                               FROM Factor Fc \r\n                               INNER JOIN FactorTypes Ty ON Ty.Code = Fc.State \r\n                               WHERE Fc.code = @Code \r\n                               AND Fc.SalMali = @Year";
 
-            var TempData = await GetTempDataSetAsync(connection, sqlCommand, sqlParam);
-            var factorNumber = GetFieldValue(TempData, "factorNumber").ToLong();
-            var Namesanad = GetFieldValue(TempData, "Name").ToString();
-            var documentTypeParentCode = GetFieldValue(TempData, "documentTypeParentCode").ToLong();
-            var codeHssanad = GetFieldValue(TempData, "codeHssanad").ToLong();
+            var TempData = await DataAccess.GetTempDataSetAsync(connection, sqlCommand, sqlParam);
+            var factorNumber = DataAccess.GetFieldValue(TempData, "factorNumber").ToLong();
+            var Namesanad = DataAccess.GetFieldValue(TempData, "Name").ToString();
+            var documentTypeParentCode = DataAccess.GetFieldValue(TempData, "documentTypeParentCode").ToLong();
+            var codeHssanad = DataAccess.GetFieldValue(TempData, "codeHssanad").ToLong();
 
             // A finalized document (Gatee) cannot be deleted.
-            if (GetFieldValue(TempData, "Gatee").ToBool())
+            if (DataAccess.GetFieldValue(TempData, "Gatee").ToBool())
             {
                 returnValue.Result = false;
                 returnValue.ErrorMessage.Add(string.Format(ErrorManager.GetInstance().Format_SerialNumber_IsDefinitive_EditDeleteImpossible.Message, Namesanad, CodeAnsanad));
@@ -195,7 +191,7 @@ namespace RalroZo.Dal
             }
             // Any positive CodePosSystem marks a document issued from the point-of-sale system.
             // ToInt(-1) makes a missing value pass this check.
-            if (GetFieldValue(TempData, "CodePosSystem").ToInt(-1) > 0)
+            if (DataAccess.GetFieldValue(TempData, "CodePosSystem").ToInt(-1) > 0)
             {
                 returnValue.Result = false;
                 returnValue.ErrorMessage.Add(string.Format(ErrorManager.GetInstance().Format_SerialNumber_IssuedFromStoreSystem_DeleteImpossible.Message, Namesanad, CodeAnsanad));
@@ -205,7 +201,7 @@ namespace RalroZo.Dal
             // their base (CodeRizMabna). The message lists those documents.
             sqlCommand = "SELECT DISTINCT Factor_No FROM RizFactor WHERE CodeRizMabna IN (SELECT Code FROM RizFactor WHERE Factor_No = @FactorSerial AND SalMali = @SalMali)";
 
-            var referencedFactor = await GetTempDataSetAsync<long>(connection, sqlCommand, new { FactorSerial = CodeAnsanad, SalMali = year });
+            var referencedFactor = await DataAccess.GetTempDataSetAsync<long>(connection, sqlCommand, new { FactorSerial = CodeAnsanad, SalMali = year });
             if (referencedFactor.Count > 0)
             {
                 returnValue.Result = false;
@@ -214,7 +210,7 @@ namespace RalroZo.Dal
             }
 
             sqlCommand = $"SELECT Code FROM An_DoreAnbargardani WHERE CodeSanadEzafi = {CodeAnsanad} ";
-            var storeHandlingCode = (await GetSqlResultAsync(connection, sqlCommand)).ToLong();
+            var storeHandlingCode = (await DataAccess.GetSqlResultAsync(connection, sqlCommand)).ToLong();
             // A stock-count period refers to this document either as its surplus document
             // (CodeSanadEzafi) or as its shortage document (CodeSanadKasr). Only one matching
             // reference is cleared. The shortage column is checked only when no surplus link was
@@ -222,16 +218,16 @@ namespace RalroZo.Dal
             if (storeHandlingCode > 0)
             {
                 sqlCommand = $"UPDATE An_DoreAnbargardani SET CodeSanadEzafi = NULL WHERE Code = {storeHandlingCode}";
-                await ExecuteCommandAsync(connection, sqlCommand);
+                await DataAccess.ExecuteCommandAsync(connection, sqlCommand);
             }
             else
             {
                 sqlCommand = $"SELECT Code FROM An_DoreAnbargardani WHERE CodeSanadKasr = {CodeAnsanad} ";
-                storeHandlingCode = (await GetSqlResultAsync(connection, sqlCommand)).ToLong();
+                storeHandlingCode = (await DataAccess.GetSqlResultAsync(connection, sqlCommand)).ToLong();
                 if (storeHandlingCode > 0)
                 {
                     sqlCommand = $"UPDATE An_DoreAnbargardani SET CodeSanadKasr = NULL WHERE Code = {storeHandlingCode}";
-                    await ExecuteCommandAsync(connection, sqlCommand);
+                    await DataAccess.ExecuteCommandAsync(connection, sqlCommand);
                 }
             }
 
@@ -240,7 +236,7 @@ namespace RalroZo.Dal
 
             // The treasury document code is read before Factor_TasvehTrs is deleted by the next
             // batch, because afterwards it can no longer be found.
-            var codeTrsSanad = (await GetSqlResultAsync(connection, sqlCommand, sqlParam)).ToLong();
+            var codeTrsSanad = (await DataAccess.GetSqlResultAsync(connection, sqlCommand, sqlParam)).ToLong();
 
             // The treasury articles and the full document are captured before anything is removed.
             // RecycleDocument builds the recoverable copy from them.
@@ -256,7 +252,7 @@ namespace RalroZo.Dal
                             UPDATE Trs_SanadS set CodeHs_Sanad = NULL WHERE Code = {codeTrsSanad.NullIf("null")}
                             UPDATE Factor SET CodeHsSanad = NULL WHERE salmali = @Year AND code = @Code ";
 
-            await ExecuteCommandAsync(connection, sqlCommand, sqlParam);
+            await DataAccess.ExecuteCommandAsync(connection, sqlCommand, sqlParam);
 
 
             // An accounting document exists only when CodeHsSanad is positive. A failure there
@@ -308,7 +304,7 @@ namespace RalroZo.Dal
             // have already run.
             try
             {
-                await ExecuteCommandAsync(connection, sqlCommand, sqlParam);
+                await DataAccess.ExecuteCommandAsync(connection, sqlCommand, sqlParam);
 
                 returnValue.FinalMessage.Add(string.Format(TextManager.GetInstance().Format_Number_InsertSuccessfully, Namesanad, CodeAnsanad));
             }

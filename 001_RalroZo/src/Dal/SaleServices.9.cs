@@ -12,7 +12,7 @@ using Utils;
 
 namespace RalroZo.Dal
 {
-    public class SaleServices : BaseService
+    public partial class SaleServices : BaseService
     {
         public static async Task<List<SaleArticleViewModel>> GetPreInvoiceAsync(long factorSerial, string filter)
         {
@@ -21,7 +21,7 @@ namespace RalroZo.Dal
             var sqlParam = new
             {
                 FactorSerial = factorSerial,
-                TWYear = ConstManager.LoginInfo.CurrentYear
+                Year = ConstManager.LoginInfo.CurrentYear
             };
 
             var result = await DataAccess.GetTempDataSetAsync<SaleArticleViewModel>(GetConnection(), sqlCommand, sqlParam);
@@ -120,18 +120,18 @@ namespace RalroZo.Dal
             string sqlCommand = SaleQuery.GetFactorListSql(DocumentMode, documentTypeCodeList, fromDate, toDate, customerCode, storeCode, currencyCode, documentTypeBuySale);
             var sqlParam = new
             {
-                TWYear = ConstManager.LoginInfo.CurrentYear,
+                Year = ConstManager.LoginInfo.CurrentYear,
                 BranchCode = ConstManager.LoginInfo.BranchCode,
                 CurrencyCode = currencyCode,
                 CustomerCode = customerCode,
                 StoreCode = storeCode,
                 FromDate = fromDate.GetSystemDate(),
                 ToDate = toDate.GetSystemDate(),
-                DocumentTypeList = documentTypeCodeList,
-                DocumentTypeOpening = (int)EnumManager.DocumentTypeParentCode.StoreClosing,
-                DocumentTypeClosing = (int)EnumManager.DocumentTypeParentCode.StoreOpening,
-                DocumentTypeSaleList = ConstManager.DocumentTypeParentList().Where(x => x.IsSaleDocument).Select(x => x.Code).ToList(),
-                DocumentTypeBuySaleList = documentTypeBuySale.Select(x => x.Code).ToList()
+                DocumentTypeCodeList = documentTypeCodeList,
+                StoreClosingTypeCode = (int)EnumManager.DocumentTypeParentCode.StoreClosing,
+                StoreOpeningTypeCode = (int)EnumManager.DocumentTypeParentCode.StoreOpening,
+                SaleParentList = ConstManager.DocumentTypeParentList().Where(x => x.IsSaleDocument).Select(x => x.Code).ToList(),
+                UserSaleTypeList = documentTypeBuySale.Select(x => x.Code).ToList()
             };
             var result = await DataAccess.GetTempDataSetAsync<SaleDocumentDetailModel>(GetConnection(), sqlCommand, pageNo, sort, filter, "*", sqlParam);
 

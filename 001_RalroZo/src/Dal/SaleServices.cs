@@ -29,7 +29,7 @@ namespace RalroZo.Dal
             }
             return returnValue;
         }
-        public static async Task<ResultModel> InsertAnSanadServisecAsync(SqlConnection connection, AnDocument Ansanad, List<TrsDocumentArtiklDto> TrsRizSanad, List<PaymentPartDetailModel> paymentPartList, bool? IsAllowZeroPrice, decimal RoundsanadValue)
+        public static async Task<ResultModel> InsertAnSanadServisecAsync(SqlConnection connection, AnDocument Ansanad, List<TrsDocumentArtiklDto> TrsRizSanad, List<PaymentPartDetailModel> paymentPartList, bool? IsAllowZeroPrice, decimal RoundsanadValue = 0)
         {
 
             ResultModel returnValue = await ValidateFactorAsync(Ansanad, EnumManager.OperationMode.Insert, connection);

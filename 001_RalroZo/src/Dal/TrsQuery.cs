@@ -1037,9 +1037,9 @@ namespace RalroZo.Dal
                     StateName= CASE WHEN [State] = 1 THEN N'" + TextManager.GetInstance().Confirmed + @"' ELSE N'" + TextManager.GetInstance().NotConfirmed + @"' END
                 FROM v_KHZ_SanadTankhah 
                 WHERE 
-                    SalMali= @Year
-                " + (fromDocumentNo > 0 ? " AND Code >= @FromDocumentNo " : "") + @" 
-                " + (toDocumentNo > 0 ? " AND Code <= @ToDocumentNo" : "") + @"
+                    SalMali= @Salmali
+                " + (fromDocumentNo > 0 ? " AND Code >= @FromDocumentSerial " : "") + @" 
+                " + (toDocumentNo > 0 ? " AND Code <= @ToDocumentSerial" : "") + @"
                 " + (fromDate.IsNotEmpty() ? " AND Date_SanadM >= @FromDate " : "") + @"
                 " + (toDate.IsNotEmpty() ? " AND Date_SanadM <= @ToDate " : "") + @"
                 " + (funderCode > 0 ? " AND CodeTankhahDar = @FunderCode" : "") + @"
@@ -1077,7 +1077,7 @@ namespace RalroZo.Dal
                 LEFT JOIN Tbltafzili TfPr ON tfPr.Code = Rz.CodeProject 
                 LEFT JOIN Tbltafzili TfMh ON tfMh.Code = Rz.CodeMHazineh 
                 WHERE 
-                    SalMali = @Year
+                    SalMali = @Salmali
                 " + (documentSerial.ToLong(-1) > 0 ? " AND Code_Sanad= @DocumentSerial" : "");
 
             return sql;

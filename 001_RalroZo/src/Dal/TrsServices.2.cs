@@ -10,7 +10,7 @@ using Utils;
 
 namespace RalroZo.Dal
 {
-    public class TrsServices : BaseService
+    public partial class TrsServices : BaseService
     {
         #region TrsSanad Crud
 

@@ -8,7 +8,7 @@ using static RalroZo.Utils.EnumManager;
 
 namespace RalroZo.Dal
 {
-    public class TrsServices : BaseService
+    public partial class TrsServices : BaseService
     {
         #region Update
 

@@ -104,7 +104,7 @@ namespace RalroZo.Dal
             return returnValue;
         }
 
-        public static async Task<ResultModel> DeleteTrsDocumentAsync(List<long> trsCodeList, bool deleteLastOperation)
+        public static async Task<ResultModel> DeleteTrsDocumentAsync(List<long> trsCodeList, bool deleteLastOperation = false)
         {
             ResultModel returnValue = new ResultModel();
             // One scope covers the delete and the link check; Complete runs only on success, so a
@@ -308,14 +308,14 @@ namespace RalroZo.Dal
             var sqlcommand = TrsQuery.GetPayReceiveListSql(fromDate, toDate, isCertain, trsTypeList, fromCode, toCode, showOnlyTrs);
             var sqlparam = new
             {
-                From = fromDate.GetSystemDate(),
-                To = toDate.GetSystemDate(),
-                IsUpdated = isCertain,
-                SalMali = ConstManager.LoginInfo.CurrentYear,
+                FromDate = fromDate.GetSystemDate(),
+                ToDate = toDate.GetSystemDate(),
+                IsCertain = isCertain,
+                Year = ConstManager.LoginInfo.CurrentYear,
                 BranchCode = ConstManager.LoginInfo.BranchCode,
                 FromCode = fromCode,
                 ToCode = toCode,
-                TrsTypeList = trsTypeList
+                TrsType = trsTypeList
             };
             var list = await global::Utils.DataAccess.GetTempDataSetAsync<PayReceiveDetailsModel>(GetConnection(), sqlcommand, pageNo, sort, filter, "*", sqlparam);
 

@@ -1,5 +1,6 @@
 using RalroZo.Models;
 using RalroZo.Utils;
+using Utils;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
@@ -23,7 +24,7 @@ namespace RalroZo.Dal
                 return returnValue;
             }
             // A cash desk used by any receipt or payment document cannot be deleted.
-            var count = (await GetSqlResultAsync(GetConnection(), $"SELECT COUNT(*) FROM Trs_Rizsanad WHERE CodeSandog = @Code", new { Code = code }))
+            var count = (await DataAccess.GetSqlResultAsync(GetConnection(), $"SELECT COUNT(*) FROM Trs_Rizsanad WHERE CodeSandog = @Code", new { Code = code }))
                 .ToLong(-1);
             if (count > 0)
             {
@@ -34,29 +35,29 @@ namespace RalroZo.Dal
             var sqlParam = new { Code = code }.GetDictionary();
             // The log SQL is appended to the delete and run in the same transaction, so a delete
             // is never left unlogged.
-            var sqlLog = GeneralQuery.InsertLogSql("Khz_Sandogh", "Code", delCode: "Del", logTitle: TextManager.GetInstance().DeleteCashDesk, keyParam: "@Code", sqlParam: sqlParam);
+            var sqlLog = GeneralQuery.InsertLogSql("Khz_Sandogh", "Code", null, "Del", TextManager.GetInstance().DeleteCashDesk, "@Code", sqlParam);
             var sqlCommand = TrsQuery.DeleteCashDeskSql() + sqlLog;
-            await ExecuteCommandWithTranAsync(GetConnection(), sqlCommand: sqlCommand, sqlParam: sqlParam);
+            await DataAccess.ExecuteCommandWithTranAsync(GetConnection(), sqlCommand: sqlCommand, param: sqlParam);
             returnValue.FinalMessage.Add(TextManager.GetInstance().DeleteOperationWasSuccessful);
             return returnValue;
         }
 
-        public static async Task<List<CashDeskModel>> GetCashDeskListAsync(long currencyCode, string filter, string sort, int pageNo)
+        public static async Task<List<CashDeskModel>> GetCashDeskListAsync(long currencyCode, string filter = null, string sort = null, int pageNo = -1)
         {
             string sqlcommand = TrsQuery.GetCashDeskListSql(currencyCode);
             // The list is narrowed by the login's branch and user along with the requested
             // currency.
             var sqlParam = new { BranchCode = ConstManager.LoginInfo.BranchCode, CurrencyCode = currencyCode, UserCode = ConstManager.LoginInfo.UserCode };
-            var result = await GetTempDataSetAsync<CashDeskModel>(GetConnection(), sqlcommand: sqlcommand, filter: filter, sort: sort, pageNo: pageNo, keyName: "*", sqlParam: sqlParam);
+            var result = await DataAccess.GetTempDataSetAsync<CashDeskModel>(GetConnection(), sqlCommand: sqlcommand, filter: filter, sort: sort, pageNo: pageNo, fields: "*", param: sqlParam);
             return result;
         }
 
         public static async Task<CashDeskParamModel> GetCashDeskAsync(long code)
         {
             string sqlCommand = TrsQuery.GetCashDeskSql();
-            var result = (await GetTempDataSetAsync<CashDeskParamModel>(GetConnection(),
-                sqlcommand: sqlCommand,
-                sqlParam: new { Code = code })).FirstOrDefault();
+            var result = (await DataAccess.GetTempDataSetAsync<CashDeskParamModel>(GetConnection(),
+                sqlCommand: sqlCommand,
+                param: new { Code = code })).FirstOrDefault();
             return result;
         }
         #endregion
@@ -70,7 +71,7 @@ namespace RalroZo.Dal
             // the insert script assign one.
             if (bank.Code > 0)
             {
-                var count = (await GetSqlResultAsync(GetConnection(), "SELECT COUNT(*) FROM Bank WHERE Code = @Code", new { Code = bank.Code }))
+                var count = (await DataAccess.GetSqlResultAsync(GetConnection(), "SELECT COUNT(*) FROM Bank WHERE Code = @Code", new { Code = bank.Code }))
                     .ToLong(-1);
                 if (count > 0)
                 {
@@ -145,7 +146,7 @@ namespace RalroZo.Dal
                 var sqlCommand = TrsQuery.InsertBankAccountSql(bank.Code) + sqlLog;
                 // The scalar the script returns is the stored code, passed back to the caller in
                 // ReturnValue.
-                var code = await GetSqlResultAsync(connection, sqlCommand: sqlCommand, sqlParam: sqlParam);
+                var code = await DataAccess.GetSqlResultAsync(connection, sqlCommand: sqlCommand, param: sqlParam);
                 returnValue.FinalMessage.Add(string.Format(bank.ParentCode.ToLong(-1) > 0 ?
                     TextManager.GetInstance().Format_CardReader_InsertSuccessfully : TextManager.GetInstance().Format_Bank_InsertSuccessfully, bank.Name));
                 returnValue.ReturnValue = code.ToString();
@@ -183,11 +184,11 @@ namespace RalroZo.Dal
                 return returnValue;
             }
             var sqlParam = AppTools.GetDictionary(bank);
-            var sqlLog = GeneralQuery.InsertLogSql("Bank", "Code", null, "Edit", TextManager.GetInstance().EditBank, keyParam: "@Code", sqlParam: sqlParam);
+            var sqlLog = GeneralQuery.InsertLogSql("Bank", "Code", null, "Edit", TextManager.GetInstance().EditBank, "@Code", sqlParam);
             var sqlCommand = TrsQuery.UpdateBankAccountSql() + sqlLog;
             // The update and its log entry run together in one transaction; the ledger account is
             // not touched on edit.
-            await ExecuteCommandWithTranAsync(GetConnection(), sqlCommand, sqlParam);
+            await DataAccess.ExecuteCommandWithTranAsync(GetConnection(), sqlCommand, sqlParam);
             returnValue.FinalMessage.Add(string.Format(bank.ParentCode.ToLong(-1) > 0 ?
                     TextManager.GetInstance().Format_CardReader_EditSuccessfully : TextManager.GetInstance().Format_Bank_EditSuccessfully, bank.Name));
             returnValue.ReturnValue = bank.Code.ToString();
@@ -210,7 +211,7 @@ namespace RalroZo.Dal
                                 FROM BANK Bn 
                                 INNER JOIN BANK ka ON ka.ParentCode = Bn.Code 
                                 WHERE Bn.Code = @Code";
-            var posName = (await GetSqlResultAsync(GetConnection(), sqlcommand, new { Code = bankCode })).ToStringEmpty();
+            var posName = (await DataAccess.GetSqlResultAsync(GetConnection(), sqlcommand, new { Code = bankCode })).ToStringEmpty();
             if (posName.IsNotEmpty())
             {
                 returnValue.Result = false;
@@ -220,8 +221,8 @@ namespace RalroZo.Dal
             }
 
             //---دریافت پارامترها
-            var data = await GetTempDataSetAsync(GetConnection(),
-                "SELECT ParentCode, Name, TafsilCode=HesabNaghdi FROM Bank WHERE Code = @Code", sqlParam: new { Code = bankCode });
+            var data = await DataAccess.GetTempDataSetAsync(GetConnection(),
+                "SELECT ParentCode, Name, TafsilCode=HesabNaghdi FROM Bank WHERE Code = @Code", param: new { Code = bankCode });
 
             // The row is read before the delete because its ledger account code and parent code
             // are needed afterwards, when the row is gone.
@@ -234,7 +235,7 @@ namespace RalroZo.Dal
 
             //بررسی عدم استفاده بانک در اسناد دریافت و پرداخت
             sqlcommand = "SELECT COUNT(*) FROM Trs_Rizsanad WHERE Codebank = @Code";
-            var count = (await GetSqlResultAsync(GetConnection(), sqlcommand, new { Code = bankCode })).ToLong(-1);
+            var count = (await DataAccess.GetSqlResultAsync(GetConnection(), sqlcommand, new { Code = bankCode })).ToLong(-1);
             if (count > 0)
             {
                 returnValue.Result = false;
@@ -244,7 +245,7 @@ namespace RalroZo.Dal
 
             //بررسی عدم استفاده بانک در دسته چک
             sqlcommand = "SELECT COUNT(*) FROM DASTACHAK WHERE Code_bank = @Code";
-            count = (await GetSqlResultAsync(GetConnection(), sqlcommand, new { Code = bankCode })).ToLong(-1);
+            count = (await DataAccess.GetSqlResultAsync(GetConnection(), sqlcommand, new { Code = bankCode })).ToLong(-1);
             if (count > 0)
             {
                 returnValue.Result = false;
@@ -259,9 +260,9 @@ namespace RalroZo.Dal
                 await connection.OpenAsync();
                 // Missing values come back as -1, so a bank with no stored ledger account passes
                 // -1 to the ledger-account delete.
-                var parentCode = GetFieldValue(data, "ParentCode", 0).ToLong(-1);
-                var tafsilCode = GetFieldValue(data, "TafsilCode", 0).ToLong(-1);
-                var bankName = GetFieldValue(data, "Name", 0).ToStringEmpty();
+                var parentCode = DataAccess.GetFieldValue(data, "ParentCode", 0).ToLong(-1);
+                var tafsilCode = DataAccess.GetFieldValue(data, "TafsilCode", 0).ToLong(-1);
+                var bankName = DataAccess.GetFieldValue(data, "Name", 0).ToStringEmpty();
 
                 //----حذف بانک
                 var sqlParam = new { Code = bankCode }.GetDictionary();
@@ -269,7 +270,7 @@ namespace RalroZo.Dal
                 sqlcommand = @" 
                                     DELETE BANK WHERE Code = @Code 
                                     " + sqlLog;
-                await ExecuteCommandAsync(connection, sqlcommand: sqlcommand, sqlParam: sqlParam);
+                await DataAccess.ExecuteCommandAsync(connection, sqlCommand: sqlcommand, param: sqlParam);
 
                 //حذف حساب تفصیل
                 var returnValueTafsil = await AccountingServices.DeleteTafsilAsync(tafsilCode, connection: connection);
@@ -286,11 +287,11 @@ namespace RalroZo.Dal
             return returnValue;
         }
 
-        public static async Task<List<BankModel>> GetBankAccountListAsync(bool? bank, string filter, string sort, int pageNo)
+        public static async Task<List<BankModel>> GetBankAccountListAsync(bool? bank, string filter = null, string sort = null, int pageNo = -1)
         {
             string sqlcommand = TrsQuery.GetBankAccountListSql(bank);
-            var result = await GetTempDataSetAsync<BankModel>(GetConnection(),
-                sqlcommand: sqlcommand, filter: filter, sort: sort, pageNo: pageNo, keyName: "*");
+            var result = await DataAccess.GetTempDataSetAsync<BankModel>(GetConnection(),
+                sqlCommand: sqlcommand, filter: filter, sort: sort, pageNo: pageNo, fields: "*");
 
             //---گزینه الزام در پذیرنده های پاسارگاد
             result.Where(x => x.ParentCode > 0 && x.PosType >= 3).ToList().ForEach(x =>
@@ -309,17 +310,17 @@ namespace RalroZo.Dal
         public static async Task<List<CodeNameViewModel>> GetBankCashDeskListAsync()
         {
             string sqlCommand = TrsQuery.GetBankCashDeskListSql();
-            var result = await GetTempDataSetAsync<CodeNameViewModel>(GetConnection(),
-                sqlcommand: sqlCommand);
+            var result = await DataAccess.GetTempDataSetAsync<CodeNameViewModel>(GetConnection(),
+                sqlCommand: sqlCommand);
             return result;
         }
 
         public static async Task<BankModel> GetBankAccountAsync(long code)
         {
             string sqlCommand = TrsQuery.GetBankAccountSql();
-            var queryResult = await GetTempDataSetAsync<BankModel>(GetConnection(),
-                sqlcommand: sqlCommand,
-                sqlParam: new { Code = code });
+            var queryResult = await DataAccess.GetTempDataSetAsync<BankModel>(GetConnection(),
+                sqlCommand: sqlCommand,
+                param: new { Code = code });
             // Null when no row matches the code, and the next line then throws instead of
             // returning null.
             var result = queryResult.FirstOrDefault();
@@ -349,10 +350,10 @@ namespace RalroZo.Dal
         {
             // The grid's filter is turned into SQL criteria with "Code" as the code column before
             // paging.
-            filter = AppTools.GetCriteriaFromGrid(filter, codeName: "Code");
+            filter = AppTools.GetCriteriaFromGrid(filter, fieldId: "Code");
             string sqlCommand = TrsQuery.GetPosLogListSql();
-            var result = await GetTempDataSetAsync<PosLogModel>(GetConnection(),
-                sqlcommand: sqlCommand, filter: filter, sort: sort, pageNo: pageNo, keyName: "*", sqlParam: new { PosCode = posCode });
+            var result = await DataAccess.GetTempDataSetAsync<PosLogModel>(GetConnection(),
+                sqlCommand: sqlCommand, filter: filter, sort: sort, pageNo: pageNo, fields: "*", param: new { PosCode = posCode });
             return result;
         }
         #endregion
@@ -384,7 +385,7 @@ namespace RalroZo.Dal
             {
                 // Only a positive requested code is checked for duplicates; otherwise the script
                 // assigns one.
-                var count = (await GetSqlResultAsync(GetConnection(), $"SELECT COUNT(*) FROM KHZ_Tankhahdar WHERE code = @Code", new { Code = funder.Code }))
+                var count = (await DataAccess.GetSqlResultAsync(GetConnection(), $"SELECT COUNT(*) FROM KHZ_Tankhahdar WHERE code = @Code", new { Code = funder.Code }))
                     .ToLong(-1);
                 if (count > 0)
                 {
@@ -406,7 +407,7 @@ namespace RalroZo.Dal
             var sqlCommand = TrsQuery.InsertFunderSql(funder.Code, funder.Users.Count) + sqlLog;
             // The insert, user links and log run in one transaction; the returned scalar is the
             // funder's stored code.
-            var code = await GetSqlResultWithTranAsync(GetConnection(), sqlCommand: sqlCommand, sqlParam: sqlParam);
+            var code = await DataAccess.GetSqlResultWithTranAsync(GetConnection(), sqlCommand: sqlCommand, param: sqlParam);
             returnValue.FinalMessage.Add(TextManager.GetInstance().RegisterOperationWasSuccessful);
             returnValue.ReturnValue = code.ToStringEmpty();
             return returnValue;
@@ -449,7 +450,7 @@ namespace RalroZo.Dal
             // The update script is built for the current user count, so the funder's user links
             // follow the list passed in.
             var sqlCommand = TrsQuery.UpdateFunderSql(funder.Users.Count) + sqlLog;
-            await ExecuteCommandWithTranAsync(GetConnection(), sqlCommand: sqlCommand, sqlParam: sqlParam);
+            await DataAccess.ExecuteCommandWithTranAsync(GetConnection(), sqlCommand: sqlCommand, param: sqlParam);
             returnValue.FinalMessage.Add(TextManager.GetInstance().EditOperationWasSuccessful);
             returnValue.ReturnValue = funder.Code.ToString();
             return returnValue;
@@ -466,7 +467,7 @@ namespace RalroZo.Dal
             }
 
             // A funder with petty-cash documents cannot be deleted; the error names the code.
-            var count = (await GetSqlResultAsync(GetConnection(), $"SELECT COUNT(*) FROM KHZ_SanadTankhah WHERE Code_Tankhah = @Code", new { Code = code }))
+            var count = (await DataAccess.GetSqlResultAsync(GetConnection(), $"SELECT COUNT(*) FROM KHZ_SanadTankhah WHERE Code_Tankhah = @Code", new { Code = code }))
                 .ToLong(-1);
             if (count > 0)
             {
@@ -478,7 +479,7 @@ namespace RalroZo.Dal
             var sqlParam = new { Code = code }.GetDictionary();
             var sqlLog = GeneralQuery.InsertLogSql("KHZ_Tankhahdar", "Code", null, "Del", TextManager.GetInstance().DeleteFunder, "@Code", sqlParam);
             var sqlCommand = TrsQuery.DeleteFunderSql() + sqlLog;
-            await ExecuteCommandWithTranAsync(GetConnection(), sqlCommand: sqlCommand, sqlParam: sqlParam);
+            await DataAccess.ExecuteCommandWithTranAsync(GetConnection(), sqlCommand: sqlCommand, param: sqlParam);
             returnValue.FinalMessage.Add(TextManager.GetInstance().DeleteOperationWasSuccessful);
             return returnValue;
         }
@@ -487,15 +488,15 @@ namespace RalroZo.Dal
         {
             string sqlCommand = TrsQuery.GetFunderListSql();
             // Funders are listed for the login's current fiscal year and user.
-            var sqlParam = new { FundYear = ConstManager.LoginInfo.CurrentYear, UserCode = ConstManager.LoginInfo.UserCode };
-            var result = await GetTempDataSetAsync<FunderModel>(GetConnection(), sqlcommand: sqlCommand, filter: filter, sort: sort, pageNo: pageNo, keyName: "*", sqlParam: sqlParam);
+            var sqlParam = new { Year = ConstManager.LoginInfo.CurrentYear, UserCode = ConstManager.LoginInfo.UserCode };
+            var result = await DataAccess.GetTempDataSetAsync<FunderModel>(GetConnection(), sqlCommand: sqlCommand, filter: filter, sort: sort, pageNo: pageNo, fields: "*", param: sqlParam);
             return result;
         }
 
         public static async Task<List<CodeNameViewModel>> GetFunderUserListAsync(long funderCode)
         {
             string sqlCommand = TrsQuery.GetFunderUserListSql();
-            var result = await GetTempDataSetAsync<CodeNameViewModel>(GetConnection(), sqlcommand: sqlCommand, sqlParam: new { Code = funderCode });
+            var result = await DataAccess.GetTempDataSetAsync<CodeNameViewModel>(GetConnection(), sqlCommand: sqlCommand, param: new { Code = funderCode });
             return result;
         }
         #endregion

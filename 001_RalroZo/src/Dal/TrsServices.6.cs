@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using RalroZo.Models;
 using RalroZo.Utils;
+using Utils;
 using System.Data.Common;
 using System.Data.SqlClient;
 using System.Transactions;
@@ -21,7 +22,7 @@ namespace RalroZo.Dal
     /// Petty-cash services; every change runs its SQL together with an audit log insert in one
     /// batch.
     /// </summary>
-    public class TrsServices : BaseService
+    public partial class TrsServices : BaseService
     {
         #region FunderType
 
@@ -39,19 +40,19 @@ namespace RalroZo.Dal
             var sqlParam = GetDictionary(funderType);
 
             string sqlLog = GeneralQuery.InsertLogSql(
-                tableName:"KHZ_Noee_Tankhahdar",
-                primaryKeyColumn:"Code",
-                dbOperationKind:"Ins",
+                tblname: "KHZ_Noee_Tankhahdar",
+                keyname: "Code", keyValueOld: null,
+                operationName: "Ins",
                 description: TextManager.GetInstance().InsertFunderType,
-                filterCriteria: "@Code",
-                tp: sqlParam
+                keyValueNew: "@Code",
+                parameters: sqlParam
                 );
 
             // Code is passed to the insert SQL builder, and the new code read back from the batch
             // is returned to the caller.
             string sqlCommand = TrsQuery.InsertFunderTypeSql(funderType.Code) + sqlLog;
 
-            var code = await GetSqlResultWithTranAsync(GetConnection(), sqlCommand, sqlParam);
+            var code = await DataAccess.GetSqlResultWithTranAsync(GetConnection(), sqlCommand, sqlParam);
             returnValue.FinalMessage.Add(TextManager.GetInstance().RegisterOperationWasSuccessful);
             returnValue.ReturnValue = code.ToStringEmpty();
             return returnValue;
@@ -77,17 +78,17 @@ namespace RalroZo.Dal
             var sqlParam = GetDictionary(funderType);
 
             string sqlLog = GeneralQuery.InsertLogSql(
-                tableName: "KHZ_Noee_Tankhahdar",
-                primaryKeyColumn: "Code",
-                dbOperationKind: "Edit",
+                tblname: "KHZ_Noee_Tankhahdar",
+                keyname: "Code", keyValueOld: null,
+                operationName: "Edit",
                 description: TextManager.GetInstance().EditFunderType,
-                filterCriteria: "@Code",
-                tp: sqlParam
+                keyValueNew: "@Code",
+                parameters: sqlParam
                 );
 
             string sqlCommand = TrsQuery.UpdateFunderTypeSql() + sqlLog;
 
-            await ExecuteCommandWithTranAsync(GetConnection(), sqlCommand, sqlParam);
+            await DataAccess.ExecuteCommandWithTranAsync(GetConnection(), sqlCommand, sqlParam);
             returnValue.FinalMessage.Add(TextManager.GetInstance().RegisterOperationWasSuccessful);
             returnValue.ReturnValue = funderType.Code.ToString();
             return returnValue;
@@ -105,7 +106,7 @@ namespace RalroZo.Dal
 
             // A funder type still used by any funder cannot be deleted; the count is read outside
             // the delete's transaction.
-            long count = (await GetSqlResultAsync(GetConnection(), $"SELECT COUNT(*) FROM KHZ_Tankhahdar WHERE Code_Noee = {code}",null) ).ToLong(-1);
+            long count = (await DataAccess.GetSqlResultAsync(GetConnection(), $"SELECT COUNT(*) FROM KHZ_Tankhahdar WHERE Code_Noee = {code}",null) ).ToLong(-1);
             if (count > 0)
             {
                 returnValue.ErrorMessage.Add(
@@ -119,19 +120,19 @@ namespace RalroZo.Dal
             var sqlParam = GetDictionary(new { Code = code});
 
             string sqlLog = GeneralQuery.InsertLogSql(
-                tableName: "KHZ_Noee_Tankhahdar",
-                primaryKeyColumn: "Code",
-                dbOperationKind: "Del",
+                tblname: "KHZ_Noee_Tankhahdar",
+                keyname: "Code", keyValueOld: null,
+                operationName: "Del",
                 description: TextManager.GetInstance().DeleteFunderType,
-                filterCriteria: "@Code",
-                tp: sqlParam
+                keyValueNew: "@Code",
+                parameters: sqlParam
                 );
 
             string sqlCommand = @" 
                                 DELETE KHZ_Noee_Tankhahdar WHERE Code = @Code
                                 " + sqlLog;
 
-            await ExecuteCommandWithTranAsync(GetConnection(), sqlCommand, sqlParam);
+            await DataAccess.ExecuteCommandWithTranAsync(GetConnection(), sqlCommand, sqlParam);
             returnValue.FinalMessage.Add(TextManager.GetInstance().DeleteOperationWasSuccessful);
             return returnValue;
         }
@@ -140,8 +141,8 @@ namespace RalroZo.Dal
         {
             string sqlCommand = " SELECT * FROM KHZ_Noee_Tankhahdar";
 
-            List<CodeNameViewModel> result = await GetTempDataSetAsync<CodeNameViewModel>(GetConnection(), sqlCommand,
-                pageNo: pageNo, sort: sort, filtercriteria: filter, selectCriteria: "*");
+            List<CodeNameViewModel> result = await DataAccess.GetTempDataSetAsync<CodeNameViewModel>(GetConnection(), sqlCommand,
+                pageNo: pageNo, sort: sort, filter: filter, fields: "*");
 
             return result;
 
@@ -157,8 +158,8 @@ namespace RalroZo.Dal
         {
 
             // Without a sort from the grid, newest documents come first.
-            sort = GetGridSort(sort, "DocumentDate desc");
-            filter = GetCriteriaFromGrid(filter, selectionCriteria: selectionCriteria, markableColumnName: "DocumentSerial");
+            sort = AppTools.GetGridSort(sort, "DocumentDate desc");
+            filter = AppTools.GetCriteriaFromGrid(filter, selectionCriteria: selectionCriteria, fieldId: "DocumentSerial");
 
             string sqlCommand = TrsQuery.GetFundDocumentListSql(fromDocumentNo,toDocumentNo,fromDate,toDate,funderCode,isConfirm);
 
@@ -173,8 +174,8 @@ namespace RalroZo.Dal
                 ToDocumentSerial = toDocumentNo
             };
 
-            List<FundDocumentHeaderModel> result = await GetTempDataSetAsync<FundDocumentHeaderModel>(GetConnection(), sqlCommand,
-                pageNo: pageNo, sort: sort, filtercriteria: filter, selectCriteria: "*", sqlParam:sqlParam);
+            List<FundDocumentHeaderModel> result = await DataAccess.GetTempDataSetAsync<FundDocumentHeaderModel>(GetConnection(), sqlCommand,
+                pageNo: pageNo, sort: sort, filter: filter, fields: "*", param: sqlParam);
 
             foreach (var item in result)
             {
@@ -188,8 +189,8 @@ namespace RalroZo.Dal
 
         public static async Task<List<FundDocumentArticleModel>> GetFundArticleListAsync(long? documentSerial,string filter, string sort, int pageNo, string selectionCriteria)
         {
-            sort = GetGridSort(sort);
-            filter = GetCriteriaFromGrid(filter, selectionCriteria: selectionCriteria, markableColumnName: "Code");
+            sort = AppTools.GetGridSort(sort);
+            filter = AppTools.GetCriteriaFromGrid(filter, selectionCriteria: selectionCriteria, fieldId: "Code");
 
             string sqlCommand = TrsQuery.GetFundArticleListSql(documentSerial);
 
@@ -200,8 +201,8 @@ namespace RalroZo.Dal
             };
 
 
-            List<FundDocumentArticleModel> result = await GetTempDataSetAsync<FundDocumentArticleModel>(GetConnection(), sqlCommand,
-                pageNo: pageNo, sort: sort, filtercriteria: filter, selectCriteria: "*",sqlParam:sqlParam);
+            List<FundDocumentArticleModel> result = await DataAccess.GetTempDataSetAsync<FundDocumentArticleModel>(GetConnection(), sqlCommand,
+                pageNo: pageNo, sort: sort, filter: filter, fields: "*",param: sqlParam);
 
             foreach (var item in result)
             {
@@ -233,7 +234,7 @@ namespace RalroZo.Dal
                                 WHERE Code IN ({documentSerial.Join(",")}) 
                                 AND CodeHs_Sanad IS NOT NULL ";
 
-                long count = (await GetSqlResultAsync(GetConnection(), sql, null)).ToLong(-1);
+                long count = (await DataAccess.GetSqlResultAsync(GetConnection(), sql, null)).ToLong(-1);
 
                 if (count > 0)
                 {
@@ -251,12 +252,12 @@ namespace RalroZo.Dal
             // The state is logged as the filter value and the affected serials go in the
             // description, since the update touches several rows at once.
             string sqlLog = GeneralQuery.InsertLogSql(
-                tableName: "KHZ_SanadTankhah",
-                primaryKeyColumn: "State",
-                dbOperationKind: "Edit",
+                tblname: "KHZ_SanadTankhah",
+                keyname: "State", keyValueOld: null,
+                operationName: "Edit",
                 description: TextManager.GetInstance().ChangeFundDocumentState + ": "+documentSerial.Join(","),
-                filterCriteria: "@State",
-                tp: sqlParam
+                keyValueNew: "@State",
+                parameters: sqlParam
                 );
 
             // The serials are written straight into the IN list; they are longs, so the text holds
@@ -265,7 +266,7 @@ namespace RalroZo.Dal
                             UPDATE KHZ_SanadTankhah SET State = @State WHERE Code IN ({documentSerial.Join(",")})
                             " + sqlLog;
 
-            await ExecuteCommandWithTranAsync(GetConnection(), sqlCommand, sqlParam);
+            await DataAccess.ExecuteCommandWithTranAsync(GetConnection(), sqlCommand, sqlParam);
             returnValue.FinalMessage.Add(
                 string.Format(
                     state?TextManager.GetInstance().Format_DocumentsWithSerials_ConfirmSuccessfully:TextManager.GetInstance().Format_DocumentsWithSerials_ReturnConfirmSuccessfully
@@ -289,25 +290,25 @@ namespace RalroZo.Dal
                                 FROM Khz_SanadTankhah WITH(NOLOCK) 
                                 WHERE Code IN ({documentSerial.Join(",")})";
 
-            var dataset = await GetTempDataSetAsync(GetConnection(), sqlCommand,null);
+            var dataset = await DataAccess.GetTempDataSetAsync(GetConnection(), sqlCommand,null);
             // The first document with a voucher or a confirmed state stops the whole delete, so
             // nothing is removed unless every selected document qualifies.
             for (int i = 0; i < dataset.Count; i++)
             {
-                if (GetFieldValue(dataset,"AccDocumentCode",i).ToLong(-1)>0)
+                if (DataAccess.GetFieldValue(dataset,"AccDocumentCode",i).ToLong(-1)>0)
                 {
                     returnValue.Result = false;
                     returnValue.ErrorMessage.Add(
-                        string.Format(ErrorManager.GetInstance().Format_FundDocumentNumber_HaseAccountDocument_DeleteImpossible.Message, GetFieldValue(dataset, "Code", i).ToLong(-1))
+                        string.Format(ErrorManager.GetInstance().Format_FundDocumentNumber_HaseAccountDocument_DeleteImpossible.Message, DataAccess.GetFieldValue(dataset, "Code", i).ToLong(-1))
                         );
                     return returnValue;
                 }
 
-                if (GetFieldValue(dataset,"State",i).ToBool(false) == true)
+                if (DataAccess.GetFieldValue(dataset,"State",i).ToBool(false) == true)
                 {
                     returnValue.Result = false;
                     returnValue.ErrorMessage.Add(
-                        string.Format(ErrorManager.GetInstance().Format_FundDocumentNumber_Confirmed_DeleteImpossible.Message, GetFieldValue(dataset, "Code", i).ToLong(-1))
+                        string.Format(ErrorManager.GetInstance().Format_FundDocumentNumber_Confirmed_DeleteImpossible.Message, DataAccess.GetFieldValue(dataset, "Code", i).ToLong(-1))
                         );
                     return returnValue;
                 }
@@ -319,12 +320,12 @@ namespace RalroZo.Dal
             var sqlParam = new Dictionary<string, object>();
 
             string sqlLog = GeneralQuery.InsertLogSql(
-                tableName: "KHZ_SanadTankhah",
-                primaryKeyColumn: "Code",
-                dbOperationKind: "Del",
+                tblname: "KHZ_SanadTankhah",
+                keyname: "Code", keyValueOld: null,
+                operationName: "Del",
                 description: TextManager.GetInstance().DeleteFundDocument + ": " + documentSerial.Join(","),
-                filterCriteria: documentSerial.Join(",").ToString().QuotedNullIf("null"),
-                tp: sqlParam
+                keyValueNew: documentSerial.Join(",").ToString().QuotedNullIf("null"),
+                parameters: sqlParam
                 );
 
             // Rows are deleted before their header so no row is left pointing at a missing
@@ -334,7 +335,7 @@ namespace RalroZo.Dal
                             DELETE FROM KHZ_SanadTankhah WHERE Code IN ({documentSerial.Join(",")})
                             " + sqlLog;
 
-            await ExecuteCommandWithTranAsync(GetConnection(), sqlCommand, sqlParam);
+            await DataAccess.ExecuteCommandWithTranAsync(GetConnection(), sqlCommand, sqlParam);
             returnValue.FinalMessage.Add(TextManager.GetInstance().DeleteFundDocumentWasSuccessful);
             return returnValue;
         }
@@ -356,7 +357,7 @@ namespace RalroZo.Dal
                                 AND SalMali = {ConstManager.LoginInfo.CurrentYear} 
                                 AND Code IN({documentSerialList.Join(",")})";
 
-            var dataset = await GetTempDataSetAsync(GetConnection(), sqlCommand, null);
+            var dataset = await DataAccess.GetTempDataSetAsync(GetConnection(), sqlCommand, null);
 
             // A missing or empty result means none of the chosen documents in the current year has
             // a voucher, so there is nothing to detach.
@@ -367,7 +368,7 @@ namespace RalroZo.Dal
                 return returnValue;
             }
 
-            var hsCodes = GetAllDataOfColumn(dataset, "AccDocumentCode");
+            var hsCodes = DataAccess.GetAllDataOfColumn(dataset, "AccDocumentCode");
 
             // One ambient transaction spans clearing CodeHs_Sanad and deleting the vouchers, so if
             // DeleteDocumentServicesAsync reports failure the early return leaves the scope
@@ -383,12 +384,12 @@ namespace RalroZo.Dal
 
 
                     string sqlLog = GeneralQuery.InsertLogSql(
-                    tableName: "KHZ_SanadTankhah",
-                    primaryKeyColumn: "CodeHs_Sanad",
-                    dbOperationKind: "Edit",
+                    tblname: "KHZ_SanadTankhah",
+                    keyname: "CodeHs_Sanad", keyValueOld: null,
+                    operationName: "Edit",
                     description: TextManager.GetInstance().DeleteAccountFundDocument + " " + documentSerialList.Join(","),
-                    filterCriteria: "Null",
-                    tp: sqlParam
+                    keyValueNew: "Null",
+                    parameters: sqlParam
                     );
 
                     sqlCommand = $@" 
@@ -401,7 +402,7 @@ namespace RalroZo.Dal
                     // The links are cleared before the vouchers are deleted, so no petty-cash
                     // document still points at a voucher once the delete runs inside the same
                     // connection and transaction.
-                    await ExecuteCommandAsync(connection, sqlCommand, sqlParam);
+                    await DataAccess.ExecuteCommandAsync(connection, sqlCommand, sqlParam);
 
                     // hsCodes is the comma-joined column from the select above; splitting it gives
                     // one string per voucher code, e.g. "12,40" becomes ["12","40"].
@@ -410,7 +411,7 @@ namespace RalroZo.Dal
                         ConstManager.LoginInfo.CurrentYear,
                         false,
                         true,
-                        sourceType:"Trs");
+                        "", "Trs");
 
                     // On failure the voucher service's own result is returned unchanged, with its
                     // errors, and the scope is disposed without Complete.
@@ -485,12 +486,12 @@ namespace RalroZo.Dal
 
             var sqlParam = GetDictionary(header);
 
-            string sqlLog = GeneralQuery.InsertLogSql(tableName: "Khz_SanadTankhah",
-                primaryKeyColumn: "Code",
-                dbOperationKind: "Ins",
+            string sqlLog = GeneralQuery.InsertLogSql(tblname: "Khz_SanadTankhah",
+                keyname: "Code", keyValueOld: null,
+                operationName: "Ins",
                 description: TextManager.GetInstance().InsertFundDocument,
-                filterCriteria: "@NewDocumentSerial",
-                tp: sqlParam
+                keyValueNew: "@NewDocumentSerial",
+                parameters: sqlParam
                 );
 
             // These are added after the log SQL is built, so the log sees only the header fields
@@ -552,7 +553,7 @@ namespace RalroZo.Dal
                 // TblMoain.
                 if (articles[i].MoainCode.ToLong(-1) > 0)
                 {
-                    long isValidMoain = (await GetSqlResultAsync(GetConnection(),
+                    long isValidMoain = (await DataAccess.GetSqlResultAsync(GetConnection(),
                         "SELECT COUNT(*) FROM TblMoain WHERE IsActive = 1 AND Code = @MoainCode",
                         new { MoainCode = articles[i].MoainCode })).ToLong(-1);
 
@@ -586,7 +587,7 @@ namespace RalroZo.Dal
                              " + sqlLog;
 
             object code =
-                await GetSqlResultAsync(GetConnection(), sqlCommand, sqlParam);
+                await DataAccess.GetSqlResultAsync(GetConnection(), sqlCommand, sqlParam);
 
             returnValue.ReturnValue = code.ToString();
             returnValue.FinalMessage.Add(TextManager.GetInstance().InsertFundDocumentWasSuccessful);

@@ -137,14 +137,14 @@ namespace RalroZo.Dal
             }
 
             var sqlCommand = TrsQuery.GetFundDocumentSql();
-            result.Header = (await DataAccess.GetTempDataSetAsync<FundDocumentHeaderModel>(GetConnection(), sqlCommand, new { DocumentSerial = documentSerial })).FirstOrDefault();
+            result.Header = (await DataAccess.GetTempDataSetAsync<FundDocumentHeaderModel>(GetConnection(), sqlCommand, new { Code = documentSerial })).FirstOrDefault();
 
             if (result.Header.DocumentSerial > 0)
             {
                 result.Header.DocumentDateLocal = result.Header.DocumentDate?.GetSystemDate();
 
                 sqlCommand = TrsQuery.GetFundDocumentArticleSql();
-                result.Articles = await DataAccess.GetTempDataSetAsync<FundDocumentArticleModel>(GetConnection(), sqlCommand, new { DocumentSerial = documentSerial });
+                result.Articles = await DataAccess.GetTempDataSetAsync<FundDocumentArticleModel>(GetConnection(), sqlCommand, new { Code = documentSerial });
 
                 foreach (var item in result.Articles)
                 {
@@ -416,7 +416,7 @@ namespace RalroZo.Dal
                                                                                     string fromDate, string toDate, long? customerCode, long? currencyCode,
                                                                                     string filter, string sort, int pageNo, string selectionCriteria)
         {
-            filter = AppTools.GetCriteriaFromGrid(filter, selectionCriteria: selectionCriteria, keyName: "ArticleCode");
+            filter = AppTools.GetCriteriaFromGrid(filter, selectionCriteria: selectionCriteria, fieldId: "ArticleCode");
             sort = AppTools.GetGridSort(sort);
 
             if (currencyCode.ToLong(-1) > 0) filter += $" AND CurrencyCode={currencyCode}";
@@ -428,9 +428,9 @@ namespace RalroZo.Dal
                 FromDate = (fromDate.IsNotEmpty() ? fromDate + " 00:00:00" : "").GetSystemDate(),
                 ToDate = (toDate.IsNotEmpty() ? toDate + " 23:59:59" : "").GetSystemDate(),
                 CustomerCode = customerCode,
-                EndSalMali = ConstManager.LoginInfo.EndSalMali,
+                EndYear = ConstManager.LoginInfo.EndSalMali,
                 BranchCode = ConstManager.LoginInfo.BranchCode,
-                CurentYear = ConstManager.LoginInfo.CurrentYear
+                Year = ConstManager.LoginInfo.CurrentYear
             };
             var result = await DataAccess.GetTempDataSetAsync<ChequeDetailModel>(GetConnection(), sqlCommand, pageNo, sort, filter, "", sqlParam);
 
@@ -463,13 +463,13 @@ namespace RalroZo.Dal
         #region --------------------------------------------- ChequeLite
         public static async Task<List<ChequeLiteModel>> GetChequeLiteListAsync(long chequeBookCode, string fromDate, string toDate, string filter, string sort, int pageNo)
         {
-            filter = AppTools.GetCriteriaFromGrid(filter, keyName: "Code");
+            filter = AppTools.GetCriteriaFromGrid(filter, fieldId: "Code");
             sort = AppTools.GetGridSort(sort, "ReceiptDate desc");
 
             var sqlParam = new
             {
-                LocalFromDate = fromDate.GetSystemDate(),
-                LocalToDate = toDate.GetSystemDate(),
+                FromDate = fromDate.GetSystemDate(),
+                ToDate = toDate.GetSystemDate(),
                 ChequeBookCode = chequeBookCode
             };
 
@@ -487,7 +487,7 @@ namespace RalroZo.Dal
         public static async Task<TrsChequeOperationViewModel> GetLastTrsOperationAsync(long code, SqlConnection connection = null)
         {
             var sqlcommand = TrsQuery.GetLastTrsOperationSql();
-            var result = (await DataAccess.GetTempDataSetAsync<TrsChequeOperationViewModel>(GetConnection(connection), sqlcommand, new { code }));
+            var result = (await DataAccess.GetTempDataSetAsync<TrsChequeOperationViewModel>(GetConnection(connection), sqlcommand, new { ArticleCode = code }));
 
             return result.FirstOrDefault();
         }

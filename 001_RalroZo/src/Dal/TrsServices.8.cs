@@ -183,8 +183,8 @@ namespace RalroZo.Dal
         public static async Task<List<CostIncomeModel>> GetCostIncomeListAsync (int type , string filter ,
             string sort , int pageNo)
         {
-            filter = AppTools.GetCriteriaFromGrid (filter , codeFieldName: "Code");
-            sort = AppTools.GetGridSort (sort , secondarySortExpression: null , defaultSortExpression: null);
+            filter = AppTools.GetCriteriaFromGrid (filter , fieldId: "Code");
+            sort = AppTools.GetGridSort (sort , null , null);
             string sqlCommand = TrsQuery.GetCostIncomeListSql ();
 
             { var sqlParam = new { Type = type };
@@ -367,11 +367,11 @@ namespace RalroZo.Dal
         public static async Task<List<CostIncomeTypeModel>> GetCostIncomeTypeListAsync (bool isReceive , string filter ,
                 string sort , int pageNo)
         {
-            filter = AppTools.GetCriteriaFromGrid (filter , codeFieldName: "Code");
-            sort = AppTools.GetGridSort (sort , secondarySortExpression: null , defaultSortExpression: null);
+            filter = AppTools.GetCriteriaFromGrid (filter , fieldId: "Code");
+            sort = AppTools.GetGridSort (sort , null , null);
             string sqlcommand = TrsQuery.GetPayReceiveTypeListSql (isReceive);
 
-            { var sqlParam = new { CurrentYear = ConstManager.LoginInfo.CurrentYear };
+            { var sqlParam = new { Year = ConstManager.LoginInfo.CurrentYear };
                 List<CostIncomeTypeModel> result =
                     await
                         GetConnection ().GetTempDataSetAsync<CostIncomeTypeModel> (sqlcommand , pageNo , sort , filter , "*",
@@ -386,10 +386,10 @@ namespace RalroZo.Dal
 
         public static async Task<List<TransferDocumentModel>> GetTransferDocumentListAsync (
             EnumManager.TransferType type , string filter , string sort , int pageNo ,
-            string selectionCriteria)
+            string selectionCriteria = null)
         {
             sort = AppTools.GetGridSort (sort , null , null);
-            filter = AppTools.GetCriteriaFromGrid (filter , codeFieldName: "Code" ,
+            filter = AppTools.GetCriteriaFromGrid (filter , fieldId: "Code" ,
                 selectionCriteria: selectionCriteria);
 
             int baseDecimalCount = ConstManager.LoginInfo.BaseCurrencyDecimalCount;
@@ -407,7 +407,7 @@ namespace RalroZo.Dal
 
             string sqlCommand = TrsQuery.GetTransferDocumentSql ();
 
-            var sqlParam = new { CurrentYear = ConstManager.LoginInfo.CurrentYear , BranchCode = ConstManager.LoginInfo.BranchCode };
+            var sqlParam = new { Year = ConstManager.LoginInfo.CurrentYear , BranchCode = ConstManager.LoginInfo.BranchCode };
             List<TransferDocumentModel> result =
                 await GetConnection ().GetTempDataSetAsync<TransferDocumentModel> (sqlCommand , pageNo , sort , filter , "*" , sqlParam);
 

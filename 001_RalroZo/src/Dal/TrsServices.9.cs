@@ -1,4 +1,3 @@
-using RalroZo.Bll;
 using System.Collections.Generic;
 using System.Linq;
 using Utils;
@@ -7,8 +6,6 @@ using RalroZo.Utils;
 using System.Data.SqlClient;
 using System.Threading.Tasks;
 using System;
-using RalroZo.Dal.Base;
-using Utils.Code.FinanceServices;
 
 namespace RalroZo.Dal
 {
@@ -21,7 +18,7 @@ namespace RalroZo.Dal
             long tafsilCode = await GeneralServices.GetCustomerTafsilCodeAsync(customerCode);
 
             string sqlCommand = TrsQuery.GetRemainderSql();
-            var sqlParam = new { moein = moain, tafsil_code = tafsilCode, cost_center = costCenter, project, year = ConstManager.LoginInfo.CurrentYear };
+            var sqlParam = new { MoainCode = moain, TafsilCode = tafsilCode, CostCenterCode = costCenter, ProjectCode = project, Year = ConstManager.LoginInfo.CurrentYear };
 
             decimal returnValue = (await DataAccess.GetSqlResultAsync(GetConnection(), sqlCommand, sqlParam)).ToDecimal();
             return returnValue;
@@ -54,7 +51,7 @@ namespace RalroZo.Dal
 
             string sqlCommand = TrsQuery.GetCustomerMoainListSql();
 
-            var sqlParam = new { year = ConstManager.LoginInfo.CurrentYear, branch = ConstManager.LoginInfo.BranchCode };
+            var sqlParam = new { Year = ConstManager.LoginInfo.CurrentYear, BranchCode = ConstManager.LoginInfo.BranchCode };
 
             List<CustomerMoainModel> returnValue =
                 await DataAccess.GetTempDataSetAsync<CustomerMoainModel>(GetConnection(), sqlCommand, pageNo, sort, filter, "*", sqlParam);

@@ -1,5 +1,3 @@
-using DNTPersianUtils.Core;
-using RalroZo.Entities;
 using RalroZo.Utils;
 using Microsoft.Extensions.Logging;
 using System;
@@ -75,7 +73,7 @@ namespace RalroZo.Models
                                                  : await DataAccess.GetTempDataSetAsync(connection, sqlcommand);
                 if (dataSetUsers != null && dataSetUsers.Count > 0)
                 {
-                    var users = AppTools.GetAllDataColValues(dataSetUsers, "CodeUser");
+                    var users = DataAccess.GetAllDataOfColumn(dataSetUsers, "CodeUser");
                     sqlcommand = "Select UserCode,UserName From LUsers where UserCode in (" + users + ")";
                     dataSetUsers = connection == null ? await DataAccess.GetTempDataSetAsync(ConnectionManager.GetConnection(), sqlcommand)
                                                  : await DataAccess.GetTempDataSetAsync(connection, sqlcommand);

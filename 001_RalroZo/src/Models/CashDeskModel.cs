@@ -4,7 +4,6 @@ using RalroZo.Utils;
 using static RalroZo.Utils.EnumManager;
 using Microsoft.Extensions.Options;
 
-using RalroZo.Entities;
 using System.Data.SqlClient;
 using Microsoft.Extensions.Logging;
 

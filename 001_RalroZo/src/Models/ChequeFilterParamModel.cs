@@ -2,9 +2,7 @@ using Utils;
 using RalroZo.Utils;
 using static RalroZo.Utils.EnumManager;
 using Microsoft.Extensions.Options;
-using DNTPersianUtils.Core;
 
-using RalroZo.Entities;
 using Microsoft.Extensions.WebEncoders;
 using System.Data.Common;
 namespace RalroZo.Models

@@ -3,6 +3,7 @@ using System;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Threading.Tasks;
+using Utils;
 using static Utils.DataAccess;
 using static Utils.TextExtensions;
 
@@ -53,45 +54,45 @@ namespace RalroZo.Models
                                     " left join  FactorTypes ft2 on ft2.Code = ft.CodeSanadMabna " +
                                      " Where Ft.Code=" + Code + ")Q Where (1=1) ";
             var dataSet = connection == null
-             ? await GetTempDataSetAsync(ConnectionManager.GetConnection(), ws)
-             : await GetTempDataSetAsync(connection, ws);
+             ? await DataAccess.GetTempDataSetAsync(ConnectionManager.GetConnection(), ws)
+             : await DataAccess.GetTempDataSetAsync(connection, ws);
             if (dataSet.Count == 1)
             {
-                Code = GetFieldValue(dataSet, "Code", 0).ToLong();
-                Name = GetFieldValue(dataSet, "Name", 0).ToString();
-                IsEffectInventory = GetFieldValue(dataSet, "IsEffectInventory", 0).ToBool();
-                StateInOut = GetFieldValue(dataSet, "StateInOut", 0).ToInt();
-                ParentCode = GetFieldValue(dataSet, "ParentCode", 0).ToLong();
-                ParentName = Translate.GetValue(GetFieldValue(dataSet, "ParentName", 0).ToStringEmpty());
-                CanSubmitDocument = GetFieldValue(dataSet, "CanSubmitDocument", 0).ToBool();
-                IsDoEditCode = GetFieldValue(dataSet, "IsDoEditCode", 0).ToBool();
-                IsSaleDocument = GetFieldValue(dataSet, "IsSaleDocument", 0).ToBool();
+                Code = DataAccess.GetFieldValue(dataSet, "Code", 0).ToLong();
+                Name = DataAccess.GetFieldValue(dataSet, "Name", 0).ToString();
+                IsEffectInventory = DataAccess.GetFieldValue(dataSet, "IsEffectInventory", 0).ToBool();
+                StateInOut = DataAccess.GetFieldValue(dataSet, "StateInOut", 0).ToInt();
+                ParentCode = DataAccess.GetFieldValue(dataSet, "ParentCode", 0).ToLong();
+                ParentName = Translate.GetValue(DataAccess.GetFieldValue(dataSet, "ParentName", 0).ToStringEmpty());
+                CanSubmitDocument = DataAccess.GetFieldValue(dataSet, "CanSubmitDocument", 0).ToBool();
+                IsDoEditCode = DataAccess.GetFieldValue(dataSet, "IsDoEditCode", 0).ToBool();
+                IsSaleDocument = DataAccess.GetFieldValue(dataSet, "IsSaleDocument", 0).ToBool();
                 // BaseDocumentTypeCode is nullable, but ToLong gives a plain number, so a type
                 // with no base still gets a number here.
-                BaseDocumentTypeCode = GetFieldValue(dataSet, "BaseDocumentTypeCode", 0).ToLong();
-                BaseDocumentTypeName = GetFieldValue(dataSet, "BaseDocumentTypeName", 0).ToStringEmpty();
-                BaseDocumentParentCode = GetFieldValue(dataSet, "BaseDocumentParentCode", 0).ToLong();
-                Summery = GetFieldValue(dataSet, "Summery", 0).ToStringEmpty();
-                IsManualRialStore = GetFieldValue(dataSet, "IsManualRialStore", 0).ToBool();
+                BaseDocumentTypeCode = DataAccess.GetFieldValue(dataSet, "BaseDocumentTypeCode", 0).ToLong();
+                BaseDocumentTypeName = DataAccess.GetFieldValue(dataSet, "BaseDocumentTypeName", 0).ToStringEmpty();
+                BaseDocumentParentCode = DataAccess.GetFieldValue(dataSet, "BaseDocumentParentCode", 0).ToLong();
+                Summery = DataAccess.GetFieldValue(dataSet, "Summery", 0).ToStringEmpty();
+                IsManualRialStore = DataAccess.GetFieldValue(dataSet, "IsManualRialStore", 0).ToBool();
                 // The query selects no OlnlyUpdated_Mabna column, so this reads a field the result
                 // set does not hold.
-                OlnlyUpdated_Mabna = GetFieldValue(dataSet, "OlnlyUpdated_Mabna", 0).ToBool();
-                BaseRequire = GetFieldValue(dataSet, "BaseRequire", 0).ToBool();
+                OlnlyUpdated_Mabna = DataAccess.GetFieldValue(dataSet, "OlnlyUpdated_Mabna", 0).ToBool();
+                BaseRequire = DataAccess.GetFieldValue(dataSet, "BaseRequire", 0).ToBool();
                 // Each child load below reuses the same connection argument, so a null one makes
                 // every child fetch its own connection.
-                CustomerMoain.Code = GetFieldValue(dataSet, "CustomerMoainCode", 0).ToLong();
+                CustomerMoain.Code = DataAccess.GetFieldValue(dataSet, "CustomerMoainCode", 0).ToLong();
                 await CustomerMoain.SetChildAsync(connection);
 
-                AccountStock.Moain.Code = GetFieldValue(dataSet, "Moain_no_In", 0).ToLong();
-                AccountStock.Tafsil.Code = GetFieldValue(dataSet, "Hesab_No_In", 0).ToLong();
+                AccountStock.Moain.Code = DataAccess.GetFieldValue(dataSet, "Moain_no_In", 0).ToLong();
+                AccountStock.Tafsil.Code = DataAccess.GetFieldValue(dataSet, "Hesab_No_In", 0).ToLong();
                 await AccountStock.SetChildAsync(connection);
 
-                AccountSale.Moain.Code = GetFieldValue(dataSet, "Moain_no_Out", 0).ToLong();
-                AccountSale.Tafsil.Code = GetFieldValue(dataSet, "Hesab_No_Out", 0).ToLong();
+                AccountSale.Moain.Code = DataAccess.GetFieldValue(dataSet, "Moain_no_Out", 0).ToLong();
+                AccountSale.Tafsil.Code = DataAccess.GetFieldValue(dataSet, "Hesab_No_Out", 0).ToLong();
                 await AccountSale.SetChildAsync(connection);
 
-                AccountCostof.Moain.Code = GetFieldValue(dataSet, "Moain_No_Tamam", 0).ToLong();
-                AccountCostof.Tafsil.Code = GetFieldValue(dataSet, "Hesab_No_Tamam", 0).ToLong();
+                AccountCostof.Moain.Code = DataAccess.GetFieldValue(dataSet, "Moain_No_Tamam", 0).ToLong();
+                AccountCostof.Tafsil.Code = DataAccess.GetFieldValue(dataSet, "Hesab_No_Tamam", 0).ToLong();
                 await AccountCostof.SetChildAsync(connection);
 
             }
@@ -105,7 +106,7 @@ namespace RalroZo.Models
         public async Task<bool> HasTurnoverAsync()
         {
             string sqlcommand = " select count(*) from factor where state=" + Code.NullIf("null");
-            long result = (await GetSqlResultAsync(ConnectionManager.GetConnection(), sqlcommand)).ToLong();
+            long result = (await DataAccess.GetSqlResultAsync(ConnectionManager.GetConnection(), sqlcommand)).ToLong();
             return result > 0;
         }
     }

@@ -6,8 +6,6 @@ using RalroZo.Utils;
 using static RalroZo.Utils.EnumManager;
 using Microsoft.Extensions.Options;
 
-using DNTPersianUtils.Core;
-using RalroZo.Entities;
 using System.Data.SqlClient;
 using Microsoft.Extensions.Logging;
 

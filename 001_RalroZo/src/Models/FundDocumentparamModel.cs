@@ -3,7 +3,6 @@ using Utils;
 using RalroZo.Utils;
 using static RalroZo.Utils.EnumManager;
 
-using RalroZo.Entities;
 namespace RalroZo.Models
 {
     /// <summary>

@@ -4,9 +4,6 @@ using RalroZo.Utils;
 using static RalroZo.Utils.EnumManager;
 using Microsoft.Extensions.Options;
 
-using DNTPersianUtils.Core;
-using RalroZo.Entities;
-using RalroZo.Models.Common;
 using System.Data.SqlClient;
 using Microsoft.Extensions.Logging;
 

@@ -7,6 +7,7 @@ namespace RalroZo.Models
     {
         public long Code { get; set; }
         public string Name { get; set; }
+        public long State { get; set; }
     }
     public class GroupViewModel : GroupModel
     {

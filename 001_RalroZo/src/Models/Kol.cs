@@ -17,4 +17,12 @@ namespace RalroZo.Models
     {
         public long ChildCount { get; set; }
     }
+    /// <summary>
+    /// Kol filled by MoainDto.SetChildAsync together with its group; the group starts non-null
+    /// because it is written in place.
+    /// </summary>
+    public class KolDto : KolModel
+    {
+        public GroupModel Group { get; set; } = new GroupModel();
+    }
 }

@@ -17,4 +17,8 @@ namespace RalroZo.Models
         public long? DeActiveYear { get; set; }
         public List<long> TafsilGroupCodeList { get; set; } = new List<long>();
     }
+    public class MoainViewModel : MoainModel
+    {
+        public List<MoainLinkedTafsilGroup> TafsilGroupList { get; set; }
+    }
 }

@@ -1,6 +1,4 @@
-using DNTPersianUtils.Core;
 using RalroZo.Utils;
-using RalroZo.Entities;
 using System;
 using System.Data.SqlClient;
 using Utils;

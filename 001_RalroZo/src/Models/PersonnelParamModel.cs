@@ -28,4 +28,19 @@ namespace RalroZo.Models
         public int? BankCode { get; set; }
         public string EquivalentCode { get; set; }
     }
+
+    /// <summary>
+    /// Personnel row of a list: the saved details plus the person's identity and contact fields.
+    /// </summary>
+    public class PersonnelModel : PersonnelParamModel
+    {
+        public string FullName { get; set; }
+        public string NationalCode { get; set; }
+        public string BirthDateLocal { get; set; }
+        public string MobileNo { get; set; }
+        public string Tel { get; set; }
+        public string Email { get; set; }
+        public string PostalCode { get; set; }
+        public long __RC { get; set; }
+    }
 }

@@ -2,7 +2,6 @@ using Utils;
 using RalroZo.Utils;
 using static RalroZo.Utils.EnumManager;
 using Microsoft.Extensions.Options;
-using RalroZo.Entities;
 namespace RalroZo.Models
 {
     /// <summary>

@@ -1,7 +1,5 @@
 using RalroZo.Utils;
-using Select.HtmlToPdf;
 using System.Net.Http;
-using Utils.Db;
 
 namespace RalroZo.Models
 {

@@ -4,7 +4,8 @@ namespace RalroZo.Models
 {
     /// <summary>
     /// Holds up to five property captions shared by the part rows in ProductPartProperty; the list
-    /// starts empty rather than null, so callers can add or enumerate without a null check.
+    /// starts empty rather than null, so callers can add or enumerate without a null check. When
+    /// all names are empty, saving removes the names and does not add parts.
     /// </summary>
     public class ProductPartPropertyName
     {

@@ -3,6 +3,7 @@ using System;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Threading.Tasks;
+using Utils;
 using static Utils.DataAccess;
 using static Utils.TextExtensions;
 namespace RalroZo.Models
@@ -29,16 +30,16 @@ namespace RalroZo.Models
 
             // With no connection passed, a connection from ConnectionManager is used instead.
             var dataSet = connection == null
-                ? await GetTempDataSetAsync(ConnectionManager.GetConnection(), ws)
-                : await GetTempDataSetAsync(connection, ws);
+                ? await DataAccess.GetTempDataSetAsync(ConnectionManager.GetConnection(), ws)
+                : await DataAccess.GetTempDataSetAsync(connection, ws);
             if (dataSet.Count == 1)
             {
-                Code = GetFieldValue(dataSet, "code", 0).ToLong();
-                Name = GetFieldValue(dataSet, "Name", 0).ToStringEmpty();
-                State = GetFieldValue(dataSet, "State", 0).ToInt();
-                Summery = GetFieldValue(dataSet, "Tozihat", 0).ToStringEmpty();
-                Tafsil.Code = GetFieldValue(dataSet, "HesabNo", 0).ToLong();
-                Tafsil.CodeTafsilGroup= GetFieldValue(dataSet, "TafsilGroupCode", 0).ToLong();
+                Code = DataAccess.GetFieldValue(dataSet, "code", 0).ToLong();
+                Name = DataAccess.GetFieldValue(dataSet, "Name", 0).ToStringEmpty();
+                State = DataAccess.GetFieldValue(dataSet, "State", 0).ToInt();
+                Summery = DataAccess.GetFieldValue(dataSet, "Tozihat", 0).ToStringEmpty();
+                Tafsil.Code = DataAccess.GetFieldValue(dataSet, "HesabNo", 0).ToLong();
+                Tafsil.CodeTafsilGroup= DataAccess.GetFieldValue(dataSet, "TafsilGroupCode", 0).ToLong();
             }
 
             return dataSet.Count == 1;

@@ -757,6 +757,10 @@ namespace RalroZo.Models
         public List<BarcodeModel> Barcodes { get; set; } = new List<BarcodeModel>();
         public List<CodeNameModel> Stores { get; set; } = new List<CodeNameModel>();
         public List<ProductSecondUnit> SecondUnits { get; set; } = new List<ProductSecondUnit>();
+        /// <summary>
+        /// Percentages read from the product sheet, one per comma-separated value, kept as text.
+        /// </summary>
+        public List<string> AdditionPercentage { get; set; } = new List<string>();
         #region PartProperty
         public ProductPartPropertyName ProductPartPropertyName { get; set; } = new ProductPartPropertyName();
         public long? FinanceGroup { get; set; }

@@ -14,6 +14,23 @@ namespace RalroZo.Models
 
     }
     /// <summary>
+    /// A summary form sent on save or opened for editing, with its slips. Year and Month are kept
+    /// apart here and packed into YearMonth when stored.
+    /// </summary>
+    public class SummaryFormParamModel
+    {
+        public long Code { get; set; }
+        public string Name { get; set; }
+        public string Description { get; set; }
+        //نوع
+        public int? Type { get; set; }
+        //سال
+        public int Year { get; set; }
+        //ماه
+        public int Month { get; set; }
+        public List<SummaryFormDetailParamModel> Details { get; set; } = new List<SummaryFormDetailParamModel>();
+    }
+    /// <summary>
     /// Header of a summary form that groups the slips of one month.
     /// </summary>
     public class SummaryFormModel

@@ -26,4 +26,17 @@ namespace RalroZo.Models
         public TaxRateModel TaxRate { get; set; }
         public List<TaxRateDetail> TaxRateDetails { get; set; }
     }
+
+    /// <summary>
+    /// One bracket of a tax rate: the rate applied to amounts from FromAmount to ToAmount. The
+    /// values are written into the insert text, and an empty one is written as null.
+    /// </summary>
+    public class TaxRateDetail
+    {
+        public long Code { get; set; }
+        public long? FromAmount { get; set; }
+        public long? ToAmount { get; set; }
+        public decimal? Rate { get; set; }
+        public long CodeTaxRate { get; set; }
+    }
 }

@@ -3,7 +3,6 @@ using RalroZo.Utils;
 using static RalroZo.Utils.EnumManager;
 using Microsoft.Extensions.Options;
 
-using RalroZo.Entities;
 namespace RalroZo.Models
 {
     /// <summary>

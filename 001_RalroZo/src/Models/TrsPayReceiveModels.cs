@@ -1,7 +1,3 @@
-using DNTPersianUtils.Core;
-using RalroZo.Entities;
-using RalroZo.Models.Common;
-using RalroZo.Services.PayRec;
 using RalroZo.Utils;
 using Microsoft.Extensions.Logging;
 using System;

@@ -1,7 +1,7 @@
 using RalroZo.Dal;
 using RalroZo.Models;
 using RalroZo.Utils;
-using RalroZo.Utils.StaticManager;
+using static RalroZo.Utils.StaticManager;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using ObvoMex.Models;
@@ -12,7 +12,6 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using Utils;
-using Utils.ValtelixDll;
 using static RalroZo.Utils.EnumManager;
 
 namespace RalroZo.Services
@@ -1925,7 +1924,7 @@ namespace RalroZo.Services
 
                 string fileName = Guid.NewGuid().ToString() + Path.GetExtension(objAttach.FileName);
                 string filePath = Path.Combine(ContextManager.WebRootPath, "temp_attachment", fileName);
-                await File.WriteAllBytesAsync(
+                await System.IO.File.WriteAllBytesAsync(
                     filePath,
                     objAttach.FileAttchs);
 

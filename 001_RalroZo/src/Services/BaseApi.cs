@@ -7,9 +7,6 @@ using RalroZo.Models;
 using RalroZo.Utils;
 using ObvoMex.Utils;
 using Newtonsoft.Json.Linq;
-using RalroZo.Models.ENTITY;
-using RalroZo.Utils.Common;
-using RalroZo.Models.Public;
 using Microsoft.AspNetCore.SignalR;
 
 namespace RalroZo.Services
@@ -43,7 +40,7 @@ namespace RalroZo.Services
             // description is the user-facing text here.
             if (errorApi.ErrorCode == "50000")
             {
-                errorApi.Description.Replace(":", "").Replace(".", "");
+                errorApi.Description = errorApi.Description.Replace(":", "").Replace(".", "");
                 // Text from "transaction" onward is cut off only when it appears after the first
                 // character; at index 0 the whole description is kept.
                 if (errorApi.Description.ToLower().IndexOf("transaction") > 0)
@@ -62,6 +59,13 @@ namespace RalroZo.Services
             // The message and description are joined with a © separator so the receiving side can
             // split them apart again; this method never returns normally.
             throw new Exception(errorApi.Message + "©" + errorApi.Description);
+        }
+        /// <summary>
+        /// The same error for an action whose result is a ResultModel.
+        /// </summary>
+        protected ResultModel RaiseError(ErrorApiModel errorApi)
+        {
+            return RaiseError<ResultModel>(errorApi);
         }
         protected string GetErrorNumber(Exception ex)
         {

@@ -8,8 +8,6 @@ using System.Threading.Tasks;
 using ObvoMex.Utils;
 using System.Data;
 using Utils;
-using Logic;
-using static RalroZo.StaticClass;
 using System.Linq;
 
 namespace RalroZo.Services

@@ -13,7 +13,6 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using Utils;
-using static RalroZo.Models.CommonEnums;
 using static RalroZo.Utils.EnumManager;
 using static Utils.TextExtensions;
 using static ObvoMex.Utils.CookieManager;
@@ -79,7 +78,7 @@ namespace RalroZo.Services
                 return RaiseError<List<FactorBySerialModel>>(errorApi);
             }
         }
-        private async Task<ShopSaveResult> InsertFactorAsync(SaleDocumentHeaderParamModel Header, List<SaleDocumentArticleModel> Artikles, List<TrsDocumentArticleParamModel> TrsArtikles, bool? IsAllowZeroPrice, long RoundValue, List<PaymentPartDetailModel> paymentPartList)
+        private async Task<ShopSaveResult> InsertFactorAsync(SaleDocumentHeaderParamModel Header, List<SaleDocumentArticleModel> Artikles, List<TrsDocumentArticleParamModel> TrsArtikles, bool? IsAllowZeroPrice = null, long RoundValue = 0, List<PaymentPartDetailModel> paymentPartList = null)
         {
             List<TrsDocumentArtiklDto> trsArtiklesDto = new List<TrsDocumentArtiklDto>();
             List<SaleDocumentArtiklDto> articles = new List<SaleDocumentArtiklDto>();
@@ -325,7 +324,7 @@ namespace RalroZo.Services
         /// the counter is 1, the result is "A_1". If "A_1" is also taken, the next try is "A_1_2",
         /// because suffixes accumulate.
         /// </summary>
-        private string NewNameGroup(string item, List<LocalProductGroupModel> modelLocal, int _counter)
+        private string NewNameGroup(string item, List<LocalProductGroupModel> modelLocal, int _counter = 1)
         {
             if (modelLocal.Any(c => c.GroupName == item))
             {
@@ -372,7 +371,7 @@ namespace RalroZo.Services
             // A GUID file name keeps concurrent conversions from overwriting each other. The file
             // is written to the attachment folder and returned as a temp_attachment URL.
             string filename = Guid.NewGuid().ToString() + ".pdf";
-            await System.IO.File.WriteAllBytesAsync(AttachmentFolderPhysicallyAddress + @"\" + filename, pdfBytes);
+            await System.IO.File.WriteAllBytesAsync(System.IO.Path.Combine(AttachmentFolderPhysicallyAddress, filename), pdfBytes);
             return GetRootUrl + "temp_attachment/" + filename;
         }
 

@@ -52,7 +52,7 @@ namespace RalroZo.Services
                     var json = "";
                     var productCode = result.ReturnValue.ToLong(-1);
 
-                    jsonText = await File.ReadAllTextAsync(ConstManager.ProductGroupFilePhysicallyAddress);
+                    jsonText = await System.IO.File.ReadAllTextAsync(ConstManager.ProductGroupFilePhysicallyAddress);
                     if (jsonText.IsNotEmpty())
                     {
                         var lstGroupProduct = JsonConvert.DeserializeObject<List<LocalProductGroupModel>>(jsonText).ToList();
@@ -64,7 +64,7 @@ namespace RalroZo.Services
                     }
 
                     if (jsonText.IsNotEmpty())
-                        File.WriteAllText(ConstManager.ProductGroupFilePhysicallyAddress, json);
+                        System.IO.File.WriteAllText(ConstManager.ProductGroupFilePhysicallyAddress, json);
 
                     System.IO.File.Delete(ConstManager.ProductImageFolderPhysicallyAddress + "\\" + productCode+".jpg");
 
@@ -270,7 +270,7 @@ namespace RalroZo.Services
                         item.SalePrice = salePrice;
                         item.Discount = discountInfo?.Discount ?? 0;
                         item.DiscountList = discountInfoList;
-                        item.DiscountType = discountInfo?.DiscountType == 1 ? EnumManager.DiscountType.Value : EnumManager.DiscountType.Percent;
+                        item.DiscountType = discountInfo?.DiscountType == 1 ? EnumManager.DiscountType.Amount : EnumManager.DiscountType.Percent;
                         item.SecondUnits = unitList;
 
                         if (documentTypeParentCode == EnumManager.DocumentTypeParentCode.Purchase.ToInt(-1) || documentTypeParentCode == EnumManager.DocumentTypeParentCode.ReturnPurchase.ToInt(-1))

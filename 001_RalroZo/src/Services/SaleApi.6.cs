@@ -37,7 +37,7 @@ namespace RalroZo.Services
                     ErrorCode = GetErrorNumber(ex)
                 };
 
-                return RaiseError(errorApi, null as SaleDocumentModel);
+                return RaiseError<SaleDocumentModel>(errorApi);
             }
         }
         [HttpPost]
@@ -57,7 +57,7 @@ namespace RalroZo.Services
                     ErrorCode = GetErrorNumber(ex)
                 };
 
-                return RaiseError(errorApi, null as List<StoreHandlingModel>);
+                return RaiseError<List<StoreHandlingModel>>(errorApi);
             }
         }
         [HttpPost]
@@ -79,7 +79,7 @@ namespace RalroZo.Services
                     ErrorCode = GetErrorNumber(ex)
                 };
 
-                return RaiseError(errorApi, null as List<StoreHandlingDetailModel>);
+                return RaiseError<List<StoreHandlingDetailModel>>(errorApi);
             }
         }
         [HttpPost]
@@ -100,7 +100,7 @@ namespace RalroZo.Services
                     ErrorCode = GetErrorNumber(ex)
                 };
 
-                return RaiseError(errorApi, null as ResultModel);
+                return RaiseError<ResultModel>(errorApi);
             }
 
             var errorResult = new ErrorApiModel
@@ -108,7 +108,7 @@ namespace RalroZo.Services
                 Message = string.Join("<br />", result.ErrorMessage),
                 Description = string.Join("<br />", result.ErrorDescription)
             };
-            return RaiseError(errorResult, null as ResultModel);
+            return RaiseError<ResultModel>(errorResult);
         }
         [HttpPost]
         public async Task<ResultModel> UpdateStoreHandling([FromBody]StoreHandlingParamModel model)
@@ -128,7 +128,7 @@ namespace RalroZo.Services
                     ErrorCode = GetErrorNumber(ex)
                 };
 
-                return RaiseError(errorApi, null as ResultModel);
+                return RaiseError<ResultModel>(errorApi);
             }
 
             var errorResult = new ErrorApiModel
@@ -136,7 +136,7 @@ namespace RalroZo.Services
                 Message = string.Join("<br />", result.ErrorMessage),
                 Description = string.Join("<br />", result.ErrorDescription)
             };
-            return RaiseError(errorResult, null as ResultModel);
+            return RaiseError<ResultModel>(errorResult);
         }
         [HttpPost]
         public async Task<StoreHandlingModel> GetStoreHandling([FromBody]CodeParamModel model)
@@ -155,7 +155,7 @@ namespace RalroZo.Services
                     ErrorCode = GetErrorNumber(ex)
                 };
 
-                return RaiseError(errorApi, null as StoreHandlingModel);
+                return RaiseError<StoreHandlingModel>(errorApi);
             }
         }
         [HttpPost]
@@ -176,7 +176,7 @@ namespace RalroZo.Services
                     ErrorCode = GetErrorNumber(ex)
                 };
 
-                return RaiseError(errorApi, null as ResultModel);
+                return RaiseError<ResultModel>(errorApi);
             }
 
             var errorResult = new ErrorApiModel
@@ -184,7 +184,7 @@ namespace RalroZo.Services
                 Message = string.Join("<br />", result.ErrorMessage),
                 Description = string.Join("<br />", result.ErrorDescription)
             };
-            return RaiseError(errorResult, null as ResultModel);
+            return RaiseError<ResultModel>(errorResult);
         }
         [HttpPost]
         public async Task<List<TagModel>> GetTagList([FromBody]TagFilterParamModel model)
@@ -219,7 +219,7 @@ namespace RalroZo.Services
                     ErrorCode = GetErrorNumber(ex)
                 };
 
-                return RaiseError(errorApi, null as List<TagModel>);
+                return RaiseError<List<TagModel>>(errorApi);
             }
         }
         [HttpPost]
@@ -240,7 +240,7 @@ namespace RalroZo.Services
                     ErrorCode = GetErrorNumber(ex)
                 };
 
-                return RaiseError(errorApi, null as ResultModel);
+                return RaiseError<ResultModel>(errorApi);
             }
 
             var errorResult = new ErrorApiModel
@@ -248,7 +248,7 @@ namespace RalroZo.Services
                 Message = string.Join("<br />", result.ErrorMessage),
                 Description = string.Join("<br />", result.ErrorDescription)
             };
-            return RaiseError(errorResult, null as ResultModel);
+            return RaiseError<ResultModel>(errorResult);
         }
         [HttpPost]
         public async Task<CalculateStoreConflictDocumentModel> GetAddedStoreDocument([FromBody]CodeParamModel model)
@@ -268,7 +268,7 @@ namespace RalroZo.Services
                     ErrorCode = GetErrorNumber(ex)
                 };
 
-                return RaiseError(errorApi, null as CalculateStoreConflictDocumentModel);
+                return RaiseError<CalculateStoreConflictDocumentModel>(errorApi);
             }
 
             var errorResult = new ErrorApiModel
@@ -276,7 +276,7 @@ namespace RalroZo.Services
                 Message = string.Join("<br />", result.Result.ErrorMessage),
                 Description = string.Join("<br />", result.Result.ErrorDescription)
             };
-            return RaiseError(errorResult, null as CalculateStoreConflictDocumentModel);
+            return RaiseError<CalculateStoreConflictDocumentModel>(errorResult);
         }
         [HttpPost]
         public async Task<CalculateStoreConflictDocumentModel> GetReducedStoreDocument([FromBody]CodeParamModel model)
@@ -296,7 +296,7 @@ namespace RalroZo.Services
                     ErrorCode = GetErrorNumber(ex)
                 };
 
-                return RaiseError(errorApi, null as CalculateStoreConflictDocumentModel);
+                return RaiseError<CalculateStoreConflictDocumentModel>(errorApi);
             }
 
             var errorResult = new ErrorApiModel
@@ -304,7 +304,7 @@ namespace RalroZo.Services
                 Message = string.Join("<br />", result.Result.ErrorMessage),
                 Description = string.Join("<br />", result.Result.ErrorDescription)
             };
-            return RaiseError(errorResult, null as CalculateStoreConflictDocumentModel);
+            return RaiseError<CalculateStoreConflictDocumentModel>(errorResult);
         }
         [HttpPost]
         public async Task<List<ProductLiteModel>> GetProductsValidInStore([FromBody]GetProductsValidInStoreParamModel model)
@@ -313,7 +313,7 @@ namespace RalroZo.Services
             {
                 var crit = model.Filter;
                 if (crit.IsEmpty() || crit.Contains("^"))
-                    crit = AppTools.GetCriteriaFromGrid(crit, defaultCrit: "Code");
+                    crit = AppTools.GetCriteriaFromGrid(crit, fieldId: "Code");
 
                 if (model.SelectionCriteria.IsNotEmpty())
                     crit += " AND Code IN (" + model.SelectionCriteria + ")";
@@ -332,7 +332,7 @@ namespace RalroZo.Services
                     ErrorCode = GetErrorNumber(ex)
                 };
 
-                return RaiseError(errorApi, null as List<ProductLiteModel>);
+                return RaiseError<List<ProductLiteModel>>(errorApi);
             }
         }
         [HttpPost]
@@ -353,7 +353,7 @@ namespace RalroZo.Services
                     ErrorCode = GetErrorNumber(ex)
                 };
 
-                return RaiseError(errorApi, null as ResultModel);
+                return RaiseError<ResultModel>(errorApi);
             }
 
             var errorResult = new ErrorApiModel
@@ -361,7 +361,7 @@ namespace RalroZo.Services
                 Message = string.Join("<br />", result.ErrorMessage),
                 Description = string.Join("<br />", result.ErrorDescription)
             };
-            return RaiseError(errorResult, null as ResultModel);
+            return RaiseError<ResultModel>(errorResult);
         }
         [HttpPost]
         public async Task<ResultModel> DeleteProductsValidInStore([FromBody]ProductsValidInStoreParamModel model)
@@ -381,7 +381,7 @@ namespace RalroZo.Services
                     ErrorCode = GetErrorNumber(ex)
                 };
 
-                return RaiseError(errorApi, null as ResultModel);
+                return RaiseError<ResultModel>(errorApi);
             }
 
             var errorResult = new ErrorApiModel
@@ -389,7 +389,7 @@ namespace RalroZo.Services
                 Message = string.Join("<br />", result.ErrorMessage),
                 Description = string.Join("<br />", result.ErrorDescription)
             };
-            return RaiseError(errorResult, null as ResultModel);
+            return RaiseError<ResultModel>(errorResult);
         }
         [HttpPost]
         public async Task<ResultModel> InsertUnit([FromBody]UnitParamModel model)
@@ -409,7 +409,7 @@ namespace RalroZo.Services
                     ErrorCode = GetErrorNumber(ex)
                 };
 
-                return RaiseError(errorApi, null as ResultModel);
+                return RaiseError<ResultModel>(errorApi);
             }
 
             var errorResult = new ErrorApiModel
@@ -417,7 +417,7 @@ namespace RalroZo.Services
                 Message = string.Join("<br />", result.ErrorMessage),
                 Description = string.Join("<br />", result.ErrorDescription)
             };
-            return RaiseError(errorResult, null as ResultModel);
+            return RaiseError<ResultModel>(errorResult);
         }
         [HttpPost]
         public async Task<ResultModel> UpdateUnit([FromBody]UnitParamModel model)
@@ -437,7 +437,7 @@ namespace RalroZo.Services
                     ErrorCode = GetErrorNumber(ex)
                 };
 
-                return RaiseError(errorApi, null as ResultModel);
+                return RaiseError<ResultModel>(errorApi);
             }
 
             var errorResult = new ErrorApiModel
@@ -445,7 +445,7 @@ namespace RalroZo.Services
                 Message = string.Join("<br />", result.ErrorMessage),
                 Description = string.Join("<br />", result.ErrorDescription)
             };
-            return RaiseError(errorResult, null as ResultModel);
+            return RaiseError<ResultModel>(errorResult);
         }
         [HttpPost]
         public async Task<ResultModel> DeleteUnit([FromBody]CodeParamModel model)
@@ -465,7 +465,7 @@ namespace RalroZo.Services
                     ErrorCode = GetErrorNumber(ex)
                 };
 
-                return RaiseError(errorApi, null as ResultModel);
+                return RaiseError<ResultModel>(errorApi);
             }
 
             var errorResult = new ErrorApiModel
@@ -473,7 +473,7 @@ namespace RalroZo.Services
                 Message = string.Join("<br />", result.ErrorMessage),
                 Description = string.Join("<br />", result.ErrorDescription)
             };
-            return RaiseError(errorResult, null as ResultModel);
+            return RaiseError<ResultModel>(errorResult);
         }
         [HttpPost]
         public async Task<List<UnitModel>> GetUnitList([FromBody]FilterParamModel model)
@@ -482,7 +482,7 @@ namespace RalroZo.Services
             {
                 var crit = model.Filter;
                 if (crit.IsEmpty() || crit.Contains("^"))
-                    crit = AppTools.GetCriteriaFromGrid(crit, defaultCrit: "Code");
+                    crit = AppTools.GetCriteriaFromGrid(crit, fieldId: "Code");
                 var list = await SaleServices.GetUnitListAsync(crit, model.Sort.IsEmpty() ? "Code DESC" : model.Sort, model.PageNo);
                 return list;
             }
@@ -495,7 +495,7 @@ namespace RalroZo.Services
                     ErrorCode = GetErrorNumber(ex)
                 };
 
-                return RaiseError(errorApi, null as List<UnitModel>);
+                return RaiseError<List<UnitModel>>(errorApi);
             }
         }
         [HttpPost]
@@ -515,10 +515,10 @@ namespace RalroZo.Services
                     ErrorCode = GetErrorNumber(ex)
                 };
 
-                return RaiseError(errorApi, null as UnitModel);
+                return RaiseError<UnitModel>(errorApi);
             }
 
-            return RaiseError(ErrorManager.GetInstance().ErrorNotFoundUnit, null as UnitModel);
+            return RaiseError<UnitModel>(ErrorManager.GetInstance().ErrorNotFoundUnit);
         }
         [HttpPost]
         public async Task<ResultModel> InsertProductGroup([FromBody]ProductGroupParamModel model)
@@ -538,7 +538,7 @@ namespace RalroZo.Services
                     ErrorCode = GetErrorNumber(ex)
                 };
 
-                return RaiseError(errorApi, null as ResultModel);
+                return RaiseError<ResultModel>(errorApi);
             }
 
             var errorResult = new ErrorApiModel
@@ -546,7 +546,7 @@ namespace RalroZo.Services
                 Message = string.Join("<br />", result.ErrorMessage),
                 Description = string.Join("<br />", result.ErrorDescription)
             };
-            return RaiseError(errorResult, null as ResultModel);
+            return RaiseError<ResultModel>(errorResult);
         }
         [HttpPost]
         public async Task<ResultModel> UpdateProductGroup([FromBody]ProductGroupParamModel model)
@@ -566,7 +566,7 @@ namespace RalroZo.Services
                     ErrorCode = GetErrorNumber(ex)
                 };
 
-                return RaiseError(errorApi, null as ResultModel);
+                return RaiseError<ResultModel>(errorApi);
             }
 
             var errorResult = new ErrorApiModel
@@ -574,7 +574,7 @@ namespace RalroZo.Services
                 Message = string.Join("<br />", result.ErrorMessage),
                 Description = string.Join("<br />", result.ErrorDescription)
             };
-            return RaiseError(errorResult, null as ResultModel);
+            return RaiseError<ResultModel>(errorResult);
         }
 
     }

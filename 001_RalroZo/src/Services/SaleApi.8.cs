@@ -255,7 +255,7 @@ namespace RalroZo.Services
         {
             try
             {
-                var result = await SaleServices.GetDiscountListDetailAsync(model.Code);
+                var result = await SaleServices.GetDiscountListSearch(model.Code);
 
                 return result;
             }

@@ -16,7 +16,7 @@ namespace RalroZo.Services
     /// an ErrorApiModel to RaiseError, so callers see one error shape whether the failure was a
     /// thrown exception or a result with Result set to false.
     /// </summary>
-    public class SaleApi : BaseApi
+    public partial class SaleApi : BaseApi
     {
         #region Confirm Store Document By Serial
         /// <summary>

@@ -1,6 +1,7 @@
 using RalroZo.Dal;
 using RalroZo.Models;
 using ObvoMex.Utils;
+using Utils;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -16,7 +17,7 @@ using Microsoft.Extensions.Primitives;
 
 namespace RalroZo.Services
 {
-    public class SaleApi : BaseApi
+    public partial class SaleApi : BaseApi
     {
         #region Public
 
@@ -55,7 +56,7 @@ namespace RalroZo.Services
                                 item.CustomerCode = model.Header.CustomerCode.ToLong(-1);
                                 item.CurrencyCode = (long?)(model.Header.CurrencyCode!=null ? model.Header.CurrencyCode.ToLong(-1) : ConstManager.LoginInfo.BaseCurrencyCode);
                                 item.CurrencyRate = model.Header.CurrencyRate;
-                                item.TrsOperationType = documentType.StateInOut == StateInOut.In? TrsOperationType.Payment: TrsOperationType.Receipt;
+                                item.TrsOperationType = documentType.StateInOut == StateInOut.In? TrsOperationType.Payment: TrsOperationType.Receive;
                                 if(item.TrsOperationType==TrsOperationType.Payment) item.ToMoainCode = documentType.CustomerMoainCode;else item.FromMoainCode = documentType.CustomerMoainCode;
                             }
                             

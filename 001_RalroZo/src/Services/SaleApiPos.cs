@@ -83,7 +83,7 @@ namespace RalroZo.Services
             var result = new List<LocalProductGroupViewModel>();
             // All users share one file, and the JSON array is filtered down to the current user's
             // UserCode. An empty file produces an empty list.
-            string json = await File.ReadAllTextAsync(ConstManager.ProductGroupFilePhysicallyAddress);
+            string json = await System.IO.File.ReadAllTextAsync(ConstManager.ProductGroupFilePhysicallyAddress);
             if (!json.IsEmpty())
                 data = JsonConvert.DeserializeObject<List<LocalProductGroupModel>>(json)
                     .Where(c => c.UserCode == ConstManager.LoginInfo.UserCode.CodeStringDotNet()).ToList();
@@ -132,7 +132,7 @@ namespace RalroZo.Services
         {
             var data = new List<LocalProductGroupModel>();
             var resultModel = new ResultModel();
-            string json = File.ReadAllText(ConstManager.ProductGroupFilePhysicallyAddress);
+            string json = System.IO.File.ReadAllText(ConstManager.ProductGroupFilePhysicallyAddress);
             if (json.IsNotEmpty())
             {
                 data = JsonConvert.DeserializeObject<List<LocalProductGroupModel>>(json).ToList();
@@ -154,7 +154,7 @@ namespace RalroZo.Services
             // them.
             data.AddRange(model.LocalProductGroup);
             string json1 = JsonConvert.SerializeObject(data.ToArray());
-            File.WriteAllText(ConstManager.ProductGroupFilePhysicallyAddress, json1);
+            System.IO.File.WriteAllText(ConstManager.ProductGroupFilePhysicallyAddress, json1);
             resultModel.Result = true;
 
             return resultModel;
@@ -165,7 +165,7 @@ namespace RalroZo.Services
         {
             var lstGroupProduct = new List<LocalProductGroupModel>();
             var result = new ResultModel();
-            string json = File.ReadAllText(ConstManager.ProductGroupFilePhysicallyAddress);
+            string json = System.IO.File.ReadAllText(ConstManager.ProductGroupFilePhysicallyAddress);
             if (json.IsNotEmpty())
             {
                 lstGroupProduct = JsonConvert.DeserializeObject<List<LocalProductGroupModel>>(json).ToList();
@@ -183,7 +183,7 @@ namespace RalroZo.Services
             lstGroupProduct.Add(model);
 
             string json1 = JsonConvert.SerializeObject(lstGroupProduct.ToArray());
-            File.WriteAllText(ConstManager.ProductGroupFilePhysicallyAddress, json1);
+            System.IO.File.WriteAllText(ConstManager.ProductGroupFilePhysicallyAddress, json1);
             result.Result = true;
 
             return result;
@@ -194,7 +194,7 @@ namespace RalroZo.Services
         {
             var data = new List<LocalProductGroupModel>();
             var result = new ResultModel();
-            string jsonText = File.ReadAllText(ConstManager.ProductGroupFilePhysicallyAddress);
+            string jsonText = System.IO.File.ReadAllText(ConstManager.ProductGroupFilePhysicallyAddress);
             if (jsonText.IsNotEmpty())
             {
                 data = JsonConvert.DeserializeObject<List<LocalProductGroupModel>>(jsonText).ToList();
@@ -210,7 +210,7 @@ namespace RalroZo.Services
             data.Add(model);
 
             string json = JsonConvert.SerializeObject(data.ToArray());
-            File.WriteAllText(ConstManager.ProductGroupFilePhysicallyAddress, json);
+            System.IO.File.WriteAllText(ConstManager.ProductGroupFilePhysicallyAddress, json);
             result.Result = true;
 
             return result;
@@ -221,7 +221,7 @@ namespace RalroZo.Services
         {
             var result = new ResultModel();
             var data = new List<LocalProductGroupModel>();
-            string jsonText = File.ReadAllText(ConstManager.ProductGroupFilePhysicallyAddress);
+            string jsonText = System.IO.File.ReadAllText(ConstManager.ProductGroupFilePhysicallyAddress);
             if (jsonText.IsNotEmpty())
             {
                 data = JsonConvert.DeserializeObject<List<LocalProductGroupModel>>(jsonText).ToList();
@@ -234,7 +234,7 @@ namespace RalroZo.Services
             // The file is rewritten on every call, even when nothing was removed. An empty file
             // becomes an empty JSON array.
             string json = JsonConvert.SerializeObject(data.ToArray());
-            File.WriteAllText(ConstManager.ProductGroupFilePhysicallyAddress, json);
+            System.IO.File.WriteAllText(ConstManager.ProductGroupFilePhysicallyAddress, json);
             result.Result = true;
 
             return result;
@@ -287,7 +287,7 @@ namespace RalroZo.Services
 
                 // The reader on the server file is disposed before the write, so the file is not
                 // held open while it is overwritten.
-                await File.WriteAllTextAsync(ConstManager.ProductGroupFilePhysicallyAddress,
+                await System.IO.File.WriteAllTextAsync(ConstManager.ProductGroupFilePhysicallyAddress,
                     JsonConvert.SerializeObject(lstGroupProduct));
 
 
@@ -308,7 +308,7 @@ namespace RalroZo.Services
             // attachment folder.
             string fileName = Guid.NewGuid().ToString();
 
-            string? jsonText = await File.ReadAllTextAsync(ConstManager.ProductGroupFilePhysicallyAddress);
+            string? jsonText = await System.IO.File.ReadAllTextAsync(ConstManager.ProductGroupFilePhysicallyAddress);
             // The whole shared file is exported, with the groups of every user.
             if (jsonText.IsNotEmpty())
             {
@@ -318,7 +318,7 @@ namespace RalroZo.Services
                 // The path is built with a backslash separator and served from the temp_attachment
                 // URL path.
                 string? file = ConstManager.AttachmentFolderPhysicallyAddress + "\\" + fileName + ".txt";
-                await File.WriteAllTextAsync(file, json);
+                await System.IO.File.WriteAllTextAsync(file, json);
 
                 return ContextManager.GetRootUrl + "temp_attachment/" + fileName + ".txt";
             }

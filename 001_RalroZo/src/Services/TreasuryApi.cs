@@ -7,8 +7,6 @@ using Utils;
 using RalroZo.Dal;
 using RalroZo.Models;
 using RalroZo.Utils;
-using RalroZo.Resources;
-using ObvoMex.Model;
 using ObvoMex.Utils;
 
 namespace RalroZo.Services
@@ -63,7 +61,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorPerformingOperation.Message,
+                    Message = ErrorManager.GetInstance().ErrorPerformingOperation.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -121,7 +119,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorPerformingOperation.Message,
+                    Message = ErrorManager.GetInstance().ErrorPerformingOperation.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -153,7 +151,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorDeleteTreasuryDocument.Message,
+                    Message = ErrorManager.GetInstance().ErrorDeleteTreasuryDocument.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -182,7 +180,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorPerformingOperation.Message,
+                    Message = ErrorManager.GetInstance().ErrorPerformingOperation.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -213,7 +211,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorPerformingOperation.Message,
+                    Message = ErrorManager.GetInstance().ErrorPerformingOperation.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -250,7 +248,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorPerformingOperation.Message,
+                    Message = ErrorManager.GetInstance().ErrorPerformingOperation.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -271,7 +269,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorPerformingOperation.Message,
+                    Message = ErrorManager.GetInstance().ErrorPerformingOperation.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -295,7 +293,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorChangePayReceiveState.Message,
+                    Message = ErrorManager.GetInstance().ErrorChangePayReceiveState.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -333,7 +331,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorInsertCashDesk.Message,
+                    Message = ErrorManager.GetInstance().ErrorInsertCashDesk.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -379,7 +377,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorEditCashDesk.Message,
+                    Message = ErrorManager.GetInstance().ErrorEditCashDesk.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -411,7 +409,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorDeleteCashDesk.Message,
+                    Message = ErrorManager.GetInstance().ErrorDeleteCashDesk.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -456,7 +454,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorPerformingOperation.Message,
+                    Message = ErrorManager.GetInstance().ErrorPerformingOperation.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -493,7 +491,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorPerformingOperation.Message,
+                    Message = ErrorManager.GetInstance().ErrorPerformingOperation.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -531,7 +529,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorInsertBank.Message,
+                    Message = ErrorManager.GetInstance().ErrorInsertBank.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -577,7 +575,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorEditBank.Message,
+                    Message = ErrorManager.GetInstance().ErrorEditBank.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -609,7 +607,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorDeleteBank.Message,
+                    Message = ErrorManager.GetInstance().ErrorDeleteBank.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -654,7 +652,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorPerformingOperation.Message,
+                    Message = ErrorManager.GetInstance().ErrorPerformingOperation.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -676,7 +674,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorPerformingOperation.Message,
+                    Message = ErrorManager.GetInstance().ErrorPerformingOperation.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -738,7 +736,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorPerformingOperation.Message,
+                    Message = ErrorManager.GetInstance().ErrorPerformingOperation.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -768,7 +766,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorPerformingOperation.Message,
+                    Message = ErrorManager.GetInstance().ErrorPerformingOperation.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -793,7 +791,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorPerformingOperation.Message,
+                    Message = ErrorManager.GetInstance().ErrorPerformingOperation.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -817,7 +815,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorInsertFunder.Message,
+                    Message = ErrorManager.GetInstance().ErrorInsertFunder.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -849,7 +847,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorEditFunder.Message,
+                    Message = ErrorManager.GetInstance().ErrorEditFunder.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -881,7 +879,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorDeleteFunder.Message,
+                    Message = ErrorManager.GetInstance().ErrorDeleteFunder.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -924,7 +922,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorPerformingOperation.Message,
+                    Message = ErrorManager.GetInstance().ErrorPerformingOperation.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -948,7 +946,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorPerformingOperation.Message,
+                    Message = ErrorManager.GetInstance().ErrorPerformingOperation.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -970,7 +968,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorPerformingOperation.Message,
+                    Message = ErrorManager.GetInstance().ErrorPerformingOperation.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -994,7 +992,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorInsertFunderType.Message,
+                    Message = ErrorManager.GetInstance().ErrorInsertFunderType.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -1026,7 +1024,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorEditFunderType.Message,
+                    Message = ErrorManager.GetInstance().ErrorEditFunderType.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -1058,7 +1056,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorDeleteFunderType.Message,
+                    Message = ErrorManager.GetInstance().ErrorDeleteFunderType.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -1101,7 +1099,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorPerformingOperation.Message,
+                    Message = ErrorManager.GetInstance().ErrorPerformingOperation.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -1125,7 +1123,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorPerformingOperation.Message,
+                    Message = ErrorManager.GetInstance().ErrorPerformingOperation.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -1146,7 +1144,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorPerformingOperation.Message,
+                    Message = ErrorManager.GetInstance().ErrorPerformingOperation.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -1170,7 +1168,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorPerformingOperation.Message,
+                    Message = ErrorManager.GetInstance().ErrorPerformingOperation.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -1192,7 +1190,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorPerformingOperation.Message,
+                    Message = ErrorManager.GetInstance().ErrorPerformingOperation.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -1214,7 +1212,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorPerformingOperation.Message,
+                    Message = ErrorManager.GetInstance().ErrorPerformingOperation.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -1238,7 +1236,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorChangeFundDocumentState.Message,
+                    Message = ErrorManager.GetInstance().ErrorChangeFundDocumentState.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -1270,7 +1268,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorDeleteFundDocument.Message,
+                    Message = ErrorManager.GetInstance().ErrorDeleteFundDocument.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -1302,7 +1300,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorDeleteAccFundDocument.Message,
+                    Message = ErrorManager.GetInstance().ErrorDeleteAccFundDocument.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -1338,7 +1336,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorInsertFundDocument.Message,
+                    Message = ErrorManager.GetInstance().ErrorInsertFundDocument.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -1370,7 +1368,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorInsertAccFundDocument.Message,
+                    Message = ErrorManager.GetInstance().ErrorInsertAccFundDocument.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -1413,7 +1411,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorPerformingOperation.Message,
+                    Message = ErrorManager.GetInstance().ErrorPerformingOperation.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -1435,7 +1433,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorPerformingOperation.Message,
+                    Message = ErrorManager.GetInstance().ErrorPerformingOperation.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -1470,7 +1468,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorPerformingOperation.Message,
+                    Message = ErrorManager.GetInstance().ErrorPerformingOperation.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -1494,7 +1492,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorInsertChequeBook.Message,
+                    Message = ErrorManager.GetInstance().ErrorInsertChequeBook.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -1526,7 +1524,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorEditChequeBook.Message,
+                    Message = ErrorManager.GetInstance().ErrorEditChequeBook.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -1557,7 +1555,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorDeleteChequeBook.Message,
+                    Message = ErrorManager.GetInstance().ErrorDeleteChequeBook.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -1600,7 +1598,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorPerformingOperation.Message,
+                    Message = ErrorManager.GetInstance().ErrorPerformingOperation.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -1623,7 +1621,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorPerformingOperation.Message,
+                    Message = ErrorManager.GetInstance().ErrorPerformingOperation.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -1645,7 +1643,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorPerformingOperation.Message,
+                    Message = ErrorManager.GetInstance().ErrorPerformingOperation.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -1669,7 +1667,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorDeleteTreasuryDocument.Message,
+                    Message = ErrorManager.GetInstance().ErrorDeleteTreasuryDocument.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -1700,7 +1698,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorPerformingOperation.Message,
+                    Message = ErrorManager.GetInstance().ErrorPerformingOperation.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -1723,7 +1721,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorPerformingOperation.Message,
+                    Message = ErrorManager.GetInstance().ErrorPerformingOperation.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -1764,7 +1762,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorPerformingOperation.Message,
+                    Message = ErrorManager.GetInstance().ErrorPerformingOperation.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -1804,7 +1802,7 @@ namespace RalroZo.Services
                     }
                 }
 
-                var trsDetail = await TrsServices.MappingTrsArtikles(payReceiveArticle, updateTrsDocIntoGlSanadFalg: true);
+                var trsDetail = await TrsServices.MappingTrsArtikles(payReceiveArticle, isChequeOpeningDocument: true);
 
                 var trsDocument = new TrsDocument
                 {
@@ -1847,7 +1845,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorPerformingOperation.Message,
+                    Message = ErrorManager.GetInstance().ErrorPerformingOperation.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -1889,7 +1887,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorPerformingOperation.Message,
+                    Message = ErrorManager.GetInstance().ErrorPerformingOperation.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -1911,7 +1909,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorPerformingOperation.Message,
+                    Message = ErrorManager.GetInstance().ErrorPerformingOperation.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -1933,7 +1931,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorPerformingOperation.Message,
+                    Message = ErrorManager.GetInstance().ErrorPerformingOperation.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -1956,7 +1954,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorPerformingOperation.Message,
+                    Message = ErrorManager.GetInstance().ErrorPerformingOperation.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -1979,7 +1977,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorPerformingOperation.Message,
+                    Message = ErrorManager.GetInstance().ErrorPerformingOperation.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -2003,7 +2001,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorInsertCost.Message,
+                    Message = ErrorManager.GetInstance().ErrorInsertCost.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -2035,7 +2033,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorInsertIncome.Description,
+                    Message = ErrorManager.GetInstance().ErrorInsertIncome.Description,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -2068,7 +2066,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorEditCost.Message,
+                    Message = ErrorManager.GetInstance().ErrorEditCost.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -2100,7 +2098,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorEditIncome.Message,
+                    Message = ErrorManager.GetInstance().ErrorEditIncome.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -2132,7 +2130,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorDeleteIncomeCost.Message,
+                    Message = ErrorManager.GetInstance().ErrorDeleteIncomeCost.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -2162,7 +2160,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorPerformingOperation.Message,
+                    Message = ErrorManager.GetInstance().ErrorPerformingOperation.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -2188,7 +2186,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorPerformingOperation.Message,
+                    Message = ErrorManager.GetInstance().ErrorPerformingOperation.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -2210,7 +2208,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorPerformingOperation.Message,
+                    Message = ErrorManager.GetInstance().ErrorPerformingOperation.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -2234,7 +2232,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorDeleteTransferDocument.Message,
+                    Message = ErrorManager.GetInstance().ErrorDeleteTransferDocument.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -2266,7 +2264,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorInsertTransferCash.Message,
+                    Message = ErrorManager.GetInstance().ErrorInsertTransferCash.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -2298,7 +2296,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorEditTransferCash.Message,
+                    Message = ErrorManager.GetInstance().ErrorEditTransferCash.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -2331,7 +2329,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorPerformingOperation.Message,
+                    Message = ErrorManager.GetInstance().ErrorPerformingOperation.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -2353,7 +2351,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorPerformingOperation.Message,
+                    Message = ErrorManager.GetInstance().ErrorPerformingOperation.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };
@@ -2375,7 +2373,7 @@ namespace RalroZo.Services
             {
                 var errorApi = new ErrorApiModel
                 {
-                    Message = ErrorManager.GetInstance.ErrorPerformingOperation.Message,
+                    Message = ErrorManager.GetInstance().ErrorPerformingOperation.Message,
                     Description = e.Message,
                     ErrorCode = GetErrorNumber(e)
                 };

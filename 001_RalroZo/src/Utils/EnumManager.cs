@@ -99,7 +99,9 @@ namespace RalroZo.Utils
         public enum DebitType
         {
             Part = 1,
-            Debit = 2
+            Debit = 2,
+            Numeric = 3,
+            Masked = 4
         }
 
         public enum DemoType
@@ -420,7 +422,13 @@ namespace RalroZo.Utils
             TreasuryToTreasury = 1,
             TreasuryToBank = 2,
             BankToBank = 3,
-            BankToTreasury = 4
+            BankToTreasury = 4,
+            // نوع ردیف پرداخت (TrsType)
+            Cash = 0,
+            PosPay = 1,
+            Cheque = 2,
+            DocExpense = 3,
+            DocCustomerDiscount = 4
         }
 
         /// <summary>
@@ -442,6 +450,44 @@ namespace RalroZo.Utils
             ChequeCost = 11,
             PaymentChequeCashDeclaration = 20,
             PaymentChequeCanceled = 21
+        }
+        public enum ArticleMode
+        {
+            Multiple = 1
+        }
+
+        /// <summary>
+        /// کد نوع دریافت در GetPaymentType
+        /// </summary>
+        public enum PaymentType
+        {
+            Debt = 0,
+            ReceiveCash = 1,
+            ReceivedCheck = 2
+        }
+
+        /// <summary>
+        /// نوع ردیف خزانه (Trs_Type): 0 نقد، 1 بانک، 2 چک
+        /// </summary>
+        public static class TrsType
+        {
+            public const long Cash = 0;
+            public const long BankPay = 1;
+            public const long Cheque = 2;
+            public const long CostIncomeDeclaration = 3;
+            public const long Creditor = 4;
+            public const long WarrantyDeclaration = 5;
+            public const long OtherItems = 6;
+        }
+
+        /// <summary>
+        /// بانک های فایل دیسکت حقوق
+        /// </summary>
+        public enum BankCode
+        {
+            Mellat = 1,
+            Pasargad = 2,
+            ShahreKord = 3
         }
         #endregion Public Enum's
     }

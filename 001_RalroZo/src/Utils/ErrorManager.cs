@@ -5,6 +5,14 @@ namespace RalroZo.Utils
 {
     public partial class ErrorManager
     {
+        /// <summary>
+        /// وضعیت پاسخ JsonResultModel
+        /// </summary>
+        public enum StatusCode
+        {
+            OK = 200
+        }
+
         static ErrorManager _ErrorManager;
         /// <summary>
         /// The instance is created on the first call and reused by every later call. The class

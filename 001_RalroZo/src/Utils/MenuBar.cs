@@ -1,7 +1,6 @@
-using EnumManager;
+using static RalroZo.Utils.EnumManager;
 using RalroZo.Dal;
 using RalroZo.Models;
-using Talroza_Groups;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -21,7 +20,7 @@ namespace RalroZo.Utils
         /// </summary>
         /// <param name="menusAll"> منوی می باشد  image حاوی نام,ایکون و </param>
         /// <returns></returns>
-        public static string CreateValtelixMenu(List<MenuModel> menusAll, bool isMobile)
+        public static string CreateValtelixMenu(List<MenuModel> menusAll, bool isMobile = false)
         {
             var sb = new StringBuilder();
             var i = 1;

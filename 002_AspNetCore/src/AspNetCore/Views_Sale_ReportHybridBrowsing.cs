@@ -19,22 +19,18 @@ namespace AspNetCore
     #line default
     #line hidden
     #line 3 "/Views/Sale/ReportHybridBrowsing.cshtml"
-    using ObvoMex.Core;
 
     #line default
     #line hidden
     #line 4 "/Views/Sale/ReportHybridBrowsing.cshtml"
-    using ObvoMex.Helpers;
 
     #line default
     #line hidden
     #line 5 "/Views/Sale/ReportHybridBrowsing.cshtml"
-    using ObvoMex.WebUtilsClasses;
 
     #line default
     #line hidden
     #line 6 "/Views/Sale/ReportHybridBrowsing.cshtml"
-    using RalroZo.Controllers.Helpers;
 
     #line default
     #line hidden
@@ -49,32 +45,26 @@ namespace AspNetCore
     #line default
     #line hidden
     #line 9 "/Views/Sale/ReportHybridBrowsing.cshtml"
-    using ValtelixPlusModel.Entities;
 
     #line default
     #line hidden
     #line 11 "/Views/Sale/ReportHybridBrowsing.cshtml"
-    using ValtelixPlusLib.FacadeLayer;
 
     #line default
     #line hidden
     #line 12 "/Views/Sale/ReportHybridBrowsing.cshtml"
-    using ValtelixPlusLib.Classes;
 
     #line default
     #line hidden
     #line 13 "/Views/Sale/ReportHybridBrowsing.cshtml"
-    using ValtelixPlusLib.Classes.ClassModels;
 
     #line default
     #line hidden
     #line 15 "/Views/Sale/ReportHybridBrowsing.cshtml"
-    using ValtelixPlusLib.ViewClasses;
 
     #line default
     #line hidden
     #line 16 "/Views/Sale/ReportHybridBrowsing.cshtml"
-    using ValtelixPlusLib.ViewClasses.ViewModels;
 
     #line default
     #line hidden

@@ -10,10 +10,8 @@ namespace AspNetCore
     using Microsoft.AspNetCore.Mvc.ViewFeatures;
 using RalroZo;
 using RalroZo.Models;
-using RalroZo.Models.BindingModel;
-using RalroZo.Models.ViewModels;
+using static RalroZo.Models.ViewModels;
 using ObvoMex;
-using ObvoMex.ControlBinding;
     [global::Microsoft.AspNetCore.Razor.Hosting.RazorSourceChecksumAttribute(@"SHA1", @"7b9da312f830c7267601be2b6ec833ca12df20e4", @"/Views/Shared/_PartialPOS.cshtml")]
     [global::Microsoft.AspNetCore.Razor.Hosting.RazorSourceChecksumAttribute(@"SHA1", @"9f3f31eaec361aea268c710d891a4623c9cfb56c", @"/Views/_ViewImports.cshtml")]
     public class Views_Shared__PartialPOS : global::Microsoft.AspNetCore.Mvc.Razor.RazorPage<RalroZo.Models.ViewModels.PosViewModel>
