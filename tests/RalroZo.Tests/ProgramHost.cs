@@ -4,6 +4,15 @@ using System.Linq;
 using System.Net.Http;
 using System.Threading;
 using System.Threading.Tasks;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Mvc;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Hosting;
+using Newtonsoft.Json;
+using ObvoMex.Utils;
+using RalroZo.Models;
+using RalroZo.Utils;
 using SqlServerStandIn;
 using Xunit;
 
@@ -19,6 +28,45 @@ namespace RalroZo.Tests
         public HttpClient Client { get; } = new HttpClient { BaseAddress = new Uri("http://127.0.0.1:80/") };
         public string ContentRoot { get; } = Path.Combine(Path.GetTempPath(), "ralrozo-" + Guid.NewGuid().ToString("N"));
 
+        /// <summary>
+        /// The services of a host built from the program's Startup (not started): views are rendered and API
+        /// classes created from them.
+        /// </summary>
+        public IServiceProvider Services { get; private set; }
+
+        /// <summary>
+        /// A signed-in user's info as AuthenticateMethod leaves it in the X-User-Token header.
+        /// </summary>
+        public TGn_LoginInfo User() => new TGn_LoginInfo
+        {
+            SessionId = "test-session",
+            UserCode = "7",
+            UserName = "admin",
+            LockSerial = "123456",
+            CurrentYear = 1403,
+            BaseCurrencyCode = 1,
+            IsAdminUser = true,
+            Language = "fa",
+            DateTimeType = global::Utils.DateTimeType.Persian,
+            ConnectionSection = StaticManager.ApplicationConfig.ConnectionSections[0]
+        };
+
+        /// <summary>
+        /// An API class or controller as the program routes a request to it, for a signed-in user; the
+        /// request is also the one ContextManager sees in this test's flow. The stand-in's log is cleared.
+        /// </summary>
+        public T Create<T>(TGn_LoginInfo user = null, string query = null) where T : ControllerBase
+        {
+            var context = new DefaultHttpContext { RequestServices = Services };
+            context.Request.Headers["X-User-Token"] = JsonConvert.SerializeObject(user ?? User());
+            if (query != null) context.Request.QueryString = new QueryString(query);
+            ContextManager.HttpContextAccessor.HttpContext = context;
+            var controller = ActivatorUtilities.CreateInstance<T>(Services);
+            controller.ControllerContext = new ControllerContext { HttpContext = context };
+            Database.Clear();
+            return controller;
+        }
+
         public async Task InitializeAsync()
         {
             Database.Start();
@@ -33,6 +81,9 @@ namespace RalroZo.Tests
                 try
                 {
                     await Client.GetAsync("login");
+                    Services = Host.CreateDefaultBuilder()
+                        .ConfigureWebHostDefaults(webBuilder => webBuilder.UseContentRoot(ContentRoot).UseStartup<Startup>())
+                        .Build().Services;
                     return;
                 }
                 catch (HttpRequestException)
