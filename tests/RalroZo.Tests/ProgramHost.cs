@@ -35,6 +35,11 @@ namespace RalroZo.Tests
         public IServiceProvider Services { get; private set; }
 
         /// <summary>
+        /// What the stand-in received while the program started.
+        /// </summary>
+        public System.Collections.Generic.List<ReceivedStatement> StartStatements { get; private set; }
+
+        /// <summary>
         /// A signed-in user's info as AuthenticateMethod leaves it in the X-User-Token header.
         /// </summary>
         public TGn_LoginInfo User() => new TGn_LoginInfo
@@ -75,12 +80,16 @@ namespace RalroZo.Tests
             await File.WriteAllTextAsync(Path.Combine(ContentRoot, "config.json"), config.Replace("\"Port\": \"1433\"", $"\"Port\": \"{Database.Port}\""));
             Directory.SetCurrentDirectory(ContentRoot);
 
-            _ = Task.Run(() => Program.Main(Array.Empty<string>()));
+            var main = Task.Run(() => Program.Main(Array.Empty<string>()));
             for (var i = 0; i < 300; i++)
             {
+                if (main.IsFaulted) throw main.Exception.GetBaseException();
                 try
                 {
+                    // The program's own services answer only once its Startup has run and MainMethod has loaded the settings.
+                    if (ContextManager.HttpContextAccessor == null || StaticManager.ApplicationConfig == null) throw new HttpRequestException();
                     await Client.GetAsync("login");
+                    StartStatements = Database.Received.ToList();
                     Services = Host.CreateDefaultBuilder()
                         .ConfigureWebHostDefaults(webBuilder => webBuilder.UseContentRoot(ContentRoot).UseStartup<Startup>())
                         .Build().Services;

@@ -18,7 +18,7 @@ namespace RalroZo.Tests
         [Fact]
         public void StartLoadsTheDictionaryFromTheDatabase()
         {
-            Assert.Contains(_host.Database.Received, x => x.Sql.Contains("FROM Gn_DicTokens"));
+            Assert.Contains(_host.StartStatements, x => (x.Sql ?? "").Contains("FROM Gn_DicTokens"));
         }
 
         [Fact]

@@ -16,7 +16,7 @@ namespace RalroZo.Dal
     {
         public static async Task<List<DocumentHeaderViewModel>> GetSanadListAsync(long AzCode, long TaCode, long SalMali, long SanadType, long StateSanad, long SabtState, string AzDate, string TaDate, string FilterSt, string sort, int PageNo, int? documentStateCode = null)
         {
-            sort = sort.Replace("[DocumentDateLocal]", "CAST([DocumentDate] as date)");
+            sort = sort?.Replace("[DocumentDateLocal]", "CAST([DocumentDate] as date)");
             sort = AppTools.GetGridSort(sort, "CAST(DocumentDate as date) DESC,Code DESC");
             string sqlcommand = @" 
                                 SELECT AttcCount,

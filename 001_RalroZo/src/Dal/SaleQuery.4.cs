@@ -444,7 +444,7 @@ namespace RalroZo.Dal
             // CodeAmel = 1 are considered.
             string sql = $@" 
                 SELECT TOP 1 
-                    Qty = REPLACE(qty,''%'',SPACE(0))  
+                    Qty = REPLACE(qty,'%',SPACE(0))  
                 FROM Sl_DefaultElements 
                 WHERE 
                     (CodeSanadType = @DocumentTypeCode OR CodeSanadType IS NULL) 

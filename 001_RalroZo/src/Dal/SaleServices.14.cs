@@ -12,7 +12,7 @@ namespace RalroZo.Dal
         public static async Task<StoreModel> GetStoreAsync(long storeCode)
         {
             var sqlcommand = SaleQuery.GetStoreSql();
-            var result = (await DataAccess.GetTempDataSetAsync<StoreModel>(GetConnection(), sqlcommand, new { Code = storeCode })).FirstOrDefault();
+            var result = (await DataAccess.GetTempDataSetAsync<StoreModel>(GetConnection(), sqlcommand, new { Code = storeCode })).FirstOrDefault() ?? new StoreModel();
             // The user list is read separately from An_linkUserAnbar and attached to the store
             // result. A store with no linked users gets an empty list.
             sqlcommand = " SELECT Code = UserCode FROM An_linkUserAnbar WHERE CodeAnbar = @Code";

@@ -321,13 +321,12 @@ namespace RalroZo.Dal
             var queryResult = await DataAccess.GetTempDataSetAsync<BankModel>(GetConnection(),
                 sqlCommand: sqlCommand,
                 param: new { Code = code });
-            // Null when no row matches the code, and the next line then throws instead of
-            // returning null.
+            // Null when no row matches the code.
             var result = queryResult.FirstOrDefault();
 
             // A non-null ParentCode marks a card reader; bank accounts keep PosTypeName and PosKey
             // unset.
-            if (result.ParentCode != null)
+            if (result?.ParentCode != null)
             {
                 var typeList = ConstManager.PosTypeList();
                 // The lookup assumes PosType appears in the type list; a missing entry makes Find

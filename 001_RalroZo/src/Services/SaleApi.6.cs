@@ -504,7 +504,7 @@ namespace RalroZo.Services
             try
             {
                 var result = await SaleServices.GetUnitAsync(model.Code);
-                if (result.Code > 0) return result;
+                if (result?.Code > 0) return result;
             }
             catch (Exception ex)
             {
