@@ -72,7 +72,7 @@ namespace RalroZo.Utils
         {
             var tempPath = Path.Combine(ContextManager.WebRootPath, "temp_attachment");
             if (!Directory.Exists(tempPath)) return;
-            foreach (var file in new DirectoryInfo(tempPath).GetFiles().Where(x => x.CreationTime < DateTime.Now.AddHours(-1)))
+            foreach (var file in new DirectoryInfo(tempPath).GetFiles().Where(x => x.LastWriteTime < DateTime.Now.AddHours(-1)))
             {
                 try { file.Delete(); }
                 catch (IOException) { }
