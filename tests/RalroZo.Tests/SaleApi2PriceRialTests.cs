@@ -43,7 +43,10 @@ namespace RalroZo.Tests
         {
             var saved = await _host.Create<SaleApi>().SavePriceList(new PriceListParamModel { PriceList = new List<PriceParamModel> { new PriceParamModel { ProductCode = 55, UnitCode = 12, Price1 = 1500 } } });
             Assert.True(saved.Result);
-            SaleApi2.Sent(_host, "UPDATE Sl_PriceList", "WHERE CodeKala = 55", "AND CodeUnit = 12", "1500");
+            SaleApi2.Sent(_host, "UPDATE Sl_PriceList", "WHERE CodeKala = @ProductCode0", "AND CodeUnit = @UnitCode0", "SET Price0 = @Price0_0");
+            SaleApi2.SentWith(_host, "UPDATE Sl_PriceList", "@ProductCode0", 55);
+            SaleApi2.SentWith(_host, "UPDATE Sl_PriceList", "@UnitCode0", 12);
+            SaleApi2.SentWith(_host, "UPDATE Sl_PriceList", "@Price1_0", 1500);
             var copied = await _host.Create<SaleApi>().CopyPriceList(new CopyPriceListParamModel { PriceListA = 1, PriceListB = 2, ChangeType = 1, Value = 10, ProductCode = 55, GroupCode = 8 });
             Assert.True(copied.Result);
             SaleApi2.SentWith(_host, "SET Price2 = ROUND(ISNULL(Pl.Price1,0)", "@GroupCode", 8);

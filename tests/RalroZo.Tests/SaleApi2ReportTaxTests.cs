@@ -50,7 +50,10 @@ namespace RalroZo.Tests
         {
             var list = await _host.Create<SaleApi>().GetRialiBrowsing(new ReportRialBrowsingParamModel { ToDate = "1403/05/05", StoreCode = 31, ProductCode = 55, Sort = "DateLocal desc", PageNo = 1 });
             Assert.Empty(list);
-            SaleApi2.Sent(_host, "Order By Date desc", "AND Rz.RZ_Code_kala = 55", "AND Rz.RZ_Code_Anbar = 31");
+            SaleApi2.Sent(_host, "Order By Date desc", "AND Rz.RZ_Code_kala = @ProductCode", "AND Rz.RZ_Code_Anbar = @StoreCode");
+            SaleApi2.SentWith(_host, "AND Rz.RZ_Code_kala = @ProductCode", "@ProductCode", 55);
+            SaleApi2.SentWith(_host, "AND Rz.RZ_Code_Anbar = @StoreCode", "@StoreCode", 31);
+            SaleApi2.SentWith(_host, "WHERE Rz.Rz_Salmali = @Year", "@Year", 1403);
         }
 
         [Fact]

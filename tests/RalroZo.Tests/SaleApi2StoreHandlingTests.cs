@@ -92,6 +92,7 @@ namespace RalroZo.Tests
             Assert.Equal(SaleApi2.Error(ErrorManager.GetInstance().ErrorPerformingOperation, SaleApi2.NullReference), message);
             SaleApi2.SentWith(_host, "FROM An_Tag WHERE CodeDore=@Code", "@Code", 41);
             SaleApi2.SentWith(_host, "UPDATE An_DoreAnbargardani", "@Code", 41);
+            SaleApi2.SentWith(_host, "(@ProductCode0", "@ProductCode0", 55);
         }
 
         [Fact]
@@ -132,8 +133,9 @@ namespace RalroZo.Tests
             { StoreHandlingCode = 41, TagCountingList = new List<TagCountingParamModel> { new TagCountingParamModel { TagId = 66, FirstCounting = 3 } } });
             Assert.True(result.Result);
             SaleApi2.Sent(_host, "FROM An_DoreAnbargardani WHERE Code=41");
-            SaleApi2.SentWith(_host, "SET FirstCount = 3", "@Code", 41);
-            SaleApi2.Sent(_host, "AND TagId = 66");
+            SaleApi2.SentWith(_host, "SET FirstCount = @FirstCount0", "@Code", 41);
+            SaleApi2.SentWith(_host, "SET FirstCount = @FirstCount0", "@FirstCount0", 3);
+            SaleApi2.SentWith(_host, "AND TagId = @TagId0", "@TagId0", 66);
         }
 
         [Fact]
@@ -151,7 +153,8 @@ namespace RalroZo.Tests
             var codes = new List<long> { 55, 56 };
             var inserted = await _host.Create<SaleApi>().InsertProductsValidInStore(new ProductsValidInStoreParamModel { StoreCode = 31, ProductCodes = codes });
             Assert.True(inserted.Result);
-            SaleApi2.SentWith(_host, "WHERE Codekala = 56 AND CodeAnbar = @StoreCode", "@StoreCode", 31);
+            SaleApi2.SentWith(_host, "WHERE Codekala = @ProductCode1 AND CodeAnbar = @StoreCode", "@StoreCode", 31);
+            SaleApi2.SentWith(_host, "WHERE Codekala = @ProductCode1 AND CodeAnbar = @StoreCode", "@ProductCode1", 56);
             var deleted = await _host.Create<SaleApi>().DeleteProductsValidInStore(new ProductsValidInStoreParamModel { StoreCode = 31, ProductCodes = codes });
             Assert.True(deleted.Result);
             SaleApi2.SentWith(_host, "DELETE FROM An_linkKalaAnbar", "@ProductCode1", 56);

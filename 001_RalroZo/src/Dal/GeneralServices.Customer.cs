@@ -199,11 +199,12 @@ namespace RalroZo.Dal
 
             // The selected row is kept in a combo even when it is not of the type asked for.
             if (selectedCode.IsNotEmpty())
-                filter += " OR Code = N'" + selectedCode.Replace("'", "''") + "'";
+                filter += " OR Code = @SelectedCode";
 
             string sqlCommand = GeneralQuery.GetCustomerListSql();
 
-            var result = await DataAccess.GetTempDataSetAsync<CustomerParamModel>(BaseService.GetConnection(), sqlCommand, pageNo, sort, filter);
+            var result = await DataAccess.GetTempDataSetAsync<CustomerParamModel>(BaseService.GetConnection(), sqlCommand, pageNo, sort, filter,
+                param: new { SelectedCode = selectedCode });
 
             return result;
         }

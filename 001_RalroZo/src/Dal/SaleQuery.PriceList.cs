@@ -71,39 +71,35 @@ namespace RalroZo.Dal
 
         /// <summary>
         /// Writes the seven prices of each product, part and unit: an existing price row is
-        /// updated, otherwise one is inserted. The values are written into the text, numbers with
-        /// the invariant decimal point and a missing part as NULL.
+        /// updated, otherwise one is inserted. The values are read from @ProductCode{i},
+        /// @UnitCode{i}, @CodePart{i} and @Price0_{i} .. @Price6_{i}, one set per price, as
+        /// SavePriceListParam gives them; a missing part is NULL.
         /// </summary>
         public static string SavePriceListSql(List<PriceParamModel> priceList)
         {
             var sb = new StringBuilder();
 
-            foreach (var price in priceList)
+            for (int i = 0; i < priceList.Count; i++)
             {
-                string partCode = price.CodePart?.ToString(CultureInfo.InvariantCulture) ?? "NULL";
-                var priceValues = new[] { price.Price0, price.Price1, price.Price2, price.Price3, price.Price4, price.Price5, price.Price6 }
-                                  .Select(x => x.ToString(CultureInfo.InvariantCulture))
-                                  .ToArray();
-
                 sb.Append(string.Format(@" 
                     IF EXISTS (
                                SELECT 1 
                                  FROM Sl_PriceList 
-                                WHERE CodeKala = {0} 
-                                  AND CodeUnit = {1} 
-                                  AND ISNULL(CodePartProperty,-1) = ISNULL({2},-1)
+                                WHERE CodeKala = @ProductCode{0} 
+                                  AND CodeUnit = @UnitCode{0} 
+                                  AND ISNULL(CodePartProperty,-1) = ISNULL(@CodePart{0},-1)
                               ) 
                         UPDATE Sl_PriceList 
-                           SET Price0 = {3}
-                              ,Price1 = {4}
-                              ,Price2 = {5}
-                              ,Price3 = {6}
-                              ,Price4 = {7}
-                              ,Price5 = {8}
-                              ,Price6 = {9}
-                         WHERE CodeKala = {0} 
-                           AND CodeUnit = {1} 
-                           AND ISNULL(CodePartProperty,-1) = ISNULL({2},-1)
+                           SET Price0 = @Price0_{0}
+                              ,Price1 = @Price1_{0}
+                              ,Price2 = @Price2_{0}
+                              ,Price3 = @Price3_{0}
+                              ,Price4 = @Price4_{0}
+                              ,Price5 = @Price5_{0}
+                              ,Price6 = @Price6_{0}
+                         WHERE CodeKala = @ProductCode{0} 
+                           AND CodeUnit = @UnitCode{0} 
+                           AND ISNULL(CodePartProperty,-1) = ISNULL(@CodePart{0},-1)
                     ELSE 
                         INSERT INTO Sl_PriceList 
                                    (CodeKala
@@ -117,21 +113,46 @@ namespace RalroZo.Dal
                                    ,Price5
                                    ,Price6) 
                              VALUES 
-                                   ({0}
-                                   ,{1}
-                                   ,{2}
-                                   ,{3}
-                                   ,{4}
-                                   ,{5}
-                                   ,{6}
-                                   ,{7}
-                                   ,{8}
-                                   ,{9}) 
-                ", price.ProductCode, price.UnitCode, partCode,
-                    priceValues[0], priceValues[1], priceValues[2], priceValues[3], priceValues[4], priceValues[5], priceValues[6]));
+                                   (@ProductCode{0}
+                                   ,@UnitCode{0}
+                                   ,@CodePart{0}
+                                   ,@Price0_{0}
+                                   ,@Price1_{0}
+                                   ,@Price2_{0}
+                                   ,@Price3_{0}
+                                   ,@Price4_{0}
+                                   ,@Price5_{0}
+                                   ,@Price6_{0}) 
+                ", i));
             }
 
             return sb.ToString();
+        }
+
+        /// <summary>
+        /// The values of SavePriceListSql: @ProductCode{i}, @UnitCode{i}, @CodePart{i} and
+        /// @Price0_{i} .. @Price6_{i} of the i-th price.
+        /// </summary>
+        public static Dictionary<string, object> SavePriceListParam(List<PriceParamModel> priceList)
+        {
+            var sqlParam = new Dictionary<string, object>();
+
+            for (int i = 0; i < priceList.Count; i++)
+            {
+                var price = priceList[i];
+                sqlParam.Add("ProductCode" + i, price.ProductCode);
+                sqlParam.Add("UnitCode" + i, price.UnitCode);
+                sqlParam.Add("CodePart" + i, price.CodePart);
+                sqlParam.Add("Price0_" + i, price.Price0);
+                sqlParam.Add("Price1_" + i, price.Price1);
+                sqlParam.Add("Price2_" + i, price.Price2);
+                sqlParam.Add("Price3_" + i, price.Price3);
+                sqlParam.Add("Price4_" + i, price.Price4);
+                sqlParam.Add("Price5_" + i, price.Price5);
+                sqlParam.Add("Price6_" + i, price.Price6);
+            }
+
+            return sqlParam;
         }
 
         /// <summary>

@@ -40,24 +40,24 @@ namespace RalroZo.Dal
         }
 
         /// <summary>
-        /// Links the products to store @StoreCode; a product already linked is skipped. The product
-        /// codes are written into the text.
+        /// Links the products to store @StoreCode; a product already linked is skipped. The products
+        /// are read from @ProductCode0, @ProductCode1 and so on, one per list item.
         /// </summary>
         public static string InsertProductsValidInStoreSql(List<long> productCodes)
         {
             var sb = new StringBuilder();
 
-            foreach (var productCode in productCodes)
+            for (int i = 0; i < productCodes.Count; i++)
             {
                 sb.Append(string.Format(@" 
-                    IF NOT EXISTS (SELECT 1 FROM An_linkKalaAnbar WHERE Codekala = {0} AND CodeAnbar = @StoreCode)
+                    IF NOT EXISTS (SELECT 1 FROM An_linkKalaAnbar WHERE Codekala = @ProductCode{0} AND CodeAnbar = @StoreCode)
                         INSERT INTO An_linkKalaAnbar 
                                    (Codekala
                                    ,CodeAnbar) 
                              VALUES
-                                   ({0}
+                                   (@ProductCode{0}
                                    ,@StoreCode) 
-                ", productCode));
+                ", i));
             }
 
             return sb.ToString();

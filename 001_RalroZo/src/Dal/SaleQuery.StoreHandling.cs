@@ -22,7 +22,8 @@ namespace RalroZo.Dal
 
         /// <summary>
         /// Updates period @Code and rewrites its tags from the product list, as
-        /// InsertStoreHandlingSql writes them; returns @Code.
+        /// InsertStoreHandlingSql writes them; the products are read from @ProductCode{i} and
+        /// @PartCode{i}, as UpdateStoreHandlingParam gives them. Returns @Code.
         /// </summary>
         public static string UpdateStoreHandlingSql(List<ProductCodeModel> productList)
         {
@@ -43,7 +44,7 @@ namespace RalroZo.Dal
 
             // Each product becomes one An_Tag insert, numbered within the period, the same way
             // the insert script does.
-            foreach (var product in productList)
+            for (int i = 0; i < productList.Count; i++)
             {
                 sb.Append(string.Format(
                     @"
@@ -53,19 +54,35 @@ namespace RalroZo.Dal
                                ,CodeDore
                                ,TagId)
                          VALUES
-                               ({0}
-                               ,{1}
+                               (@ProductCode{0}
+                               ,@PartCode{0}
                                ,@Code
                                ,(SELECT ISNULL(MAX(TagId),0)+1 FROM An_Tag WHERE CodeDore = @Code))
                 ",
-                    product.ProductCode,
-                    product.PartCode.NullIf("null")
+                    i
                 ));
             }
 
             sb.Append("SELECT @Code");
 
             return sb.ToString();
+        }
+
+        /// <summary>
+        /// The values of UpdateStoreHandlingSql: @ProductCode{i} and @PartCode{i} of the i-th
+        /// product; a product without a part has a NULL part.
+        /// </summary>
+        public static Dictionary<string, object> UpdateStoreHandlingParam(List<ProductCodeModel> productList)
+        {
+            var sqlParam = new Dictionary<string, object>();
+
+            for (int i = 0; i < productList.Count; i++)
+            {
+                sqlParam.Add("ProductCode" + i, productList[i].ProductCode);
+                sqlParam.Add("PartCode" + i, productList[i].PartCode);
+            }
+
+            return sqlParam;
         }
 
         /// <summary>
@@ -115,30 +132,47 @@ namespace RalroZo.Dal
 
         /// <summary>
         /// Writes the first and second counts of the tags of period @Code. Tag numbers run within a
-        /// period, so each update is limited to @Code. The counts are written with the invariant
-        /// decimal point; a null count is stored as NULL.
+        /// period, so each update is limited to @Code. The counts and tags are read from
+        /// @FirstCount{i}, @SecondCount{i} and @TagId{i}, as SaveTagCountingParam gives them; a
+        /// null count is stored as NULL.
         /// </summary>
         public static string SaveTagCountingSql(List<TagCountingParamModel> tagCountingList)
         {
             StringBuilder sb = new StringBuilder();
 
-            foreach (var tag in tagCountingList)
+            for (int i = 0; i < tagCountingList.Count; i++)
             {
                 sb.Append(string.Format(
                     @" 
                     UPDATE An_Tag 
-                       SET FirstCount = {0}
-                          ,SecondCount = {1}
+                       SET FirstCount = @FirstCount{0}
+                          ,SecondCount = @SecondCount{0}
                      WHERE CodeDore = @Code 
-                       AND TagId = {2}
+                       AND TagId = @TagId{0}
                 ",
-                    tag.FirstCounting?.ToString(CultureInfo.InvariantCulture) ?? "NULL",
-                    tag.SecondCounting?.ToString(CultureInfo.InvariantCulture) ?? "NULL",
-                    tag.TagId
+                    i
                 ));
             }
 
             return sb.ToString();
+        }
+
+        /// <summary>
+        /// The values of SaveTagCountingSql: @FirstCount{i}, @SecondCount{i} and @TagId{i} of the
+        /// i-th tag.
+        /// </summary>
+        public static Dictionary<string, object> SaveTagCountingParam(List<TagCountingParamModel> tagCountingList)
+        {
+            var sqlParam = new Dictionary<string, object>();
+
+            for (int i = 0; i < tagCountingList.Count; i++)
+            {
+                sqlParam.Add("FirstCount" + i, tagCountingList[i].FirstCounting);
+                sqlParam.Add("SecondCount" + i, tagCountingList[i].SecondCounting);
+                sqlParam.Add("TagId" + i, tagCountingList[i].TagId);
+            }
+
+            return sqlParam;
         }
 
         /// <summary>
@@ -162,7 +196,8 @@ namespace RalroZo.Dal
         /// <summary>
         /// Count against stock for one period, as in GetStoreHandlingDetailSql: the count of a tag
         /// is its second count, else its first count, else 0; stock is the period year's movement
-        /// up to @InventoryDate. Only positive differences become lines.
+        /// up to @InventoryDate. Only positive differences become lines; the currency decimal count
+        /// is @CurrencyDecimalCount. difference is the expression of the amount, chosen by the caller.
         /// </summary>
         private static string GetStoreConflictDocumentSql(string difference)
         {
@@ -171,7 +206,7 @@ namespace RalroZo.Dal
                 SELECT * 
                   FROM (
                         SELECT [Index] = ROW_NUMBER() OVER (ORDER BY Cn.CodeKala, Cn.CodePartProperty)
-                              ,CurrencyDecimalCount = {0}
+                              ,CurrencyDecimalCount = @CurrencyDecimalCount
                               ,StoreCode = Dr.CodeAnbar
                               ,ProductCode = Cn.CodeKala
                               ,ProductId = Ka.Shenaseh + ISNULL('-' + CAST(Pr.Code AS varchar),'')
@@ -181,7 +216,7 @@ namespace RalroZo.Dal
                               ,UnitCode = Ka.Unit
                               ,UnitName = Un.Name
                               ,UnitDecimalCount = Un.DecimalCount
-                              ,Amount = {1}
+                              ,Amount = {0}
                               ,Summery = Dr.Name
                           FROM An_DoreAnbargardani Dr 
                          INNER JOIN (
@@ -216,7 +251,6 @@ namespace RalroZo.Dal
                  WHERE Amount > 0 
                  ORDER BY [Index] 
             ",
-                ConstManager.LoginInfo.BaseCurrencyDecimalCount,
                 difference
             );
 

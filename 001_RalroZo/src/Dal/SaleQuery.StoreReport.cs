@@ -184,22 +184,22 @@ namespace RalroZo.Dal
         /// <summary>
         /// Rial review of store lines of the current year up to @Date: by product (and part), by
         /// store for one product, or line by line. Positive product, part and store codes narrow
-        /// the lines; they are written into the text. Lines of other branches are left out when a
-        /// branch is set.
+        /// the lines to @ProductCode, @CodePart and @StoreCode; the year is @Year. Lines of other
+        /// branches than @BranchCode are left out when a branch is set.
         /// </summary>
         public static string GetRialiBrowsingSql(E.StoreRialBrowsingLevel level, string toDate, long productCode, long codePart, long storeCode)
         {
             long? branchCode = ConstManager.LoginInfo.BranchCode;
 
             string where = $@" 
-                                 WHERE Rz.Rz_Salmali = {ConstManager.LoginInfo.CurrentYear} 
+                                 WHERE Rz.Rz_Salmali = @Year 
                                    AND Rz.FT_StateMojodi <> 0 
                                    AND NOT EXISTS (SELECT 1 FROM Kala Ks WHERE Ks.Code = Rz.RZ_Code_kala AND ISNULL(Ks.IsServices,0) = 1) 
                                    AND Rz.Fc_DateM <= @Date 
-                                   {(branchCode > 0 ? $"AND Rz.CodeOwnerShobeh = {branchCode}" : "")}
-                                   {(productCode > 0 ? $"AND Rz.RZ_Code_kala = {productCode}" : "")}
-                                   {(codePart > 0 ? $"AND Rz.Rz_CodePartProperty = {codePart}" : "")}
-                                   {(storeCode > 0 ? $"AND Rz.RZ_Code_Anbar = {storeCode}" : "")}";
+                                   {(branchCode > 0 ? "AND Rz.CodeOwnerShobeh = @BranchCode" : "")}
+                                   {(productCode > 0 ? "AND Rz.RZ_Code_kala = @ProductCode" : "")}
+                                   {(codePart > 0 ? "AND Rz.Rz_CodePartProperty = @CodePart" : "")}
+                                   {(storeCode > 0 ? "AND Rz.RZ_Code_Anbar = @StoreCode" : "")}";
 
             string sums = @"
                                       ,[RowCount] = COUNT(*)

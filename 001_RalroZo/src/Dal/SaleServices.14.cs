@@ -201,6 +201,7 @@ namespace RalroZo.Dal
             // after the log SQL is built from the model's dictionary.
             sqlParam.Add("StartDate", model.StartDateLocal.GetSystemDate());
             sqlParam.Add("EndDate", model.EndDateLocal.GetSystemDate());
+            foreach (var item in SaleQuery.UpdateStoreHandlingParam(model.ProductList)) sqlParam.Add(item.Key, item.Value);
 
             var code = await DataAccess.GetSqlResultWithTranAsync(GetConnection(), sqlCommand + sqlLog, sqlParam);
             returnValue.ReturnValue = code.ToString();
@@ -272,7 +273,9 @@ namespace RalroZo.Dal
             // All tag counts are saved in one transaction, so a failure leaves none of the list
             // applied.
             sqlCommand = SaleQuery.SaveTagCountingSql(tagCountingList);
-            await DataAccess.ExecuteCommandWithTranAsync(GetConnection(), sqlCommand, new { Code = storeHandlingCode });
+            var sqlParam = SaleQuery.SaveTagCountingParam(tagCountingList);
+            sqlParam.Add("Code", storeHandlingCode);
+            await DataAccess.ExecuteCommandWithTranAsync(GetConnection(), sqlCommand, sqlParam);
             return returnValue;
         }
 
@@ -289,7 +292,8 @@ namespace RalroZo.Dal
                                                                             new
                                                                             {
                                                                                 Code = storeHandlingCode,
-                                                                                InventoryDate = storeHandling.StartDateLocal.GetSystemDate()
+                                                                                InventoryDate = storeHandling.StartDateLocal.GetSystemDate(),
+                                                                                CurrencyDecimalCount = ConstManager.LoginInfo.BaseCurrencyDecimalCount
                                                                             });
             // When there are no differing articles, the result is marked failed and an empty
             // document is returned alongside it, so callers always receive a non-null Document.
@@ -342,7 +346,8 @@ namespace RalroZo.Dal
                                                                             new
                                                                             {
                                                                                 Code = storeHandlingCode,
-                                                                                InventoryDate = storeHandling.StartDateLocal.GetSystemDate()
+                                                                                InventoryDate = storeHandling.StartDateLocal.GetSystemDate(),
+                                                                                CurrencyDecimalCount = ConstManager.LoginInfo.BaseCurrencyDecimalCount
                                                                             });
             if (articles.Count == 0)
             {
@@ -396,12 +401,14 @@ namespace RalroZo.Dal
             if (returnValue.Result.Not())
                 return returnValue;
 
-            // Only the store code is passed as a parameter. The product codes are built into the
-            // SQL text by the query builder.
+            // The store code and each product code, ProductCode0, ProductCode1 and so on, are passed
+            // as parameters, as in DeleteProductsValidInStoreAsync.
             var sqlParam = new
             {
                 StoreCode = storeCode
             }.GetDictionary();
+            for (var i = 0; i < productCodes.Count; i++)
+                sqlParam.Add($"ProductCode{i}", productCodes[i]);
             // The log message lists every product code joined by commas. For example, codes 15 and
             // 22 give the message text followed by " : 15,22".
             var sqlLog = GeneralQuery.InsertLogSql("An_linkKalaAnbar", "CodeAnbar"

@@ -568,9 +568,8 @@ namespace RalroZo.Dal
 
             var sqlCommand = SaleQuery.SavePriceListSql(priceList);
 
-            // The values are already part of the generated script, so no parameter dictionary is
-            // passed.
-            await DataAccess.ExecuteCommandWithTranAsync(GetConnection(), sqlCommand, param: null);
+            // The values go as numbered parameters, one set per price in the list.
+            await DataAccess.ExecuteCommandWithTranAsync(GetConnection(), sqlCommand, SaleQuery.SavePriceListParam(priceList));
 
             returnValue.FinalMessage.Add(TextManager.GetInstance().InsertPriceListWasSuccessful);
 

@@ -138,7 +138,7 @@ namespace RalroZo.Dal
 
         public static async Task<List<ReportRialiBrowsing>> GetRialiBrowsingAsync(StoreRialBrowsingLevel level, string toDate, long productCode, long codePart, long storeCode, int pageNo, string filter, string sort)
         {
-            var sqlParam = new { Date = toDate.GetSystemDate() };
+            var sqlParam = new { Date = toDate.GetSystemDate(), Year = ConstManager.LoginInfo.CurrentYear, ConstManager.LoginInfo.BranchCode, ProductCode = productCode, CodePart = codePart, StoreCode = storeCode };
             var sqlcommand = SaleQuery.GetRialiBrowsingSql(level, toDate, productCode, codePart, storeCode);
             var result = await DataAccess.GetTempDataSetAsync<ReportRialiBrowsing>(GetConnection(), sqlcommand, pageNo, sort, filter, "", sqlParam);
 
