@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text;
-using System.Text.RegularExpressions;
 
 namespace Utils
 {
@@ -225,7 +224,15 @@ namespace Utils
             return value.Replace('\u06CC', '\u064A').Replace('\u06A9', '\u0643');
         }
 
-        public static string Unescape(this string value) => value == null ? null : Regex.Unescape(value);
+        /// <summary>
+        /// URL-decoded text, a "+" kept as it is and an undecodable byte shown as a space
+        /// </summary>
+        public static string Unescape(this string value)
+        {
+            if (value.IsEmpty())
+                return value;
+            return System.Web.HttpUtility.UrlDecode(value.Replace("+", "%2b")).Replace("\uFFFD", " ");
+        }
 
         public static bool ContainsIgnoreCase(this string value, string part)
         {

@@ -28,7 +28,7 @@ namespace RalroZo.Tests
         [Fact]
         public async Task InsertStoreAccDocumentReadsTheArticlesAndRefusesAVoucherWithoutLines()
         {
-            var message = await SaleApi2.Raised(() => _host.Create<SaleApi>(SaleApi2.UserWithYear(_host)).InsertStoreAccDocument(new InsertStoreAccDocumentParamModel
+            var message = await SaleApi2.Raised(() => _host.Create<SaleApi>(_host.YearUser()).InsertStoreAccDocument(new InsertStoreAccDocumentParamModel
             { FactorArticleCodeList = new List<long> { 301, 302 }, DocumentDate = "1403/05/05", Summery = "sx" }));
             Assert.StartsWith(ErrorManager.GetInstance().EachDoubleDocumentMustContainAtLeastTwoArtikle.Message, message);
             SaleApi2.Sent(_host, "WHERE ArticleCode IN (@ArticleCode1,@ArticleCode2)");
@@ -73,6 +73,7 @@ namespace RalroZo.Tests
         {
             var address = await _host.Create<SaleApi>().ExportFileSample(new KeyParamModel { Key = "Product" });
             Assert.EndsWith("temp_attachment/sample.xlsx", address);
+            Assert.True(System.IO.File.Exists(System.IO.Path.Combine(ObvoMex.Utils.ContextManager.WebRootPath, "temp_attachment", "sample.xlsx")));
             await Assert.ThrowsAsync<ArgumentOutOfRangeException>(() => _host.Create<SaleApi>().ExportFileSample(new KeyParamModel { Key = "Customer" }));
             SaleApi2.SentWith(_host, "(VALUES (0, @DefaultName0)", "@DefaultName1", "ليست قيمت 1");
             Assert.Null(await _host.Create<SaleApi>().ExportFileSample(new KeyParamModel { Key = "Other" }));
@@ -89,7 +90,7 @@ namespace RalroZo.Tests
         [Fact]
         public async Task GetSerialByProductIdGivesEachStoreItsSerials()
         {
-            var result = await _host.Create<SaleApi>(SaleApi2.UserWithYear(_host)).GetSerialByProductId(new GetSerialByProductIdParamModel
+            var result = await _host.Create<SaleApi>(_host.YearUser()).GetSerialByProductId(new GetSerialByProductIdParamModel
             { ProductIds = new List<string> { "120" }, StoreCodes = new List<long> { 31 } });
             Assert.Equal(31, Assert.Single(result).StoreCode);
             SaleApi2.SentWith(_host, "", "@StoreCode", 31);
@@ -98,14 +99,14 @@ namespace RalroZo.Tests
         [Fact]
         public async Task GetSerialByCustomerReadsTheCustomersStores()
         {
-            Assert.Empty(await _host.Create<SaleApi>(SaleApi2.UserWithYear(_host)).GetSerialByCustomer(new GetSerialByCustomerParamModel { CustomerCode = 88, DocumentTypeCode = 14 }));
+            Assert.Empty(await _host.Create<SaleApi>(_host.YearUser()).GetSerialByCustomer(new GetSerialByCustomerParamModel { CustomerCode = 88, DocumentTypeCode = 14 }));
             SaleApi2.SentWith(_host, "", "@CustomerCode", 88);
         }
 
         [Fact]
         public async Task GetFactorsBySerialNumberGivesAnEntryPerSerial()
         {
-            var result = await _host.Create<SaleApi>(SaleApi2.UserWithYear(_host)).GetFactorsBySerialNumber(new SerialNumbersParamModel { SerialNumbers = new List<string> { "SNx1" } });
+            var result = await _host.Create<SaleApi>(_host.YearUser()).GetFactorsBySerialNumber(new SerialNumbersParamModel { SerialNumbers = new List<string> { "SNx1" } });
             var entry = Assert.Single(result);
             Assert.Equal("SNx1", entry.ProductSerialNumber);
             Assert.Empty(entry.FactorList);

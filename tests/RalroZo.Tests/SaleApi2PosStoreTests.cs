@@ -84,6 +84,7 @@ namespace RalroZo.Tests
             Assert.Equal(new[] { "lg1", "lg1_1" }, Groups(path).Select(x => x.GroupName));
             var address = await api.ExportLocalProductGroupFile();
             Assert.Matches("temp_attachment/[0-9a-f-]{36}\\.txt$", address);
+            Assert.True(File.Exists(Path.Combine(ObvoMex.Utils.ContextManager.WebRootPath, "temp_attachment", Path.GetFileName(address))));
         }
 
         [Fact]

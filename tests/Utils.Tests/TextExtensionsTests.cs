@@ -56,6 +56,7 @@ namespace Utils.Tests
             Assert.Equal("a,b", new List<string> { "a", "b" }.Join(","));
             Assert.True(new[] { 1, 2 }.NotContains(3));
             Assert.True("Hello".ContainsIgnoreCase("hELL"));
+            Assert.Equal("a=1+2|b=\u0622", "a%3D1+2%7Cb=%D8%A2".Unescape());
         }
 
         [Fact]

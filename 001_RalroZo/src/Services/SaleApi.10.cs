@@ -299,7 +299,7 @@ namespace RalroZo.Services
                 dt.Columns.Add(TextManager.GetInstance().Manufacturer);
                 dt.Columns.Add(TextManager.GetInstance().Model);
                 dt.Columns.Add(TextManager.GetInstance().Description);
-                var outFile = ConstManager.AttachmentFolderPhysicallyAddress + "\\sample.xlsx";
+                var outFile = System.IO.Path.Combine(ConstManager.AttachmentFolderPhysicallyAddress, "sample.xlsx");
                 TeamTools.ExportExcel(dt, outFile);
                 return ContextManager.GetRootUrl + "temp_attachment/sample.xlsx";
             }
@@ -343,7 +343,7 @@ namespace RalroZo.Services
                   dt.Columns.Add(TextManager.GetInstance().Currency); 
                 }
                 
-                var outFile = ConstManager.AttachmentFolderPhysicallyAddress + "\\sample.xlsx";
+                var outFile = System.IO.Path.Combine(ConstManager.AttachmentFolderPhysicallyAddress, "sample.xlsx");
                 TeamTools.ExportExcel(dt, outFile);
                 return ContextManager.GetRootUrl + "temp_attachment/sample.xlsx";
             }

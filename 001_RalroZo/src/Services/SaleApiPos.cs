@@ -315,9 +315,9 @@ namespace RalroZo.Services
                 var lstGroupProduct = JsonConvert.DeserializeObject<List<LocalProductGroupModel>>(jsonText).ToList();
                 string json = JsonConvert.SerializeObject(lstGroupProduct.ToArray());
 
-                // The path is built with a backslash separator and served from the temp_attachment
+                // The file is written to the attachment folder and served from the temp_attachment
                 // URL path.
-                string? file = ConstManager.AttachmentFolderPhysicallyAddress + "\\" + fileName + ".txt";
+                string? file = Path.Combine(ConstManager.AttachmentFolderPhysicallyAddress, fileName + ".txt");
                 await System.IO.File.WriteAllTextAsync(file, json);
 
                 return ContextManager.GetRootUrl + "temp_attachment/" + fileName + ".txt";

@@ -63,9 +63,7 @@ namespace ObvoMex.Utils
 
         public static string Unescape(string data)
         {
-            if (data.IsEmpty())
-                return data;
-            return HttpUtility.UrlDecode(data.Replace("+", "%2b")).Replace("�", " ");
+            return data.Unescape();
         }
 
         public static async Task<T> ExecuteWebApiAsync<T>(string api, object input,
