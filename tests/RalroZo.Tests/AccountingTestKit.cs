@@ -21,14 +21,5 @@ namespace RalroZo.Tests
         /// <summary>The message RaiseError throws: message + "©" + description.</summary>
         public static async Task<string> Raised(Func<Task> action) =>
             (await Assert.ThrowsAsync<Exception>(action)).Message;
-
-        /// <summary>The user of a document test: the fiscal year 1403 runs 2024-03-20 .. 2025-03-20.</summary>
-        public static RalroZo.Models.TGn_LoginInfo YearUser(this ProgramHost host)
-        {
-            var user = host.User();
-            user.StartSalMali = new DateTime(2024, 3, 20);
-            user.EndSalMali = new DateTime(2025, 3, 20);
-            return user;
-        }
     }
 }

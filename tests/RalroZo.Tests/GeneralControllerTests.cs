@@ -109,9 +109,7 @@ namespace RalroZo.Tests
         [Fact]
         public void AccountListGetsTheCurrentYearsDates()
         {
-            var user = _host.User();
-            user.StartSalMali = new DateTime(2024, 3, 20);
-            user.EndSalMali = new DateTime(2025, 3, 20);
+            var user = _host.YearUser();
             var view = Assert.IsType<ViewResult>(_host.Create<GeneralController>(user).AccountList());
             Assert.Equal("AccountList", view.ViewName);
             Assert.Equal("1403/01/01,1403/12/30", view.Model);

@@ -57,6 +57,26 @@ namespace RalroZo.Tests
         };
 
         /// <summary>
+        /// Whether the stand-in received a statement whose SQL, blanks folded, holds the given text and whose
+        /// parameters carry the given values (compared as invariant text).
+        /// </summary>
+        public bool SentMatching(string sql, StringComparison comparison, (string Name, object Value)[] values) =>
+            Database.Received.Any(x => System.Text.RegularExpressions.Regex.Replace(x.Sql, @"\s+", " ").Contains(sql, comparison)
+                && values.All(v => x.Parameters.TryGetValue(v.Name, out var p)
+                    && Convert.ToString(p, System.Globalization.CultureInfo.InvariantCulture) == Convert.ToString(v.Value, System.Globalization.CultureInfo.InvariantCulture)));
+
+        /// <summary>
+        /// The signed-in user with the dates of the fiscal year 1403 (2024-03-20 .. 2025-03-20), as a real login carries them.
+        /// </summary>
+        public TGn_LoginInfo YearUser()
+        {
+            var user = User();
+            user.StartSalMali = new DateTime(2024, 3, 20);
+            user.EndSalMali = new DateTime(2025, 3, 20);
+            return user;
+        }
+
+        /// <summary>
         /// An API class or controller as the program routes a request to it, for a signed-in user; the
         /// request is also the one ContextManager sees in this test's flow. The stand-in's log is cleared.
         /// </summary>

@@ -19,9 +19,7 @@ namespace RalroZo.Tests
 
         public SaleApi1ReserveAndCashDeskTests(ProgramHost host) => _host = host;
 
-        private bool Sent(string sql, params (string Name, object Value)[] values) =>
-            _host.Database.Received.Any(x => System.Text.RegularExpressions.Regex.Replace(x.Sql, @"\s+", " ").Contains(sql) && values.All(v => x.Parameters.TryGetValue(v.Name, out var p)
-                && Convert.ToString(p, CultureInfo.InvariantCulture) == Convert.ToString(v.Value, CultureInfo.InvariantCulture)));
+        private bool Sent(string sql, params (string Name, object Value)[] values) => _host.SentMatching(sql, StringComparison.Ordinal, values);
 
         [Fact]
         public async Task AddToReserveListInsertsTheHeaderAndEachDetail()

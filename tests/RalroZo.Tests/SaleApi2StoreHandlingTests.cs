@@ -27,15 +27,6 @@ namespace RalroZo.Tests
         public static string Error(ErrorApiModel error, string description = "") => error.Message + "©" + description;
 
         public const string NullReference = "Object reference not set to an instance of an object.";
-
-        /// <summary>The signed-in user with the fiscal year's dates, as a real login carries them.</summary>
-        public static TGn_LoginInfo UserWithYear(ProgramHost host)
-        {
-            var user = host.User();
-            user.StartSalMali = new DateTime(2024, 3, 20);
-            user.EndSalMali = new DateTime(2025, 3, 20);
-            return user;
-        }
     }
 
     [Collection("Program")]

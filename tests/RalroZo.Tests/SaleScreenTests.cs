@@ -25,9 +25,7 @@ namespace RalroZo.Tests
 
         public SaleScreenTests(ProgramHost host) => _host = host;
 
-        private bool Sent(string sql, params (string Name, object Value)[] values) =>
-            _host.Database.Received.Any(x => System.Text.RegularExpressions.Regex.Replace(x.Sql, @"\s+", " ").Contains(sql, StringComparison.OrdinalIgnoreCase) && values.All(v => x.Parameters.TryGetValue(v.Name, out var p)
-                && Convert.ToString(p, CultureInfo.InvariantCulture) == Convert.ToString(v.Value, CultureInfo.InvariantCulture)));
+        private bool Sent(string sql, params (string Name, object Value)[] values) => _host.SentMatching(sql, StringComparison.OrdinalIgnoreCase, values);
 
         [Theory]
         [InlineData("ShoppingCenterList")] [InlineData("FactorList")] [InlineData("ReportTurnover")] [InlineData("ShopContainer")]

@@ -62,9 +62,7 @@ namespace RalroZo.Tests
         [Fact]
         public async Task ATreasuryDocumentOutsideTheOpenFiscalYearIsRefused()
         {
-            var user = _host.User();
-            user.StartSalMali = new DateTime(2024, 3, 20);
-            user.EndSalMali = new DateTime(2025, 3, 20);
+            var user = _host.YearUser();
             Assert.Equal(Errors.DocumentDateNotInFiscalYear.Message + "©", await Refusal(() => _host.Create<TreasuryApi>(user).InsertPayReceive(CashReceive("1404/02/10"))));
             var noYear = _host.User();
             noYear.CurrentYear = 0;

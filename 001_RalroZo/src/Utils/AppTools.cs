@@ -66,13 +66,11 @@ namespace RalroZo.Utils
         #region Server
 
         /// <summary>
-        /// پاک کردن فایل های پوشه temp_attachment که بیش از یک ساعت از ساختشان گذشته است
+        /// پاک کردن فایل های پوشه temp_attachment که بیش از یک ساعت از آخرین نوشتنشان گذشته است
         /// </summary>
         public static void DeleteAttachmentTemp()
         {
-            var tempPath = Path.Combine(ContextManager.WebRootPath, "temp_attachment");
-            if (!Directory.Exists(tempPath)) return;
-            foreach (var file in new DirectoryInfo(tempPath).GetFiles().Where(x => x.LastWriteTime < DateTime.Now.AddHours(-1)))
+            foreach (var file in new DirectoryInfo(ConstManager.AttachmentFolderPhysicallyAddress).GetFiles().Where(x => x.LastWriteTime < DateTime.Now.AddHours(-1)))
             {
                 try { file.Delete(); }
                 catch (IOException) { }
