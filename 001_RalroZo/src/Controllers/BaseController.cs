@@ -41,11 +41,11 @@ namespace RalroZo.Controllers
             // form RedirectWithPostData writes.
             string result = Request.Form["result"];
             var data = Tools.Unescape(result);
-            var parameters = data.Split("|");
+            var parameters = data.ToStringEmpty().Split("|", System.StringSplitOptions.RemoveEmptyEntries);
             var result1 = new RouteValueDictionary();
-            // Each pair is split on "="; a pair with no "=" throws on index 1, a repeated key
-            // throws on Add, and anything after a second "=" is dropped.
-            parameters.ForEach(key => { result1.Add(key.Split("=")[0], key.Split("=")[1]); });
+            // Each pair is split on the first "="; a pair with no "=" gets an empty value, and a
+            // repeated key throws on Add.
+            parameters.ForEach(key => { var pair = key.Split("=", 2); result1.Add(pair[0], pair.Length > 1 ? pair[1] : string.Empty); });
             return result1;
         }
 
@@ -69,11 +69,10 @@ namespace RalroZo.Controllers
         {
             var queryString = (query?.Select(x => x.Key + "=" + x.Value).Join("&")).ToStringEmpty();
             var postString = (postData?.Select(x => x.Key + "=" + x.Value).Join("|")).ToStringEmpty();
-            var q = HttpUtility.ParseQueryString(url).ToStringEmpty();
             // Extra query values are joined with "&" if the URL already holds "?", and with "?"
             // otherwise.
             if (queryString.IsNotEmpty())
-                url += (q.Contains("?") ? "&" : "?") + queryString;
+                url += (url.Contains("?") ? "&" : "?") + queryString;
 
             // The output is cleared first so only the auto-submitting form reaches the browser.
             Response.Clear();
@@ -88,7 +87,7 @@ namespace RalroZo.Controllers
             // The hidden field is written only when post data exists; its values go into the
             // markup as they are, so a quote in a value ends the attribute.
             if (postData.IsNotEmpty())
-                htmlBuilder.AppendFormat("<input type='hidden' name='result' value='" + postString + "' />");
+                htmlBuilder.Append("<input type='hidden' name='result' value='" + postString + "' />");
 
             htmlBuilder.Append("</form></body></html>");
 
