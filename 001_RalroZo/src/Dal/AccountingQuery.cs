@@ -461,7 +461,7 @@ namespace RalroZo.Dal
             string sql = @" 
                 SELECT TM.*
                       ,DebitCurrencyRemained = CASE WHEN Isbed > 0 THEN MandeArz ELSE 0 END
-                      ,CreditCurrencyRemained = CASE WHEN Isbed < 0 THEN ABS(MandeArz) ELSE 0 END
+                      ,CreditCurrencyRemained = CASE WHEN Isbed = 0 THEN ABS(MandeArz) ELSE 0 END
                       ,Debit = CASE 
                                     WHEN Isbed=1 AND Mandeh_Taseir >= 0 THEN Mandeh_Taseir 
                                     WHEN Isbed=1 AND Mandeh_Taseir < 0 THEN 0 
@@ -1595,8 +1595,8 @@ namespace RalroZo.Dal
                                    MoainCode = Moain_No,
                                    CostCenterCode = Mhazineh_NO,
                                    ProjectCode = Project_No,
-                                   Debit = D.Bastankar,
-                                   Credit = D.Badahkar,
+                                   Debit = D.Badahkar,
+                                   Credit = D.Bastankar,
                                    Summary = D.Summery,
                                    DocumentCode = D.Sanad_No,
                                    CurrencyDebit = DebitCurrency,
@@ -1638,8 +1638,8 @@ namespace RalroZo.Dal
                                    MoainCode = Moain_No,
                                    CostCenterCode = Mhazineh_NO,
                                    ProjectCode = Project_No,
-                                   Debit = D.Bastankar,
-                                   Credit = D.Badahkar,
+                                   Debit = D.Badahkar,
+                                   Credit = D.Bastankar,
                                    D.Summery,
                                    DocumentCode = D.Sanad_No,
                                    CurrencyDebit = DebitCurrency,
