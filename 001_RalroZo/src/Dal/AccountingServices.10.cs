@@ -430,9 +430,9 @@ namespace RalroZo.Dal
                 string perActionsOpenDate = pc.GetYear(date).ToStringEmpty() + "/" + pc.GetMonth(date).ToStringEmpty().PadLeft(2, '0') + "/" + pc.GetDayOfMonth(date).ToStringEmpty().PadLeft(2, '0');
                 // Characters 5 and 6 are the month number, despite the variable's name.
                 int yearFarsi = perActionsOpenDate.Substring(5, 2).ToInt();
-                // Months 1–6 have 31 days and months 7–11 have 30. Month 12 is given 29 days, so
-                // in a leap year the 30th day of Esfand falls outside the range.
-                int daysOfMonthFarsi = 29;
+                // Months 1–6 have 31 days and months 7–11 have 30. Month 12 has 30 days in a
+                // leap year and 29 otherwise.
+                int daysOfMonthFarsi = pc.IsLeapYear(pc.GetYear(date)) ? 30 : 29;
                 fromDate = (perActionsOpenDate.Substring(0, 8) + "01").GetDateTime().Value;
                 if (yearFarsi <= 6) daysOfMonthFarsi = 31;
                 else if (yearFarsi < 12) daysOfMonthFarsi = 30;
