@@ -120,6 +120,7 @@ namespace RalroZo.Dal
                     returnValue.Result = false;
                    return returnValue;
                 }
+                if (tafsil.Code <= 0) tafsil.Code = await GetCodeOfIdAccountAsync(tafsil.MainId, null);
                 string sqlCommand = @" 
                                    SELECT Top 1 Tf.Name 
                                    FROM Tbltafzili Tf 
