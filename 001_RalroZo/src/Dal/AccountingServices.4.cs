@@ -211,8 +211,10 @@ namespace RalroZo.Dal
                     await detail.Project.SetChildAsync(connection);
                     detail.Badahkar = DataAccess.GetFieldValue(dataSetRiz, "Badahkar", i).ToDecimal(-1);
                     detail.Bastankar = DataAccess.GetFieldValue(dataSetRiz, "Bastankar", i).ToDecimal(-1);
-                    detail.DebitCurrency = new decimal?(DataAccess.GetFieldValue(dataSetRiz, "DebitCurrency", i).ToDecimal(-1));
-                    detail.CreditCurrency = new decimal?(DataAccess.GetFieldValue(dataSetRiz, "CreditCurrency", i).ToDecimal(-1));
+                    var debitCurrency = DataAccess.GetFieldValue(dataSetRiz, "DebitCurrency", i);
+                    detail.DebitCurrency = (debitCurrency == null || debitCurrency is DBNull) ? (decimal?)null : debitCurrency.ToDecimal(-1);
+                    var creditCurrency = DataAccess.GetFieldValue(dataSetRiz, "CreditCurrency", i);
+                    detail.CreditCurrency = (creditCurrency == null || creditCurrency is DBNull) ? (decimal?)null : creditCurrency.ToDecimal(-1);
                     detail.CodeTracking = DataAccess.GetFieldValue(dataSetRiz, "ChkNo", i).ToStringEmpty();
                     detail.DateTracking = DataAccess.GetFieldValue(dataSetRiz, "ActiveDate", i).ToStringEmpty();
                     detail.Summery = DataAccess.GetFieldValue(dataSetRiz, "Summery", i).ToStringEmpty();
