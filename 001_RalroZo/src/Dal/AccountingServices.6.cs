@@ -89,6 +89,12 @@ namespace RalroZo.Dal
             List<object> Dataset = await DataAccess.GetTempDataSetAsync(GetConnection(), sqlcommand);
             long codesanad = DataAccess.GetFieldValue(Dataset, "code", 0).ToLong(-1);
             long Qty = DataAccess.GetFieldValue(Dataset, "Qty", 0).ToLong(-1);
+            if (Dataset.Count > 1)
+            {
+                returnValue.ErrorMessage.Add(Translate.GetValue("آرتیکل های انتخاب شده باید مربوط به یک سند باشند"));
+                returnValue.Result = false;
+                return returnValue;
+            }
 
             // Lines remaining in the source voucher after removing the selected ones. For example,
             // 7 lines with 3 selected gives 4, which passes; 3 lines with 2 selected gives 1,
