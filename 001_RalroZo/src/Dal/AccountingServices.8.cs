@@ -124,8 +124,8 @@ namespace RalroZo.Dal
                                         AND Code IN({documentCodeList.Join(",")})";
 
                         // If every selected document is already attached, the aggregate returns
-                        // NULL. That feeds referenceDate, which is then dereferenced with .Value
-                        // below.
+                        // NULL. That leaves referenceDate null, which falls back to DateTime.MinValue
+                        // below and is rejected by the save service.
                         referenceDate = (await DataAccess.GetSqlResultAsync(GetConnection(), sqlCommand, null)).ToDateTime();
                     }
                     else
@@ -137,7 +137,7 @@ namespace RalroZo.Dal
                     document = new HsDocument()
                     {
                         Summery = summery,
-                        Doc_DateM = referenceDate!.Value,
+                        Doc_DateM = referenceDate ?? DateTime.MinValue,
                         SystemSanad = "Hesab"
                     };
 
@@ -173,6 +173,7 @@ namespace RalroZo.Dal
                                         WHERE SalMali = {ConstManager.LoginInfo.CurrentYear}
                                         AND CodeSanadType = {DataAccess.GetFieldValue(dataset, "CodeSanadType", i).ToLong(-1)}
                                         AND Doc_DateM = {DataAccess.GetFieldValue(dataset, "Doc_DateM", i).ToDateTime().GetSystemDateToSql()}
+                                        AND CodeSanadMarja IS NULL
                                         AND Code IN({documentCodeList.Join(",")}) ";
 
                         var selectedDocumentCode = await DataAccess.GetTempDataSetAsync<long>(GetConnection(), sqlCommand, null);
@@ -218,6 +219,7 @@ namespace RalroZo.Dal
                                         WHERE SalMali = {ConstManager.LoginInfo.CurrentYear}
                                         AND CodeSanadType = {DataAccess.GetFieldValue(dataset, "CodeSanadType", i).ToLong(-1)}
                                         AND LEFT(dbo.GN_FN_FarsiDate(Doc_DateM),7) = {DataAccess.GetFieldValue(dataset, "Mon", i).ToStringEmpty().QuotedNullIf("null")}
+                                        AND CodeSanadMarja IS NULL
                                         AND Code IN({documentCodeList.Join(",")})";
 
                         var selectedDocumentCode = await DataAccess.GetTempDataSetAsync<long>(GetConnection(), sqlCommand, null);
@@ -310,7 +312,7 @@ namespace RalroZo.Dal
 
             //Update Document Code
             foreach (var item in selectedDocumentCode)
-                sqlCommand.Append($" UPDATE TblSanad SET CodeSanadMarja = @MaxCode WHERE SalMali = @SalMali AND Code = {item}");
+                sqlCommand.Append($" UPDATE TblSanad SET CodeSanadMarja = @MaxCode WHERE SalMali = @SalMali AND Code = {item} AND CodeSanadMarja IS NULL");
 
             //آماده سازی پارامتر
             var sqlParam = new
