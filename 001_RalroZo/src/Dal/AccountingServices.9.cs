@@ -179,7 +179,7 @@ namespace RalroZo.Dal
 			if (document.Doc_DateM == DateTime.MinValue)
 				returnValue.ErrorMessage.Add(ErrorManager.GetInstance().DocumentDateInvalid.Message);
 			else if (document.Doc_DateM < ConstManager.LoginInfo.StartSalMali || document.Doc_DateM >
-				ConstManager.LoginInfo.EndSalMali)
+				ConstManager.LoginInfo.EndSalMali.Value.AddHours(23).AddMinutes(59).AddSeconds(59))
 				returnValue.ErrorMessage.Add(ErrorManager.GetInstance().DocumentDateNotInFiscalYear.Message);
 
 			// Finalized documents dated after this document block the edit, so a date change
@@ -231,7 +231,7 @@ namespace RalroZo.Dal
 			{
 				documentModel.Header = new DocumentHeaderViewModel
 				{
-					Year = document.SalMali,
+					Year = document.SalMaliMain,
 					Code = document.CodeSanadMain,
 					DocumentStateCode = document.CodeSanadStateMain,
 					DocumentTypeCode = document.CodeSanadType, 
