@@ -88,7 +88,7 @@ namespace RalroZo.Dal
                         [{TextManager.GetInstance().Cost}] = (ISNULL(Mablaghin, 0) + ISNULL(MablaghbedHs, 0)) / 1000000 ,          
                         mandeh = ((ISNULL(MablaghOut, 0) + ISNULL(MablaghbesHs, 0)) - (ISNULL(Mablaghin, 0) + ISNULL(MablaghbedHs, 0))) / 1000000 
                 FROM dbo.Fn_ParseText2Table('01,02,03,04,05,06,07,08,09,10,11,12', ',') M 
-                LEFT JOIN (SELECT mah = {(isPersianDate ? "SUBSTRING(Doc_Date, 6, 2)" : "'0' + CAST(DATEPART(m, Doc_DateM) AS varchar) ")},
+                LEFT JOIN (SELECT mah = {(isPersianDate ? "SUBSTRING(Doc_Date, 6, 2)" : "RIGHT('0' + CAST(DATEPART(m, Doc_DateM) AS varchar), 2) ")},
                                     MablaghbedHs = ISNULL(SUM(Badahkar), 0),
                                     MablaghbesHs = ISNULL(SUM(Bastankar), 0)             
                             FROM TblDetail Dt             
@@ -100,20 +100,20 @@ namespace RalroZo.Dal
                             AND Sn.SystemSanad NOT IN('Sale', 'Anbar') 
                             AND Sn.CodeSanadType IN(1, 2)
                             {(branchCode > 0 && branchCode != null ? "AND Sn.CodeOwnerShobeh = @BranchCode" : "")}
-                            GROUP BY {(isPersianDate ? "SUBSTRING(Doc_Date, 6, 2)" : " '0' + CAST(DATEPART(m ,Doc_DateM) AS varchar) ")}
+                            GROUP BY {(isPersianDate ? "SUBSTRING(Doc_Date, 6, 2)" : " RIGHT('0' + CAST(DATEPART(m ,Doc_DateM) AS varchar), 2) ")}
                             ) Hs ON Hs.mah = M.txt_value  
                 LEFT JOIN (SELECT CodeMonth = KOut.codemah, 
                                     Mablaghin = ROUND(SUM(ISNULL(Ain.AvgPriceKh, 0) * KOut.QtyOut), 0), 
                                     MablaghOut = ROUND(SUM(KOut.SumFrosh), 0), 
                                     AvgPriceKh = SUM(Ain.AvgPriceKh) 
                             FROM (SELECT code_kala, 
-                                        CodeMah = {(isPersianDate ? "SUBSTRING(datef, 6, 2) " : " '0' + CAST( DATEPART(m, datem) AS varchar) ")},
+                                        CodeMah = {(isPersianDate ? "SUBSTRING(datef, 6, 2) " : " RIGHT('0' + CAST( DATEPART(m, datem) AS varchar), 2) ")},
                                         SumFrosh = SUM(CASE WHEN Rz.CodeMoadel = 10 THEN -1 ELSE 1 END * (PriceRiz - PriceAmelDec + PriceAmelInc) * Zarib_Arz),  
                                         QtyOut = SUM(QtyMain)*-1  
                                     FROM v_RizFactorLight Rz 
                                     WHERE SalMali = {currentYear} AND Rz.CodeMoadel IN(1, 10) AND StateMojodi = 1 
                                     {(branchCode > 0 && branchCode != null ? "AND CodeOwnerShobeh = @BranchCode" : "")}
-                                    GROUP BY code_kala,{(isPersianDate ? " SUBSTRING(datef, 6, 2)" : " '0' + CAST( DATEPART(m ,datem) AS varchar) ")}
+                                    GROUP BY code_kala,{(isPersianDate ? " SUBSTRING(datef, 6, 2)" : " RIGHT('0' + CAST( DATEPART(m ,datem) AS varchar), 2) ")}
                                 ) KOut 
                             LEFT JOIN (SELECT code_kala, 
                                                 AvgPriceKh = CASE WHEN SUM(QtyMain) = 0 THEN 0 
