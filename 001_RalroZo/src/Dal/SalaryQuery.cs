@@ -1499,11 +1499,11 @@ namespace RalroZo.Dal
         /// </summary>
         public static string GetDskWorSql()
         {
-            // Sexuality 1 maps to the Female text, and any other value, including null, maps to
+            // Sexuality 2 maps to the Female text, and any other value, including null, maps to
             // Male. This differs from the wage-ruling queries, where 1 maps to Sir, 2 maps to
             // Lady, and anything else gives null.
             var sql = @" 
-                SELECT DSW_SEX = (CASE WHEN P.Sexuality = 1 THEN N'" + TextManager.GetInstance().Female + @"' ELSE N'" + TextManager.GetInstance().Male + @"' END) 
+                SELECT DSW_SEX = (CASE WHEN P.Sexuality = 2 THEN N'" + TextManager.GetInstance().Female + @"' ELSE N'" + TextManager.GetInstance().Male + @"' END) 
                       ,DSW_FNAME = ISNULL(T.Fname,T.Name)
                       ,DSW_LNAME = T.Famil 
                       ,DSW_DNAME = p.FtName
