@@ -172,6 +172,7 @@ namespace RalroZo.Dal
 				{
 					var personnelCode = dataTable.Rows[i][0].ToLong();
 					var personnel = allPersonnels.Find(x => x.Code == personnelCode);
+					if (personnel == null) continue;
 
 					for (int j = 0; j < dataTable.Columns.Count; j++)
 					{
@@ -1744,6 +1745,9 @@ namespace RalroZo.Dal
 					{
 						using (var zip = Ionic.Zip.ZipFile.Read(input))
 						{
+							var extractRoot = Path.GetFullPath(extractPath) + Path.DirectorySeparatorChar;
+							if (zip.Entries.Any(e => !Path.GetFullPath(Path.Combine(extractPath, e.FileName)).StartsWith(extractRoot, StringComparison.OrdinalIgnoreCase)))
+								throw new InvalidDataException();
 							zip.ExtractAll(extractPath);
 						}
 					}
