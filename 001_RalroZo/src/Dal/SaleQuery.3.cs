@@ -467,6 +467,7 @@ namespace RalroZo.Dal
                                   FROM v_RizFactorLight Rz 
                                  INNER JOIN FactorTypes Ft ON Ft.code = Rz.State 
                                  WHERE Rz.SalMali = @SourceYear 
+                                   AND ISNULL(Rz.IsEbtal,0) = 0 
                                    AND Ft.StateMojodi <> 0        
                                    AND ISNULL(IsServices,0) = 0 
                                    AND Rz.Code_Anbar = @StoreCode 
