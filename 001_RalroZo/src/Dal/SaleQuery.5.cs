@@ -249,7 +249,7 @@ namespace RalroZo.Dal
                               ,CurrencyCode = Rz.CodeArz
                               ,CustomerName = Th.Name
                               ,CustomerCode = Rz.FC_Code_Tarafh
-                              ,Customer2Code = Rz.FC_Code_Tarafh
+                              ,Customer2Code = Rz.FC_Code_Tarafh2
                               ,PriceIn = ROUND(CASE WHEN Rz.QtyMain > 0 THEN Rz.GeymatTamamShodeh ELSE 0 END ,0)
                               ,PriceOut = ROUND(CASE WHEN Rz.QtyMain <= 0 THEN Rz.GeymatTamamShodeh ELSE 0 END ,0)
                               ,AmountIn  = (CASE WHEN rz.QtyMain > 0 THEN rz.QtyMain ELSE 0 END )
