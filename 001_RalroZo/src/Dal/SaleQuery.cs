@@ -321,7 +321,7 @@ namespace RalroZo.Dal
             // statements, so two saves running at the same moment can compute the same code.
             string retSql = @"
                 " + (code <= 0 ? " SET @Code = (SELECT ISNULL(MAX(code),0)+1 FROM kala ) " : "") + @"
-                " + (id.IsEmpty() ? " SET @Id = (SELECT ISNULL(MAX(CAST(Shenaseh AS bigint)),0)+1 FROM Kala WHERE ISNUMERIC(Shenaseh)=1 )" : "") + @"
+                " + (id.IsEmpty() ? " SET @Id = (SELECT ISNULL(MAX(CAST(CASE WHEN Shenaseh NOT LIKE '%[^0-9]%' THEN Shenaseh END AS bigint)),0)+1 FROM Kala WHERE ISNUMERIC(Shenaseh)=1 )" : "") + @"
                 INSERT INTO Kala
                            (Code
                            ,Shenaseh
@@ -442,14 +442,15 @@ namespace RalroZo.Dal
         /// </summary>
         public static string InsertProductPriceListSql()
         {
-            // The existence check matches any CodePartProperty, while GetProductSql reads only the
-            // row where CodePartProperty is null.
+            // The existence check and the update match only the row where CodePartProperty is
+            // null, the same row that GetProductSql reads.
             string retSql = @" 
                 IF (
                     SELECT COUNT(*) 
                       FROM Sl_PriceList 
                      WHERE CodeUnit = @UnitCode 
                        AND CodeKala = @Code
+                       AND CodePartProperty IS NULL
                    ) = 0 
                    INSERT INTO Sl_PriceList 
                               (CodeKala
@@ -471,6 +472,7 @@ namespace RalroZo.Dal
                        SET Price0 = @SalePrice 
                      WHERE CodeKala = @Code 
                        AND CodeUnit = @UnitCode 
+                       AND CodePartProperty IS NULL
             ";
 
             return retSql;
