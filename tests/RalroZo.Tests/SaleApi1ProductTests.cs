@@ -184,8 +184,10 @@ namespace RalroZo.Tests
         public async Task InsertTempBarcodeReadsPricesAndDiscountsOfTheLists()
         {
             var api = _host.Create<SaleApi>();
-            await Assert.ThrowsAsync<Exception>(() => api.InsertTempBarcode(new PrintBarcodeParamModel { PriceListCode = 1, DiscountListCode = 2, Product = new List<PrintBarcodeModel> { new PrintBarcodeModel { ProductCode = 44, BarcodeCount = 3 } } }));
+            var result = await api.InsertTempBarcode(new PrintBarcodeParamModel { PriceListCode = 1, DiscountListCode = 2, Product = new List<PrintBarcodeModel> { new PrintBarcodeModel { ProductCode = 44, BarcodeCount = 3 } } });
             Assert.True(Sent("UnitRatio = ISNULL(Se.ZaribTabdil,1)") && Sent("FROM Sl_KalaList Rz"));
+            // A product with no row in the price list is printed without a price.
+            Assert.True(Sent("INSERT INTO _TempPrintBarcode", ("@Id", Guid.Parse(result.ReturnValue)), ("@Price0", null)));
         }
 
         [Fact]

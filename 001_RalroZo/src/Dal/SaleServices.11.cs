@@ -303,7 +303,7 @@ namespace RalroZo.Dal
                       var productPriceList = priceList.Where(x => x.ProductCode == printBarcode.ProductCode &&
                                                                       x.CodePart == printBarcode.PartCode).FirstOrDefault();
                       
-                      price = PriceListCode switch
+                      price = productPriceList == null ? 0 : PriceListCode switch
                       {
                           0 => productPriceList.Price0,
                           1 => productPriceList.Price1,
