@@ -125,12 +125,12 @@ namespace RalroZo.Dal
             }
 
             // Variants without a barcode are skipped, but entries from product.Barcodes are added
-            // as they are, so empty values there reach the checks below.
+            // except null values, so empty strings there reach the checks below.
             List<string> barcodes = product.ProductPartPropertyName.ProductPartProperty
                                .Where(x => x.Barcode.IsNotEmpty())
                                .Select(x => x.Barcode)
                                .ToList();
-            barcodes.AddRange(product.Barcodes.Select(x => x.Barcode));
+            barcodes.AddRange(product.Barcodes.Select(x => x.Barcode).Where(x => x != null));
 
             if (barcodes.Count > 0)
             {
