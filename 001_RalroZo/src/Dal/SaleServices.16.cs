@@ -110,12 +110,13 @@ namespace RalroZo.Dal
             // entry, as ABS(Qty * fi * Zarib_Arz), so later average or FIFO pricing can read them.
             // For example, Qty -3, fi 1000 and Zarib_Arz 1 give 3000. ABS keeps the value positive
             // whichever direction the quantity runs.
-            sqlCommand = @" 
+            sqlCommand = $@" 
                             UPDATE Ar 
                                SET GeymatTamamShodeh = ABS(Rz.Qty * Rz.fi * Rz.Zarib_Arz) 
                             FROM RizFactor Ar 
                             INNER JOIN v_RizFactorLight rz ON Ar.Code = Rz.Code 
-                            WHERE Rz.DateM <= @Date
+                            WHERE Rz.SalMali = {ConstManager.LoginInfo.CurrentYear}
+                            AND Rz.DateM <= @Date
                             " + (branchCode > 0 ? $"AND Rz.CodeOwnerShobeh = {branchCode}" : "") +
                             @"
                             " + (productGroupStr.IsNotEmpty() ? "AND Rz.ParentCode IN (" + productGroupStr + ")" : "") +
