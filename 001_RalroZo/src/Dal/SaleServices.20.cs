@@ -54,7 +54,7 @@ namespace RalroZo.Dal
                     article.Tafsils.Add(AnSanad.Anbar.Tafsil);
                     article.Tafsils.Add(AnSanad.SlCenter.Tafsil);
                     article.Tafsils.Add(AnSanad.Vaseteh.TafsilInfo);
-                    AccountingServices.SetPriceHsArtikl(article, AnSanad.Details[i].Currency.Code, AnSanad.Details[i].CurrenctRate, article.Badahkar, article.Bastankar);
+                    AccountingServices.SetPriceHsArtikl(article, AnSanad.Details[0].Currency.Code, AnSanad.Details[0].CurrenctRate, article.Badahkar, article.Bastankar);
                     accArticleList.Add(article);
                     // The line is added before the account check, so the list still holds it when
                     // the result is false. Every failing product adds its own message and the loop
@@ -81,7 +81,7 @@ namespace RalroZo.Dal
             // The foreign-currency amount is filled only when the first line's currency is not the
             // base currency. Otherwise it stays 0, and SetPriceHsArtikl2 gets no currency amount.
             if (AnSanad.Details[0].Currency.Code != ConstManager.LoginInfo.BaseCurrencyCode)
-                mablaghBuySaleArz = AnSanad.Details.Sum(x => x.SumPrice) - MablaghkhadamatKala;
+                mablaghBuySaleArz = AnSanad.Details.Sum(x => x.SumPrice) - MablaghkhadamatKala / (AnSanad.Details[0].CurrenctRate > 0 ? AnSanad.Details[0].CurrenctRate : 1);
             // A document with only services, or with nothing, makes no goods line and reports
             // success.
             if (mablaghBuySale <= 0)
