@@ -94,7 +94,7 @@ namespace RalroZo.Dal
             // same parent. The group's own code is excluded so it can be saved again unchanged.
             long result = (await DataAccess.GetSqlResultAsync(
                 GetConnection(),
-                "SELECT COUNT(*) FROM kala_Grp WHERE LTRIM(RTRIM(name)) = @Name AND Code <> @Code AND ParentCode = @ParentCode",
+                "SELECT COUNT(*) FROM kala_Grp WHERE LTRIM(RTRIM(name)) = @Name AND Code <> @Code AND ParentCode " + (productGroup.ParentCode.ToLong() <= 0 ? "IS NULL" : "= @ParentCode"),
                 new { productGroup.Code, Name = productGroup.Name.Trim(), productGroup.ParentCode })).ToLong();
             if (result > 0)
             {
@@ -174,9 +174,9 @@ namespace RalroZo.Dal
                         return returnValue;
                     }
 
-                    // Looks up the grandparent of the new group. A value above zero means the
-                    // chosen parent is already a child, so the new group would sit on a third
-                    // level, which is rejected.
+                    // Looks up the great-grandparent of the new group. A value above zero means
+                    // the chosen parent is already on the third level, so the new group would sit
+                    // on a fourth level, which is rejected.
                     sqlCommand = $@"
                         SELECT T2.ParentCode 
                           FROM Kala_Grp T1
