@@ -238,9 +238,9 @@ namespace RalroZo.Dal
                 HsDocument HsTrsdocument = new();
 
                 TrsSanad.TrsDetail = await TrsServices.MappingTrsArtikles(payReceiveArticleList, connection, false);
-                await TrsServices.CheckValidDataTrsDocumentAsync(connection, TrsSanad);
-                // Only the result of an earlier step is tested here; the outcome of the validation
-                // call above is not stored in returnValue, so this check cannot stop on it.
+                returnValue = await TrsServices.CheckValidDataTrsDocumentAsync(connection, TrsSanad);
+                // The outcome of the validation call above is stored in returnValue, so an invalid
+                // treasury document stops the close here.
                 if (returnValue.Result.Not()) return returnValue;
                 // HsTrsdocument receives the treasury accounting rows, which are appended to
                 // AnHsdocument after the insert succeeds.
