@@ -86,10 +86,10 @@ namespace RalroZo.Dal
                     Artikl.Unit.Code = DataAccess.GetFieldValue(dataset, "UnitCode", i).ToLong();
                     Artikl.ZaribTabdil = DataAccess.GetFieldValue(dataset, "ZaribTabdil", i).ToDecimal();
                     Artikl.SumPrice = DataAccess.GetFieldValue(dataset, "SumMablagh", i).ToDecimal();
-                    Artikl.Qty = DataAccess.GetFieldValue(dataset, "QtyOut", i).ToDecimal();
+                    Artikl.Qty = DataAccess.GetFieldValue(dataset, "QtyIn", i).ToDecimal();
                     Artikl.Takhfif = DataAccess.GetFieldValue(dataset, "Takhfif_Riz", i).ToDecimal();
-                    Artikl.Tax = DataAccess.GetFieldValue(dataset, "Avarez", i).ToDecimal();
-                    Artikl.Toll = DataAccess.GetFieldValue(dataset, "Maliyat", i).ToDecimal();
+                    Artikl.Tax = DataAccess.GetFieldValue(dataset, "Maliyat", i).ToDecimal();
+                    Artikl.Toll = DataAccess.GetFieldValue(dataset, "Avarez", i).ToDecimal();
                     Artikl.Currency.Code = ConstManager.LoginInfo.BaseCurrencyCode;
 
                     Ansanad.Details.Add(Artikl);
