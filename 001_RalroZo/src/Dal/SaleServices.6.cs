@@ -131,6 +131,25 @@ namespace RalroZo.Dal
                     return returnValue;
                 }
                 returnValue = await UpdatePosFactorAsync(connection, Ansanad, TrsRizSanad, RoundsanadValue);
+                if (returnValue.Result && documentTypeParentCode == (long)EnumManager.DocumentTypeParentCode.ReturnSale)
+                {
+                    List<HsArtikle> posInverseAccArticle = new List<HsArtikle>() { };
+                    long posDocumentTypeInverseCode = (await DataAccess.GetSqlResultAsync(connection, $@"SELECT C = dbo.Fn_Gn_GetKeyValue(N'AnbarSanadMoadelEnteghalAnbar',N'Public')")).ToLong(-1);
+                    AnDocument posAnDocumentInverse = Ansanad.MappingModel<AnDocument>();
+                    posAnDocumentInverse.Code = inverseFactorSerial;
+                    posAnDocumentInverse.SanadType.Code = posDocumentTypeInverseCode;
+                    await posAnDocumentInverse.SanadType.SetChildAsync(connection);
+                    posAnDocumentInverse.Date = posAnDocumentInverse.Date.AddSeconds(10);
+                    posAnDocumentInverse.Anbar.Code = posAnDocumentInverse.AnbarMoghabel.Code;
+                    await posAnDocumentInverse.Anbar.SetChildAsync(connection);
+                    posAnDocumentInverse.AnbarMoghabel.Code = -1;
+                    var posMainArticleList = await GetArticleListAsync(Ansanad.Code, Ansanad.Salmali, connection);
+                    posAnDocumentInverse.Details = MappingFactorArticleList(posMainArticleList, true);
+                    var posInverseReturnValue = await AnFactorSaveServicesAsync(connection, posAnDocumentInverse, null, RoundsanadValue, posInverseAccArticle, true);
+                    if (posInverseReturnValue.Result.Not()) { return posInverseReturnValue; }
+
+                    returnValue.FinalMessage.Add(string.Format(TextManager.GetInstance().Format_Factor_WithNumber_EditSuccessfully, posAnDocumentInverse.SanadType.Name, posAnDocumentInverse.Id));
+                }
                 return returnValue;
             }
             #endregion
