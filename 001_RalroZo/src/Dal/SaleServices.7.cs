@@ -119,6 +119,7 @@ namespace RalroZo.Dal
                     }
 
                     returnValue = await DoDeleteAnSanadServiceAsync(connection, item, recycle: true);
+                    if (returnValue.Result.Not()) return returnValue;
                     if (returnValue.Result)
                     {
                         // The remaining-stock check runs only for documents that affect inventory
