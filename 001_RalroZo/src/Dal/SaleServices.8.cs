@@ -251,7 +251,8 @@ namespace RalroZo.Dal
                             SELECT Distinct 
                                 FactorSerial = Factor_No,
                                 IsCertain = Gatee,
-                                StoreName = An.Name
+                                StoreName = An.Name,
+                                StoreCode = Code_Anbar
                             FROM v_RizFactorLight Rz WITH(NOLOCK) 
                             INNER JOIN Anbar An ON An.Code = Rz.Code_Anbar
                             WHERE 
@@ -284,9 +285,61 @@ namespace RalroZo.Dal
                         // The serials are gathered as a comma-joined string and split again. A
                         // value that cannot be read becomes -1.
                         List<long> codes = DataAccess.GetAllDataOfColumn(removeList, "FactorSerial").Split(",").Select(x => x.ToLong(-1)).ToList();
-                        returnValue = await DoDeleteAnSanadMultiAsync(connection, codes);
-                        if (returnValue.Result.Not())
-                            return returnValue;
+                        // Only this product's lines are taken out; a document left with no lines
+                        // is deleted, and any other document is edited with its remaining lines.
+                        List<long> deleteCodes = new List<long>();
+                        for (int i = 0; i < codes.Count; i++)
+                        {
+                            var mainFactor = await GetFactorAsync(codes[i], currentYear, true, connection);
+                            var articleList = MappingFactorArticleList(mainFactor.Artikles, false);
+                            articleList.RemoveAll(x => x.Product.Id == productId);
+                            if (articleList.Count == 0)
+                            {
+                                deleteCodes.Add(codes[i]);
+                                continue;
+                            }
+                            AnDocument factor = new AnDocument()
+                            {
+                                Code = codes[i],
+                                Customer = new CorrespondentDto()
+                                {
+                                    Code = mainFactor.Header.CustomerCode,
+                                },
+                                CustomerDesc = mainFactor.Header.CustomerDesc,
+                                Date = mainFactor.Header.FactorDate.Value,
+                                SanadType = new DocumentTypeDto()
+                                {
+                                    Code = documentType
+                                },
+                                Salmali = currentYear,
+                                Id = mainFactor.Header.FactorNumber.ToLong(),
+                                Details = articleList,
+                                Anbar = new StoreDto()
+                                {
+                                    Code = DataAccess.GetFieldValue(removeList, "StoreCode", i).ToLong(),
+                                },
+                                InsertTime = mainFactor.Header.FactorTime,
+                                SaveTedadi = true,
+                                SaleSystemCode = EnumManager.SaleSystem.Trade.ToInt(),
+                            };
+                            returnValue = await EditAnSanadServisecAsync(connection, factor, new List<TrsDocumentArtiklDto>(), null);
+                            if (returnValue.Result.Not())
+                                return returnValue;
+                            // The removed lines are checked in the cardex, as the delete of the whole document did.
+                            var removedProducts = mainFactor.Artikles
+                                .Where(x => x.ProductIsServices.Not() && (x.ProductId.Contains('-') ? x.ProductId.Split('-')[0] : x.ProductId) == productId)
+                                .Select(x => new SaleArticleProduct { ProductId = x.ProductId, UnitCode = x.UnitCode, ProductName = x.ProductName, ProductSerialNumber = x.ProductSerialNumber })
+                                .ToList();
+                            await CheckRemainedInCardexAsync(removedProducts, factor.Anbar.Code, currentYear, returnValue, connection);
+                            if (returnValue.Result.Not())
+                                return returnValue;
+                        }
+                        if (deleteCodes.Count > 0)
+                        {
+                            returnValue = await DoDeleteAnSanadMultiAsync(connection, deleteCodes);
+                            if (returnValue.Result.Not())
+                                return returnValue;
+                        }
                     }
                 }
                 // Reaching this point means every early return was skipped. The check still
