@@ -1248,13 +1248,12 @@ namespace RalroZo.Dal
                             ChequeNumber=ROW_NUMBER()OVER(ORDER BY txt_value) + (SELECT AzNo - 1 FROM dastachak WHERE Code = @ChequeBookCode) 
                         FROM dbo.Fn_ParseText2Table(REPLICATE(',', (SELECT tano - AzNo FROM dastachak WHERE code = @ChequeBookCode) ),',') 
                      ) Dchk 
-                LEFT JOIN CHAK Chk ON Chk.Chk_No = Dchk.ChequeNumber 
+                LEFT JOIN CHAK Chk ON Chk.Chk_No = Dchk.ChequeNumber AND Chk.Code_Dastachak = @ChequeBookCode 
                 LEFT JOIN v_Trs_GhardeshChek_Par Tr ON Chk.Code = Tr.Code_Check_Par AND CodeNoeAmaliyat = 2 
                 LEFT JOIN DASTACHAK Dc ON Dc.Code = Chk.Code_Dastachak 
                 LEFT JOIN bank Bn ON Bn.Code = Dc.Code_Bank 
                 LEFT JOIN TarafH Th ON Chk.Code_TarafH = Th.Code
                 WHERE (1 = 1) 
-                AND Code_Dastachak = @ChequeBookCode 
                 " + (fromDate.IsNotEmpty() ? " AND Date_Vosulm >= @FromDate " : "") + @"
                 " + (toDate.IsNotEmpty() ? " AND Date_Vosulm <= @ToDate " : "");
             return sql;
@@ -1367,7 +1366,7 @@ namespace RalroZo.Dal
                     " + (fromDate.IsNotEmpty() ? " AND TrackingDate >= @FromDate" : "") + @"
                     " + (toDate.IsNotEmpty() ? " AND TrackingDate <= @ToDate " : "") + @" 
                     " + (customerCode.ToLong(-1) > 0 ? " AND CustomerCode = @CustomerCode" : "") + @"
-                    " + ((branchCode ?? 0) > 0 ? " AND CodeOwnerShobeh = @BranchCode" : "");
+                    " + ((branchCode ?? 0) > 0 ? " AND T.DocumentCode IN (SELECT Code FROM Trs_sanads WHERE CodeOwnerShobeh = @BranchCode)" : "");
             return sql;
         }
 
