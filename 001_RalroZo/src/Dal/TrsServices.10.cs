@@ -152,8 +152,8 @@ namespace RalroZo.Dal
                         FROM TblSanad 
                         WHERE SystemSanad = 'Trs' 
                         AND SalMali = {0}
-                        AND Code NOT IN (SELECT Codehs_sanad FROM Trs_SanadS WHERE SalMali ={1})
-                        AND Code NOT IN (SELECT Codehs_sanad FROM KHZ_SanadTankhah WHERE SalMali ={2})"
+                        AND Code NOT IN (SELECT Codehs_sanad FROM Trs_SanadS WHERE SalMali ={1} AND Codehs_sanad IS NOT NULL)
+                        AND Code NOT IN (SELECT Codehs_sanad FROM KHZ_SanadTankhah WHERE SalMali ={2} AND Codehs_sanad IS NOT NULL)"
                     , ConstManager.LoginInfo.CurrentYear, ConstManager.LoginInfo.CurrentYear, ConstManager.LoginInfo.CurrentYear);
             long result = (await DataAccess.GetSqlResultAsync(connection,sqlCommand)).ToLong();
             if (result > 0)
