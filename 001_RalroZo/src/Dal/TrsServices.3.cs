@@ -123,13 +123,16 @@ namespace RalroZo.Dal
                             returnValue.ErrorMessage.Add(ErrorManager.GetInstance().ErrorRegisterReceivedCheck.Message);
                             return returnValue;
                         }
-                        // This remaps the account after the debit line has already been added with
-                        // the old codes. The new codes therefore reach only the treasury rows
-                        // built below, not ArtikleDebit. A CheckType of 2 selects the guarantee
+                        // This remaps the account after the debit line has already been added, so
+                        // the new codes are copied onto ArtikleDebit as well, and from there they
+                        // reach the treasury rows built below. A CheckType of 2 selects the guarantee
                         // account, and any other value selects the cash desk account.
                         item.ToAccountHs.Moain.Code = item.CheckIn.CheckType == 2 ? item.CashInfo.GuaranteeMoain.Code : item.CashInfo.CashDeskMoain.Code;
                         item.ToAccountHs.CostCenter.Code = -1;
                         item.ToAccountHs.Project.Code = -1;
+                        ArtikleDebit.Moain.Code = item.ToAccountHs.Moain.Code;
+                        ArtikleDebit.CostCenter.Code = item.ToAccountHs.CostCenter.Code;
+                        ArtikleDebit.Project.Code = item.ToAccountHs.Project.Code;
 
                     }
                     //ثبت اطلاعات چک پرداختی
@@ -271,10 +274,10 @@ namespace RalroZo.Dal
                     trsrizsanadFrom.Mablagh = ArtikleCredit.Badahkar + ArtikleCredit.Bastankar;
                     // When the line is in the base currency, the base amount doubles as the
                     // currency amount. Otherwise the currency amounts are summed, and each null
-                    // counts as -1. So a line with only CreditCurrency = 20 yields 19.
+                    // counts as 0. So a line with only CreditCurrency = 20 yields 20.
                     trsrizsanadFrom.CurrencyMablagh = ArtikleCredit.CodeArz == baseCurrencyCode
                         ? ArtikleCredit.Badahkar + ArtikleCredit.Bastankar
-                        : (ArtikleCredit.CreditCurrency.ToDecimal(-1) + ArtikleCredit.DebitCurrency.ToDecimal(-1));
+                        : (ArtikleCredit.CreditCurrency.ToDecimal(0) + ArtikleCredit.DebitCurrency.ToDecimal(0));
                     // The cost/income code is stored only for CostIncomeDeclaration and
                     // OtherItems; every other type stores -1.
                     trsrizsanadFrom.CostIncome.Code = item.Trs_Type == TrsType.CostIncomeDeclaration || item.Trs_Type == TrsType.OtherItems ? item.CostIncome.Code : -1;
@@ -311,9 +314,10 @@ namespace RalroZo.Dal
                         trsArticleCode = (await DataAccess.GetSqlResultAsync(connection, trsArticleSql + " SELECT @MaxCodeRiz", sqlParam)).ToLong();
 
                         // The reference goes on the line that matches the first row's side. For
-                        // Receive that is the credit line; for any other type it is the debit
-                        // line. The second row below sets the opposite line.
-                        if (item.NoeAmaliyat == TrsOperationType.Receive)
+                        // Receive, Transfer and any other type that is not Payment that is the
+                        // credit line; for Payment it is the debit line. The second row below sets
+                        // the opposite line.
+                        if (fromArticle)
                         {
                             ArtikleCredit.ReferenceKey = trsArticleCode.ToString();
                             ArtikleCredit.ReferenceTbl = "Trs_Rizsanad";
@@ -332,7 +336,7 @@ namespace RalroZo.Dal
                     trsrizsanadTo.Mablagh = ArtikleDebit.Badahkar + ArtikleDebit.Bastankar;
                     trsrizsanadTo.CurrencyMablagh = ArtikleDebit.CodeArz == baseCurrencyCode
                         ? ArtikleDebit.Badahkar + ArtikleDebit.Bastankar
-                        : (ArtikleDebit.CreditCurrency.ToDecimal(-1) + ArtikleDebit.DebitCurrency.ToDecimal(-1));
+                        : (ArtikleDebit.CreditCurrency.ToDecimal(0) + ArtikleDebit.DebitCurrency.ToDecimal(0));
 
                     trsrizsanadTo.CodeTracking = item.CodeTracking;
                     trsrizsanadTo.DateTracking = item.DateTracking;
@@ -383,7 +387,7 @@ namespace RalroZo.Dal
                         // trsArticleCode is overwritten here. No later code reads it before the
                         // next detail, whose first insert sets it again.
                         trsArticleCode = (await DataAccess.GetSqlResultAsync(connection, trsArticleSql + " SELECT @MaxCodeRiz", sqlParam)).ToLong();
-                        if (item.NoeAmaliyat == TrsOperationType.Receive)
+                        if (fromArticle)
                         {
                             ArtikleDebit.ReferenceKey = trsArticleCode.ToString();
                             ArtikleDebit.ReferenceTbl = "Trs_Rizsanad";
