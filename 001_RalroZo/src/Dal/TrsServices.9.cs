@@ -359,7 +359,7 @@ namespace RalroZo.Dal
                 }
             }
 
-            if (transfer.CurrencyCode != baseCurrencyCode)
+            if (fromAccount.CurrencyCode != baseCurrencyCode)
             {
                 fromAccount.CurrencyAmount = transfer.Price.ToDecimal();
                 toAccount.CurrencyAmount = transfer.Price.ToDecimal();
@@ -370,7 +370,7 @@ namespace RalroZo.Dal
             trsArticle.ToAccountHs = toAccount;
             trsArticle.Trs_Type = 0;
             trsArticle.Mablagh = transfer.Price;
-            trsArticle.Currency.Code = transfer.CurrencyCode.ToLong(-1);
+            trsArticle.Currency.Code = fromAccount.CurrencyCode;
             trsArticle.Summery = string.Format(TextManager.GetInstance().Format_From_To_BehalfCashTransfer, fromAccount.Name, toAccount.Name);
 
             trsDocument.TrsDetail = new List<TrsDocumentArtiklDto>() { trsArticle };
