@@ -161,19 +161,19 @@ namespace RalroZo.Dal
 
             // Links are cleared before the delete so rows pointing at the removed articles do not
             // block the DELETE; both statements skip rows whose link target is still kept, with a
-            // null link compared as 0.
+            // null link never counted as kept.
             sqlCommand = string.Format(
             @"
                 UPDATE Trs_Rizsanad 
                    SET CodeLinkRiz = NULL 
                  WHERE CodeSanadS = {0}
                    AND CodeRiz NOT IN ({1})
-                   AND ISNULL(CodeLinkRiz,0) NOT IN ({2})
+                   AND (CodeLinkRiz IS NULL OR CodeLinkRiz NOT IN ({2}))
                             
                 DELETE Trs_Rizsanad 
                  WHERE CodeSanadS = {3} 
                    AND CodeRiz NOT IN ({4})
-                   AND ISNULL(CodeLinkRiz,0) NOT IN ({5})
+                   AND (CodeLinkRiz IS NULL OR CodeLinkRiz NOT IN ({5}))
             ",
            TrsDocument.Code,
            codeList.Join(","),
