@@ -229,11 +229,30 @@ namespace RalroZo
                     p.Remove();
                 }));
 
-            fieldArray.Remove(fieldName.ToLower());
+            var fieldIndex = fieldArray.IndexOf(fieldName.ToLower());
+
+            if (fieldIndex >= 0)
+            {
+              fieldArray.RemoveAt(fieldIndex);
+
+              if (fieldIndex < titleList.Count)
+                titleList.RemoveAt(fieldIndex);
+            }
           }
         }
 
-        fieldArray.RemoveAll(fieldName => fieldName.ToLower() == "__uid" || fieldName.ToLower() == "_status" || fieldName.ToLower() == "rowkey");
+        for (int k = fieldArray.Count - 1; k >= 0; k--)
+        {
+          var fieldName = fieldArray[k].ToLower();
+
+          if (fieldName == "__uid" || fieldName == "_status" || fieldName == "rowkey")
+          {
+            fieldArray.RemoveAt(k);
+
+            if (k < titleList.Count)
+              titleList.RemoveAt(k);
+          }
+        }
 
         model.Json = JsonConvert.SerializeObject(array);
 
@@ -301,8 +320,14 @@ namespace RalroZo
             dt.Rows.Add(row);
           }
         }
-        catch
+        catch (Exception ex)
         {
+          return RaiseError<string>(new ErrorApiModel()
+          {
+            Message = ErrorManager.GetInstance().ErrorPerformingOperation.Message,
+            Description = ex.Message,
+            ErrorCode = GetErrorNumber(ex)
+          });
         }
       }
 
