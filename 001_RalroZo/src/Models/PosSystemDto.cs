@@ -56,7 +56,7 @@ namespace RalroZo.Models
                 Salmali = dataSet.GetFieldValue("SalMali",0).ToLong();
                 StartDate = dataSet.GetFieldValue("StartDate",0).ToDateTime();
                 FinishDate = dataSet.GetFieldValue("FinishDate",0).ToDateTime();
-                StartBalance = dataSet.GetFieldValue("SalMali",0).ToDecimal(-1);
+                StartBalance = dataSet.GetFieldValue("StartBalance",0).ToDecimal(-1);
                 CodeAnSanadIn = dataSet.GetFieldValue("CodeAnSanadIn",0).ToLong();
                 CodeAnSanadOut = dataSet.GetFieldValue("CodeAnSanadOut",0).ToLong();
                 Description = dataSet.GetFieldValue("Description",0).ToStringEmpty();
