@@ -80,11 +80,11 @@ namespace RalroZo.Tests
         }
 
         [Fact]
-        public async Task GetAllProductReadsTheProductPageAndItsStock()
+        public async Task GetAllProductReadsTheProductPageAndNoStockForAnEmptyPage()
         {
             Assert.Empty(await _host.Create<SaleApi>().GetAllProduct(new GetAllProductParamModel { Filter = "WHERE 1=1", Sort = "Code", PageNo = 1 }));
             SaleApi2.Sent(_host, "FROM Kala K", "Order By Code");
-            SaleApi2.SentWith(_host, "FROM v_RizFactorLight Rz", "@Year", 1403);
+            Assert.DoesNotContain(_host.Database.Received, x => x.Sql.Contains("ProductId IN ()"));
         }
 
         [Fact]

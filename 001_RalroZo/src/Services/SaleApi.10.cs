@@ -364,6 +364,7 @@ namespace RalroZo.Services
             {
                 var result = new List<AllProductModel>();
                 var productList = await SaleServices.GetProductListAsync(model.Filter, model.Sort, model.PageNo);
+                if (!productList.Any()) return result;
 
                 var filter = " WHERE ProductId IN (" +
                              productList.Select(x => "'" + x.Id?.Replace("'", "''") + "'").Join(",") +
