@@ -431,11 +431,11 @@ namespace RalroZo.Services
                     // discount 100, ProductTax 9 and ProductToll 1 give valueAdded = 900 * 10 /
                     // 100 = 90.
                     var valueAdded = Math.Round(((sum * (articleView.ProductTax + articleView.ProductToll)) / cmd).ToDecimal(-1), articleView.CurrencyDecimalCount);
-                    // Tax is taken as a ProductTax percentage of valueAdded, not of the net sum.
-                    // With the numbers above, 9 * 90 / 100 gives 8.1.
-                    tax = Math.Round(((articleView.ProductTax * valueAdded) / cmd).ToDecimal(-1), articleView.CurrencyDecimalCount);
+                    // Tax is taken as a ProductTax percentage of the net sum.
+                    // With the numbers above, 9 * 900 / 100 gives 81.
+                    tax = Math.Round(((articleView.ProductTax * sum) / cmd).ToDecimal(-1), articleView.CurrencyDecimalCount);
                     // Toll is whatever remains of valueAdded after tax, so tax + toll always
-                    // equals valueAdded. With the numbers above, 90 - 8.1 gives 81.9.
+                    // equals valueAdded. With the numbers above, 90 - 81 gives 9.
                     toll = (valueAdded - tax).ToDecimal(-1);
                 }
 
@@ -450,7 +450,7 @@ namespace RalroZo.Services
                 returnProductPriceModel.Tax = tax;
                 returnProductPriceModel.Toll = toll;
                 // The net price adds tax and toll back onto the discounted sum. With the numbers
-                // above, 1000 - 100 + 8.1 + 81.9 gives 990.
+                // above, 1000 - 100 + 81 + 9 gives 990.
                 returnProductPriceModel.NetPrice = sumPrice - discount + tax + toll;
                 result.Add(returnProductPriceModel);
             }
