@@ -248,9 +248,9 @@ namespace RalroZo.Services
                         var barcodeInfo = barcodeDictionary.ContainsKey(item.Id) ? barcodeDictionary[item.Id] : new List<BarcodeModel>();
                         var discountInfoList = discountDictionary.ContainsKey(item.Code+ partStr) ? discountDictionary[item.Code+ partStr] : new List<ProductDiscountModel>();
                         var taxInfo = taxListDictionary.ContainsKey(item.Code) ? taxListDictionary[item.Code] : new ProductTaxModel();
-                        var priceInfo = priceListDictionary[item.Id];
+                        var priceInfo = priceListDictionary.ContainsKey(item.Id) ? priceListDictionary[item.Id] : new List<PriceModel>();
                         var productPrice = priceInfo.FirstOrDefault(x => x.UnitCode == item.UnitCode);
-                        var salePrice = productPrice.GetType().GetProperty("Price" + model.PriceListCode).GetValue(productPrice, null).ToDecimal();
+                        var salePrice = productPrice == null ? 0m : productPrice.GetType().GetProperty("Price" + model.PriceListCode).GetValue(productPrice, null).ToDecimal();
                         var unitList = priceInfo.Where(x => x.UnitCode != item.UnitCode).Select(x => new ProductUnitPriceModel
                         {
                             ProductId = x.ProductId,
