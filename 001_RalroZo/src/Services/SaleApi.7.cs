@@ -205,12 +205,13 @@ namespace RalroZo.Services
                     };
                 //-------------
                 var dataLevel2 = data.Where(x => x.ParentCode == item1.Code &&
+                                                (item1.Code != model.OldFilter.Level1.Id ||
                                                 (model.OldFilter.Level2.EndSearch
                                                     ? x.Code > model.OldFilter.Level2.Id
-                                                    : x.Code >= model.OldFilter.Level2.Id)).ToList();
+                                                    : x.Code >= model.OldFilter.Level2.Id))).ToList();
                 foreach (var item2 in dataLevel2)
                 {
-                    if (item2.Code > model.OldFilter.Level2.Id && item2.Name.Contains(model.Text))
+                    if ((item1.Code != model.OldFilter.Level1.Id || item2.Code > model.OldFilter.Level2.Id) && item2.Name.Contains(model.Text))
                     {
                         return new FilterJsTreeNode
                         {
@@ -227,12 +228,13 @@ namespace RalroZo.Services
                     }
                     //-------------
                     var dataLevel3 = data.Where(x => x.ParentCode == item2.Code &&
+                                                    (item2.Code != model.OldFilter.Level2.Id ||
                                                     (model.OldFilter.Level3.EndSearch
                                                         ? x.Code > model.OldFilter.Level3.Id
-                                                        : x.Code >= model.OldFilter.Level3.Id)).ToList();
+                                                        : x.Code >= model.OldFilter.Level3.Id))).ToList();
                     foreach (var item3 in dataLevel3)
                     {
-                        if (item3.Code > model.OldFilter.Level3.Id && item3.Name.Contains(model.Text))
+                        if ((item2.Code != model.OldFilter.Level2.Id || item3.Code > model.OldFilter.Level3.Id) && item3.Name.Contains(model.Text))
                         {
                             return new FilterJsTreeNode
                             {
