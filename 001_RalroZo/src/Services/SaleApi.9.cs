@@ -440,10 +440,9 @@ namespace RalroZo.Services
             try
             {
                 result = await SaleServices.DeleteValueAddedAsync(model.Code);
-                // The service result is returned directly even when Result is false. Unlike the
-                // other write endpoints, a failed delete therefore arrives as a normal ResultModel
-                // and does not go through RaiseError.
-                return result;
+                // As in the other write endpoints, a failed delete goes through RaiseError.
+                if (result.Result)
+                    return result;
             }
             catch (Exception ex)
             {
@@ -455,6 +454,13 @@ namespace RalroZo.Services
                 };
                 return RaiseError<ResultModel>(errorApi);
             }
+            ErrorApiModel errorResult = new ErrorApiModel
+            {
+                Message = result.ErrorMessage.Join("<br />"),
+                Description = result.ErrorDescription.Join("<br />"),
+                ErrorCode = result.ErrorCode.Join(","),
+            };
+            return RaiseError<ResultModel>(errorResult);
         }
         [HttpPost]
         public async Task<ValueAddedViewModel> GetValueAddedDetail([FromBody] CodeParamModel model)
