@@ -34,7 +34,7 @@ namespace RalroZo.Services
                         // With a payment type of 1, rows of any other type are kept too, but only
                         // when DebitAmount is positive, so the result can mix payment types.
                         IEnumerable<MyPayment> cashResult = result.Where(c => c.CodeNoeePardakht == noePardakht || (c.CodeNoeePardakht != noePardakht && c.DebitAmount > 0));
-                        foreach (MyPayment item in cashResult)
+                        foreach (MyPayment item in cashResult.OrderBy(c => c.CodeNoeePardakht != noePardakht))
                             if (item.CodeNoeePardakht != noePardakht)
                             {
                                 // A row of another type keeps only the part of its invoice not
