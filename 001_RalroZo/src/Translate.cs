@@ -26,6 +26,8 @@ namespace RalroZo
 
         public static Dictionary<string, string> TokenList = new Dictionary<string, string>();
 
+        private static readonly object TokenLock = new object();
+
         #endregion
 
         #region Methods
@@ -33,12 +35,16 @@ namespace RalroZo
         public static string GetValue(string token)
         {
             if (token.IsEmpty()) return string.Empty;
-            if (TokenList.Any(x => x.Key.Split('|')[1].Trim() == token.ConvertArabicToPersian().Trim()))
+            bool exists;
+            lock (TokenLock)
+                exists = TokenList.Any(x => x.Key.Split('|')[1].Trim() == token.ConvertArabicToPersian().Trim());
+            if (exists)
             {
                 var lang = ConstManager.LoginInfo?.Language ?? CookieManager.GetValue("lang") ?? "fa";
                 var key = lang + "|" + token;
-                if (TokenList.ContainsKey(key))
-                    return TokenList[key];
+                lock (TokenLock)
+                    if (TokenList.TryGetValue(key, out var value))
+                        return value;
             }
             else
             {
@@ -66,7 +72,8 @@ namespace RalroZo
                 //اضافه کردن توکن به لیست توکن ها جهت ارور ندادن برنامه
                 try
                 {
-                    TokenList.Add("|" + token, null);
+                    lock (TokenLock)
+                        TokenList.Add("|" + token, null);
                 }
                 catch
                 {
@@ -78,7 +85,7 @@ namespace RalroZo
 
         public static async Task LoadDictionaryAsync()
         {
-            TokenList.Clear();
+            var newList = new Dictionary<string, string>();
             var sqlCommand = @"
                                SELECT Name = T1.Token,
                                       Value = Translate,
@@ -92,13 +99,16 @@ namespace RalroZo
             {
                 try
                 {
-                    TokenList.Add(item.Lang.ToStringEmpty().ToLower() + "|" + item.Name, item.Value);
+                    newList.Add(item.Lang.ToStringEmpty().ToLower() + "|" + item.Name, item.Value);
                 }
                 catch
                 {
                     // ignored
                 }
             }
+
+            lock (TokenLock)
+                TokenList = newList;
 
         }
 
@@ -149,7 +159,7 @@ namespace RalroZo
         public static async Task InsertDictionaryAsync(List<DictionaryItemModel> DictionaryItems, string LanguageCode)
         {
             var sqlCommand = "DELETE Gn_Dic WHERE lang = @LanguageCode";
-            foreach (DictionaryItemModel item in DictionaryItems)
+            foreach (DictionaryItemModel item in DictionaryItems.Where(x => x.Value != null))
                 sqlCommand += string.Format(@" INSERT INTO Gn_Dic(Lang,TokenCode,Translate) VALUES(@LanguageCode,{0},N'{1}')", item.TokenCode, item.Value.Replace("'", "`"));
 
             await DataAccess.ExecuteCommandWithTranAsync(ConnectionManager.GetConnection(), sqlCommand, new { LanguageCode = LanguageCode.ToStringEmpty() });
