@@ -504,9 +504,9 @@ namespace RalroZo.Utils
         }
         public ErrorApiModel SalesTrendMoainAccountNotSetPleaseCorrectItInSettingsSection
         {
-            // The message text here is the same as 564, so both translate to the same output even
-            // though the codes differ.
-            get { return new ErrorApiModel("565", Translate.GetValue("حساب ارزش افزوده تعیین نشده از قسمت تنظیمات حساب را تنظیم کنید"), null); }
+            // The message text here names the sales-trend moain account, so it translates apart
+            // from 564 as the codes differ.
+            get { return new ErrorApiModel("565", Translate.GetValue("حساب معین روند فروش تنظیم نشده است، لطفا از قسمت تنظیمات آن را اصلاح نمایید"), null); }
         }
         public ErrorApiModel ProductNameNotEnteredCorrectly
         {
