@@ -51,18 +51,26 @@ namespace RalroZo.Utils
         }
         public class DocumentManager
         {
+            private static readonly object _documentLockSync = new object();
+
             public static bool RemoveLock(string sessionId, string objectName, string sanadCode)
             {
-                StaticManager.DocumentLock.Where
-                   (d => d.SessionId == sessionId && d.ObjectName == objectName && d.SanadCode == sanadCode && d.LockSerial == ConstManager.LoginInfo.LockSerial)
-                   .ToList().ForEach(x => StaticManager.DocumentLock.Remove(x));
+                lock (_documentLockSync)
+                {
+                    StaticManager.DocumentLock.Where
+                       (d => d.SessionId == sessionId && d.ObjectName == objectName && d.SanadCode == sanadCode && d.LockSerial == ConstManager.LoginInfo.LockSerial)
+                       .ToList().ForEach(x => StaticManager.DocumentLock.Remove(x));
+                }
                 return true;
             }
             public static bool RemoveLockBySessionId(string sessionId)
             {
-                StaticManager.DocumentLock.Where
-                   (d => d.SessionId == sessionId)
-                   .ToList().ForEach(x => StaticManager.DocumentLock.Remove(x));
+                lock (_documentLockSync)
+                {
+                    StaticManager.DocumentLock.Where
+                       (d => d.SessionId == sessionId)
+                       .ToList().ForEach(x => StaticManager.DocumentLock.Remove(x));
+                }
                 return true;
             }
             public static bool AddLock(string sessionId, string objectName, string code, string userName)
@@ -80,7 +88,10 @@ namespace RalroZo.Utils
                     EnteranceTime = DateTime.Now,
                     LockSerial = ConstManager.LoginInfo.LockSerial
                 };
-                StaticManager.DocumentLock.Add(sanadLock);
+                lock (_documentLockSync)
+                {
+                    StaticManager.DocumentLock.Add(sanadLock);
+                }
                 return true;
             }
             public static DocumentLockModel HasLock(string objectName, string code)
@@ -89,18 +100,27 @@ namespace RalroZo.Utils
                 if (ConstManager.LoginInfo.LockSerial.IsEmpty())
                     throw new Exception(ErrorManager.GetInstance().UserIdNotAvailablePleaseLoginAgain.Message);
 
-                return StaticManager.DocumentLock.FirstOrDefault(d =>
-                    d.ObjectName == objectName && d.SanadCode == code && d.LockSerial == ConstManager.LoginInfo.LockSerial
-                    ) ?? default!;
+                lock (_documentLockSync)
+                {
+                    return StaticManager.DocumentLock.FirstOrDefault(d =>
+                        d.ObjectName == objectName && d.SanadCode == code && d.LockSerial == ConstManager.LoginInfo.LockSerial
+                        ) ?? default!;
+                }
             }
             public static void ClearLocks()
             {
-                StaticManager.DocumentLock.Clear();
+                lock (_documentLockSync)
+                {
+                    StaticManager.DocumentLock.Clear();
+                }
             }
 
             public static void ClearLocks(string sessionId)
             {
-                DocumentLock.RemoveAll(d => d.SessionId == sessionId);
+                lock (_documentLockSync)
+                {
+                    DocumentLock.RemoveAll(d => d.SessionId == sessionId);
+                }
             }
             public static List<DocumentLockModel> GetAllLockedDocument()
             {
