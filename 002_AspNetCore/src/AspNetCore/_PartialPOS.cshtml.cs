@@ -43,11 +43,11 @@ using ObvoMex;
         #pragma warning disable 1998
         public override async Task ExecuteAsync()
         {
-            // The amount box is disabled in the markup and filled only by the script from the
-            // "price" query, so the clerk can't edit the amount.
+            // The amount box is filled by the script from the "price" query and disabled only when
+            // that query is present, so the clerk can't edit a given amount.
             WriteLiteral(@"<div class=""col-xs-12 no-padding"" style=""margin-bottom:10px;"">
     <div class=""has-float-label float-right"" style=""width:calc(100% - 37px);"">
-        <input type=""text"" id=""txtAmountPos"" class=""text-control"" data-mask=""price"" disabled=""disabled"" />
+        <input type=""text"" id=""txtAmountPos"" class=""text-control"" data-mask=""price"" />
         <span id=""lblAmountPos"">مبلغ قابل پرداخت</span>
     </div>
     <div class=""float-right"" style=""margin:6px 8px 0;"">
