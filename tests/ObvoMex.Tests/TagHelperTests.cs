@@ -97,14 +97,14 @@ namespace ObvoMex.Tests
             var html = await RenderAsync(new Attachment { Id = "attDoc", DownloadUrl = "/api/download", For = files });
 
             Assert.StartsWith("<div id=\"attDoc\" class=\"system-attach-control\" data-download-url=\"/api/download\"", html);
-            Assert.Contains("<div class='attach-notify'  hidden='hidden'>2</div>", html);
+            Assert.Contains("<div class='attach-notify' >2</div>", html);
             Assert.Contains("<div class='attach-download' data-value='7'>", html);
             Assert.Contains("<img src='/img/fileFormat/pdf.svg'>       <span>2KB</span>", html);
             Assert.Contains("<span>a&lt;b&gt;.txt</span>", html);
             Assert.Contains("<span>500Byte</span>", html);
 
             html = await RenderAsync(new Attachment { Id = "attDoc" });
-            Assert.Contains("<div class='attach-notify' >0</div>", html);
+            Assert.Contains("<div class='attach-notify'  hidden='hidden'>0</div>", html);
             Assert.DoesNotContain("attach-download'", html);
         }
 

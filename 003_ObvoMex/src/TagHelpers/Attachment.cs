@@ -50,9 +50,9 @@ namespace ObvoMex.TagHelpers
             output.Attributes.SetAttribute("style", "position:absolute;top:0;bottom:0;left:0;right:0;");
 
             output.Content.AppendHtml("<img src='" + ContextManager.GetRootUrl + "img/shared/attach.png' />");
-            // The badge shows the file count, which is 0 when For is null. The same condition
-            // decides whether the badge and the container get the hidden attribute.
-            output.Content.AppendHtml("<div class='attach-notify' " + ((For?.Count ?? 0) > 0 ? " hidden='hidden'" : "") + ">" + (For?.Count ?? 0) + "</div>");
+            // The badge shows the file count, which is 0 when For is null. The badge is hidden
+            // when there are no files, and the container when there are.
+            output.Content.AppendHtml("<div class='attach-notify' " + ((For?.Count ?? 0) > 0 ? "" : " hidden='hidden'") + ">" + (For?.Count ?? 0) + "</div>");
             // The existing-file rows are placed after the upload area inside the same container.
             output.Content.AppendHtml("<div class='attach-container' " + ((For?.Count ?? 0) > 0 ? " hidden='hidden'" : "") + ">" +
                                        "   <div class='attach-upload'>" +
