@@ -87,7 +87,7 @@ namespace ObvoMex.TagHelpers
                 string[] sorts = fields.ToStringEmpty().Split(',');
                 // Matching is case-insensitive and uses only the text before the first space, so
                 // any entry without a "desc" suffix counts as ascending.
-                string by = sorts.FirstOrDefault(x => x.Split(' ')[0].ToLower() == Name.ToLower());
+                string by = sorts.FirstOrDefault(x => x.Split(' ')[0].ToLower() == Name?.ToLower());
                 if (by.IsNotEmpty())
                 {
                     className = by.EndsWith("desc") ? "arrow-down" : "arrow-up";
@@ -148,9 +148,9 @@ namespace ObvoMex.TagHelpers
 
         public async override Task ProcessAsync(TagHelperContext context, TagHelperOutput output)
         {
-            // This flag marks the current request as having an editable grid. Items.Add throws if
-            // the key is already there, so a second editTemplate in the same request fails.
-            ViewContext.HttpContext.Items.Add("GridViewEditable", true);
+            // This flag marks the current request as having an editable grid. Setting it again
+            // for a second editTemplate in the same request leaves it true.
+            ViewContext.HttpContext.Items["GridViewEditable"] = true;
             output.TagName = "tbody";
             output.Attributes.RemoveAll("style");
             output.Attributes.RemoveAll("class");
