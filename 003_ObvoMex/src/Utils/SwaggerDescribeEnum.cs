@@ -26,7 +26,7 @@ namespace ObvoMex.Utils
             var stringBuilder = new StringBuilder(argSchema.Description);
             stringBuilder.AppendLine("<ul>");
 
-            var enumValues = (int[])System.Enum.GetValues(type);
+            var enumValues = System.Enum.GetValues(type);
             var enumNames = System.Enum.GetNames(type);
 
             for (var i = 0; i < enumNames.Length; i++)
@@ -36,7 +36,7 @@ namespace ObvoMex.Utils
                 if (value.IsEmpty())
                     continue; // Not documented - missing ///-comments
 
-                stringBuilder.AppendLine($"<li><b>{enumValues[i]}</b>: {value}</li>");
+                stringBuilder.AppendLine($"<li><b>{System.Convert.ChangeType(enumValues.GetValue(i), System.Enum.GetUnderlyingType(type))}</b>: {value}</li>");
             }
 
             stringBuilder.AppendLine("</ul>");
