@@ -403,7 +403,7 @@ namespace Utils
             sqlCommand = " ;With Cte as (Select * from (" + sqlCommand + " )T " + filter + ") Select Top " + (-pageNo) +
                          " *, __Rc =(Select Count(*) From Cte ) from Cte";
          }
-         else if (filter.IsNotEmpty() && sqlCommand.Trim().ToLower().StartsWith("select"))
+         else if ((filter.ToStringEmpty() + sort.ToStringEmpty()).IsNotEmpty() && sqlCommand.Trim().ToLower().StartsWith("select"))
          {
             sqlCommand = " Select Top 99999999999999 * from (Select Top 99999999999999 " + (fields.IsEmpty() ? "*" : fields) +
                          " From (" + sqlCommand + ")T " + filter + " )T " + (sort.IsNotEmpty() ? " Order By " + sort.Replace(';', ',') : "");
