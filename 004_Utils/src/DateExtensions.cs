@@ -9,9 +9,10 @@ namespace Utils
 
         public static bool IsValidDate(this string persianDate)
         {
-            // GetSystemDate throws on malformed text, so this returns true or false only for empty
-            // input or a valid date.
-            return GetSystemDate(persianDate) != null;
+            // GetSystemDate throws on malformed text, which is caught here and gives false; empty
+            // input also gives false.
+            try { return GetSystemDate(persianDate) != null; }
+            catch (InvalidCastException) { return false; }
         }
 
         #endregion
@@ -72,16 +73,16 @@ namespace Utils
         public static string GetSystemDateTimeToSql(this DateTime? date)
         {
             if (date == null || date == DateTime.MinValue) return "null";
-            // The nullable is concatenated directly, so the literal uses the current culture's
-            // default date-time text.
-            return "Convert(DateTime,'" + date + "')";
+            // The value is written in ISO 8601 form with the invariant culture, so the literal
+            // does not depend on the current culture.
+            return "Convert(DateTime,'" + date.Value.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture) + "')";
         }
 
         public static string GetSystemDateToSql(this DateTime? date)
         {
             if (date == null || date == DateTime.MinValue) return "null";
             // Only the date part is written, in yyyy/MM/dd form, so any time of day is dropped.
-            return "Convert(DateTime,'" + date.Value.ToString("yyyy/MM/dd") + "')";
+            return "Convert(DateTime,'" + date.Value.ToString("yyyy/MM/dd", CultureInfo.InvariantCulture) + "')";
         }
         #endregion
 
@@ -167,9 +168,9 @@ namespace Utils
 
             date = SetTimeZoneUser(date);
 
-            // In this Gregorian branch no time part is added.
+            // In this Gregorian branch the time part is added after the date.
             if (GetDateTimeType() != DateTimeType.Persian)
-                return date.ToString("yyyy/MM/dd");
+                return date.ToString("yyyy/MM/dd HH:mm:ss");
 
             var p = new PersianCalendar();
 
@@ -178,7 +179,7 @@ namespace Utils
                 return (p.GetYear(date)).ToString() + "/" +
                        (p.GetMonth(date)).ToString().PadLeft(2, '0') + "/" +
                        (p.GetDayOfMonth(date)).ToString().PadLeft(2, '0') + " " +
-                       GetFullTime(date);
+                       date.ToString("HH:mm:ss");
             }
             catch
             {
@@ -437,9 +438,9 @@ namespace Utils
             if (timeZone.IsEmpty() || timeZone == "Iran Standard Time") return date;
 
             var zone = TimeZoneInfo.FindSystemTimeZoneById(timeZone);
-            // The input is taken as server local time, whatever its Kind, and shifted into the
-            // user's zone.
-            return TimeZoneInfo.ConvertTime(date, TimeZoneInfo.Local, zone);
+            // A Utc input is taken as UTC and any other Kind as server local time, and shifted
+            // into the user's zone.
+            return TimeZoneInfo.ConvertTime(date, zone);
 
 
 
@@ -502,7 +503,7 @@ namespace Utils
                 if (timeZone.IsEmpty() || timeZone == "Iran Standard Time") return result;
 
                 var zone = TimeZoneInfo.FindSystemTimeZoneById(timeZone);
-                return TimeZoneInfo.ConvertTime(result, zone, TimeZoneInfo.Local);
+                return TimeZoneInfo.ConvertTime(DateTime.SpecifyKind(result, DateTimeKind.Unspecified), zone, TimeZoneInfo.Local);
             }
             catch
             {
