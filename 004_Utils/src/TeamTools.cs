@@ -253,8 +253,11 @@ namespace Utils
          // Timeout is 3000 ms. Any failure, including a non-success status that throws, returns
          // false.
          myRequest.Timeout = 3000;
-         HttpStatusCode returnCode = ((HttpWebResponse)myRequest.GetResponse()).StatusCode;
-         return returnCode.ToString().Equals("OK");
+         using (var myResponse = (HttpWebResponse)myRequest.GetResponse())
+         {
+           HttpStatusCode returnCode = myResponse.StatusCode;
+           return returnCode.ToString().Equals("OK");
+         }
        }
        catch
        {
