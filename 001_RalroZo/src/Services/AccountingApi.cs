@@ -123,10 +123,10 @@ namespace RalroZo.Services
                         }
                     };
                 List<KolViewModel> kolNode = await GetKolListAsync(grpItem.Code, "", "", "", -1, "");
-                List<KolViewModel> listKol = kolNode.Where(x => model.OldFilter.Level2.EndSearch ? x.Code > model.OldFilter.Level2.Id : x.Code >= model.OldFilter.Level2.Id).ToList();
+                List<KolViewModel> listKol = kolNode.Where(x => grpItem.Code != model.OldFilter.Level1.Id || (model.OldFilter.Level2.EndSearch ? x.Code > model.OldFilter.Level2.Id : x.Code >= model.OldFilter.Level2.Id)).ToList();
                 foreach (KolViewModel kolItem in listKol)
                 {
-                    if (kolItem.Code > model.OldFilter.Level2.Id && kolItem.Name.Contains(model.Text))
+                    if ((grpItem.Code != model.OldFilter.Level1.Id || kolItem.Code > model.OldFilter.Level2.Id) && kolItem.Name.Contains(model.Text))
                         return new FilterJsTreeNode()
                         {
                             Level1 = new SearchItemNode()
@@ -140,7 +140,7 @@ namespace RalroZo.Services
                             }
                         };
                     List<MoainLiteModel> moainNode = await GetMoainListAsync(kolItem.Code, false, "", "", "", -1);
-                    List<MoainLiteModel> listMoain = moainNode.Where(x => x.Code > model.OldFilter.Level3.Id).ToList();
+                    List<MoainLiteModel> listMoain = moainNode.Where(x => kolItem.Code != model.OldFilter.Level2.Id || x.Code > model.OldFilter.Level3.Id).ToList();
                     foreach (MoainLiteModel moainItem in listMoain)
                     {
                         if (moainItem.Name.Contains(model.Text))
@@ -683,11 +683,11 @@ namespace RalroZo.Services
                 }
                 var sNode = await AccountingServices.GetTafsilGroupLinkedMoainAsync(-1, level.ToString(), "", "", -1);
                 List<MoainLinkedTafsilGroup> listSecond = sNode
-                    .Where(x => model.OldFilter.Level2.EndSearch ? x.Code > model.OldFilter.Level2.Id : x.Code >= model.OldFilter.Level2.Id)
+                    .Where(x => firstItem.Code != model.OldFilter.Level1.Id || (model.OldFilter.Level2.EndSearch ? x.Code > model.OldFilter.Level2.Id : x.Code >= model.OldFilter.Level2.Id))
                     .ToList();
                 foreach (var secondItem in listSecond)
                 {
-                    if (secondItem.Code > model.OldFilter.Level2.Id && secondItem.Name.Contains(model.Text))
+                    if ((firstItem.Code != model.OldFilter.Level1.Id || secondItem.Code > model.OldFilter.Level2.Id) && secondItem.Name.Contains(model.Text))
                         return new FilterJsTreeNode()
                         {
                             Level1 = new SearchItemNode()
@@ -701,7 +701,7 @@ namespace RalroZo.Services
                             }
                         };
                     var tNode = await GetTafsilListAsync(-1, secondItem.Code, default(TafsilLevelEnum), "", "", "", -1, "", null);
-                    List<TafsilViewModel> listThird = tNode.Where(x => x.Id > model.OldFilter.Level3.Id).ToList();
+                    List<TafsilViewModel> listThird = tNode.Where(x => secondItem.Code != model.OldFilter.Level2.Id || x.Id > model.OldFilter.Level3.Id).ToList();
                     foreach (var thirdItem in listThird)
                     {
                         if (thirdItem.Name.Contains(model.Text))
