@@ -445,7 +445,7 @@ namespace RalroZo.Dal
                         // the same way.
                         trsrizsanadFrom.CurrencyMablagh = ArtikleCredit.CodeArz == baseCurrencyCode
                             ? ArtikleCredit.Badahkar + ArtikleCredit.Bastankar
-                            : ArtikleCredit.CreditCurrency.ToDecimal(-1) + ArtikleCredit.DebitCurrency.ToDecimal(-1);
+                            : ArtikleCredit.CreditCurrency.ToDecimal(0) + ArtikleCredit.DebitCurrency.ToDecimal(0);
                         // Only Trs_Type 3 and 4 carry a cost or income code.
                         trsrizsanadFrom.CostIncome.Code = item.Trs_Type == 4 || item.Trs_Type == 3
                             ? item.CostIncome.Code
@@ -477,10 +477,10 @@ namespace RalroZo.Dal
                         trsArticleCode = (await DataAccess.GetSqlResultAsync(connection,
                             trsArticleSql + " SELECT @MaxCodeRiz", sqlParam)).ToLong();
 
-                    // The article on the opposite side of the row is linked to it. For Receive,
-                    // the credit points to the first row and the debit to the second; for other
-                    // types it is the reverse.
-                    if (item.NoeAmaliyat == EnumManager.TrsOperationType.Receive)
+                    // The article on the side of the row is linked to it. When the first row
+                    // holds the credit (From) side, the credit points to it and the debit to the
+                    // second; for the payment types it is the reverse.
+                    if (fromArticle)
                     {
                         ArtikleCredit.ReferenceKey = trsArticleCode.ToString();
                         ArtikleCredit.ReferenceTbl = "Trs_Rizsanad";
@@ -522,7 +522,7 @@ namespace RalroZo.Dal
                         trsrizsanadTo.Summery = item.Summery;
                         trsrizsanadTo.CurrencyMablagh = ArtikleDebit.CodeArz == baseCurrencyCode
                             ? ArtikleDebit.Badahkar + ArtikleDebit.Bastankar
-                            : ArtikleDebit.CreditCurrency.ToDecimal(-1) + ArtikleDebit.DebitCurrency.ToDecimal(-1);
+                            : ArtikleDebit.CreditCurrency.ToDecimal(0) + ArtikleDebit.DebitCurrency.ToDecimal(0);
                         trsrizsanadTo.CodeTracking = item.CodeTracking;
                         trsrizsanadTo.DateTracking = item.DateTracking;
                         trsrizsanadTo.CheckIn = item.CheckIn;
@@ -560,7 +560,7 @@ namespace RalroZo.Dal
                     sqlParam = AppTools.GetDictionary(paramModel2);
                     trsArticleCode = (await DataAccess.GetSqlResultAsync(connection,
                         trsArticleSql + " SELECT @MaxCodeRiz", sqlParam)).ToLong();
-                    if (item.NoeAmaliyat == EnumManager.TrsOperationType.Receive)
+                    if (fromArticle)
                     {
                         ArtikleDebit.ReferenceKey = trsArticleCode.ToString();
                         ArtikleDebit.ReferenceTbl = "Trs_Rizsanad";
