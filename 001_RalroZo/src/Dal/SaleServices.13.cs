@@ -196,7 +196,7 @@ namespace RalroZo.Dal
                 return returnValue;
             }
 
-            if (startDate < ConstManager.LoginInfo.StartSalMali || startDate > ConstManager.LoginInfo.EndSalMali)
+            if (startDate < ConstManager.LoginInfo.StartSalMali || startDate > ConstManager.LoginInfo.EndSalMali?.AddHours(23).AddMinutes(59).AddSeconds(59))
             {
                 returnValue.Result = false;
                 returnValue.ErrorMessage.Add(ErrorManager.GetInstance().OpeningCashDeskDateNotInFiscalYear.Message);
