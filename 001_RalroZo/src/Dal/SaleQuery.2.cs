@@ -205,7 +205,7 @@ namespace RalroZo.Dal
             {
                 string sql = @" 
                 UPDATE KALA 
-                   SET Shenaseh= " + (id.IsEmpty() ? @" (SELECT ISNULL(MAX(CAST(Shenaseh As bigint)),0)+1 FROM Kala WHERE ISNUMERIC(Shenaseh)=1 ) " : "@Id") +@"
+                   SET Shenaseh= " + (id.IsEmpty() ? @" (SELECT ISNULL(MAX(CAST(CASE WHEN Shenaseh NOT LIKE '%[^0-9]%' THEN Shenaseh END As bigint)),0)+1 FROM Kala WHERE ISNUMERIC(Shenaseh)=1 ) " : "@Id") +@"
                       ,ParentCode= @CodeGroup
                       ,Name= @Name
                       ,Made= @Made

@@ -118,8 +118,8 @@ namespace RalroZo.Dal
                     Artikl.SumPrice = DataAccess.GetFieldValue(dataset, "SumMablagh", i).ToDecimal(-1);
                     Artikl.Qty = DataAccess.GetFieldValue(dataset, "QtyOut", i).ToDecimal(-1);
                     Artikl.Takhfif = DataAccess.GetFieldValue(dataset, "Takhfif_Riz", i).ToDecimal(-1);
-                    Artikl.Tax = DataAccess.GetFieldValue(dataset, "Avarez", i).ToDecimal(-1);
-                    Artikl.Toll = DataAccess.GetFieldValue(dataset, "Maliyat", i).ToDecimal(-1);
+                    Artikl.Tax = DataAccess.GetFieldValue(dataset, "Maliyat", i).ToDecimal(-1);
+                    Artikl.Toll = DataAccess.GetFieldValue(dataset, "Avarez", i).ToDecimal(-1);
                     // Amounts were already converted to base currency in the query, so each line
                     // is booked in the base currency.
                     Artikl.Currency.Code = BaseCurrencyCode;
