@@ -82,6 +82,14 @@ namespace RalroZo.Tests
             var message = await AccountingTestKit.Raised(() => api.InsertDocument(Document(null, 100)));
             Assert.Equal("خطا در اجرای عملیات©ردیف 1 کد معین نامعتبر<br />ردیف 2 کد معین نامعتبر©", message);
             Assert.Equal(new System.DateTime(2024, 4, 29), _host.Param("@DocDate"));
+
+            // A user whose zone header names another zone gives the date on his own clock.
+            api = _host.Create<AccountingApi>(_host.YearUser());
+            var tokyo = System.TimeZoneInfo.FindSystemTimeZoneById("Asia/Tokyo");
+            ObvoMex.Utils.ContextManager.HttpContextAccessor.HttpContext.Request.Headers["X-DateTime-Zone"] = tokyo.Id;
+            message = await AccountingTestKit.Raised(() => api.InsertDocument(Document(null, 100)));
+            Assert.Contains("ردیف 1 کد معین نامعتبر", message);
+            Assert.Equal(System.TimeZoneInfo.ConvertTime(new System.DateTime(2024, 4, 29), tokyo, System.TimeZoneInfo.Local), _host.Param("@DocDate"));
         }
 
         [Fact]
@@ -91,6 +99,12 @@ namespace RalroZo.Tests
             var message = await AccountingTestKit.Raised(() => api.UpdateDocument(Document(5, 100)));
             Assert.Contains("ردیف 1 کد معین نامعتبر", message);
             Assert.True(_host.Sent("FROM Tblsanad", "IsSanadUpdated = 1"));
+
+            // The last day of the fiscal year with a time of day is inside the year, as on insert.
+            var lastDay = Document(5, 100);
+            lastDay.Header.DocumentDateLocal = "1403/12/30 10:00:00";
+            message = await AccountingTestKit.Raised(() => _host.Create<AccountingApi>(_host.YearUser()).UpdateDocument(lastDay));
+            Assert.DoesNotContain("تاریخ سند در محدوده سال مالی نمی باشد", message);
         }
 
         [Fact]

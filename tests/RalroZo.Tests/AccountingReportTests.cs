@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using RalroZo.Models;
 using RalroZo.Services;
+using RalroZo.Utils;
 using Xunit;
 using static RalroZo.Models.AccountingParamModel;
 using static RalroZo.Utils.EnumManager;
@@ -75,6 +76,7 @@ namespace RalroZo.Tests
             Assert.Empty(await api.GetReferenceDocumentDetailList(new GetReferenceDocumentDetailParamModel { Code = 17, PageNo = 1 }));
             Assert.Equal(17L, _host.Param("@ReferenceDocumentCode"));
             Assert.Equal(1403L, _host.Param("@Year"));
+            Assert.True(_host.Sent("Debit = D.Badahkar,", "Credit = D.Bastankar,"));
         }
 
         [Fact]
@@ -113,8 +115,12 @@ namespace RalroZo.Tests
             var api = _host.Create<AccountingApi>(_host.YearUser());
             var result = await api.SaveReferenceDocument(new SaveReferenceDocumentParamModel { DocumentCodeList = new List<long> { 5, 9 }, SaveType = ReferenceDocSaveType.AllInOne, AutoDateType = ReferenceDocDateType.ManualDate, DocumentDate = "1403/02/10", Summery = "ref" });
             Assert.Equal("سند مرجع با موفقیت ثبت شد", result.FinalMessage[0]);
-            Assert.True(_host.Sent("UPDATE TblSanad SET CodeSanadMarja = @MaxCode WHERE SalMali = @SalMali AND Code = 9"));
+            Assert.True(_host.Sent("UPDATE TblSanad SET CodeSanadMarja = @MaxCode WHERE SalMali = @SalMali AND Code = 9 AND CodeSanadMarja IS NULL"));
             Assert.Equal(new System.DateTime(2024, 4, 29), _host.Param("@DocumentDate"));
+
+            // With every selected document already attached, the first document's date is empty and is refused.
+            var message = await AccountingTestKit.Raised(() => _host.Create<AccountingApi>(_host.YearUser()).SaveReferenceDocument(new SaveReferenceDocumentParamModel { DocumentCodeList = new List<long> { 5 }, SaveType = ReferenceDocSaveType.AllInOne, AutoDateType = ReferenceDocDateType.FirstDoc }));
+            Assert.Contains("©" + ErrorManager.GetInstance().DocumentRegistrationDateNotEnteredCorrectly.Message, message);
         }
     }
 }

@@ -48,6 +48,12 @@ namespace RalroZo.Tests
             var result = await api.GetChart();
             Assert.Equal("[]", result);
             Assert.Contains("Dt.salmali = 1403", _host.Database.Issued("FN_GN_MonthNoToMonthNameShamsi").Sql);
+
+            // Gregorian months are keyed by two digits, so October to December match the month list.
+            var user = _host.User();
+            user.DateTimeType = global::Utils.DateTimeType.Gregorian;
+            Assert.Equal("[]", await _host.Create<GeneralApi>(user).GetChart());
+            Assert.Contains("RIGHT('0' + CAST(DATEPART(m, Doc_DateM) AS varchar), 2)", _host.Database.Issued("FN_GN_MonthNoToMonthNameMiladi").Sql);
         }
 
         [Fact]
@@ -141,6 +147,11 @@ namespace RalroZo.Tests
             var table = global::Utils.TeamTools.ImportExcel(File.ReadAllBytes(file));
             Assert.Equal(new[] { "نام", "کد" }, table.Columns.Cast<DataColumn>().Select(x => x.ColumnName));
             Assert.Equal("pen", table.Rows[0][0].ToString());
+
+            // A grid key column left out takes its caption with it.
+            url = api.ExportExcel(new ExportExcelParamModel { Columns = "__uid,Name", Captions = "ردیف,نام", Json = "[{\"__uid\":1,\"Name\":\"pen\"}]" });
+            table = global::Utils.TeamTools.ImportExcel(File.ReadAllBytes(Path.Combine(ObvoMex.Utils.ContextManager.WebRootPath, "temp_attachment", url.Split('/').Last())));
+            Assert.Equal(new[] { "نام" }, table.Columns.Cast<DataColumn>().Select(x => x.ColumnName));
         }
 
         [Fact]

@@ -106,6 +106,7 @@ namespace RalroZo.Tests
             var message = await Raised(() => _host.Create<SalaryApi>().CreateInsuranceFile(new CreateFileInsuranceParamModel { SummaryFormCode = 5, ListNo = "01" }));
             Assert.Equal("5", _host.PayrollSent("FROM V_Hd_WageRecipt VW", "WHERE CodeSummery = @SummaryFormCode").PayrollArg("@SummaryFormCode"));
             Assert.Equal("5", _host.PayrollSent("SELECT DSK_BIC", "WHERE CodeSummery = @SummaryFormCode").PayrollArg("@SummaryFormCode"));
+            Assert.Equal("5", _host.PayrollSent("DSW_SEX = (CASE WHEN P.Sexuality = 2 THEN").PayrollArg("@SummaryFormCode"));
             Assert.Equal(Error(ErrorManager.GetInstance().ErrorPerformingOperation, NullReference), message);
         }
 

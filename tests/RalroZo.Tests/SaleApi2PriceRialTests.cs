@@ -145,6 +145,7 @@ namespace RalroZo.Tests
             var saved = await _host.Create<SaleApi>().SaveRialStore(new ToDateRialStoreParamModel { ToDate = "1403/05/05", ProductCodeList = new List<long> { 55 } });
             Assert.True(saved.Result);
             SaleApi2.Sent(_host, "FROM v_RizFactorLight Rz", "AND Rz.Code_kala IN (55)");
+            SaleApi2.Sent(_host, "SET GeymatTamamShodeh = ABS(Rz.Qty * Rz.fi * Rz.Zarib_Arz)", "WHERE Rz.SalMali = 1403");
             var deleted = await _host.Create<SaleApi>().DeleteRialStore(new FromDateRialStoreParamModel { FromDate = "1403/05/05", ProductCodeList = new List<long> { 55 } });
             Assert.True(deleted.Result);
             SaleApi2.Sent(_host, "FROM v_RizFactorLight Rz", "Fn_ParseText2Table('55',',')");

@@ -93,6 +93,12 @@ namespace RalroZo.Tests
             var query = Sent("v_Trs_LastState_ChekNz");
             Assert.Equal(32L, query.Parameters["@CustomerCode"]);
             Assert.Equal(1403L, query.Parameters["@Year"]);
+
+            // A branch user's list is limited through the branch's treasury documents.
+            var user = _host.User();
+            user.BranchCode = 2;
+            Assert.Empty(await _host.Create<TreasuryApi>(user).GetChequeDetailList(model));
+            Assert.Contains("T.DocumentCode IN (SELECT Code FROM Trs_sanads WHERE CodeOwnerShobeh = @BranchCode)", Sent("v_Trs_LastState_ChekNz").Sql);
         }
 
         [Fact]
