@@ -96,7 +96,7 @@ namespace RalroZo.Tests
         {
             Database.Start();
             Directory.CreateDirectory(Path.Combine(ContentRoot, "wwwroot"));
-            var config = await File.ReadAllTextAsync(Path.Combine(RepositoryRoot(), "001_RalroZo", "config.json"));
+            var config = await File.ReadAllTextAsync(Path.Combine(RepositoryRoot(), "RalroZo", "config.json"));
             await File.WriteAllTextAsync(Path.Combine(ContentRoot, "config.json"), config.Replace("\"Port\": \"1433\"", $"\"Port\": \"{Database.Port}\""));
             Directory.SetCurrentDirectory(ContentRoot);
 

@@ -1,6 +1,6 @@
 using Microsoft.AspNetCore.Razor.Hosting;
 
-// The views that come compiled (002_AspNetCore/src/AspNetCore), registered for their paths the way
+// The views that come compiled (AspNetCore/src/AspNetCore), registered for their paths the way
 // compiled Razor views are found.
 [assembly: RazorCompiledItem(typeof(AspNetCore.Views_Home_WebVersionAccess), @"mvc.1.0.view", @"/Views/Home/WebVersionAccess.cshtml")]
 [assembly: RazorCompiledItem(typeof(AspNetCore.Views_Setting_OpeningStoreSetting), @"mvc.1.0.view", @"/Views/Setting/OpeningStoreSetting.cshtml")]
