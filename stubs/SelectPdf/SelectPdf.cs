@@ -1,5 +1,5 @@
 // Stand-in for the outside HTML-to-PDF converter Select.HtmlToPdf (namespace SelectPdf), which no registry
-// serves: only the members SaleApi.11.cs calls. It really converts: the HTML is handed to Debian's chromium
+// serves: only the members SaleApi.FactorHelpers.cs calls. It really converts: the HTML is handed to Debian's chromium
 // (apt-get install -y chromium; path overridable by the CHROMIUM_PATH variable), run headless to print it
 // to PDF. Page size, orientation and margins (in points, as in SelectPdf) go in as a CSS @page rule; the
 // header and footer sections, when DisplayHeader / DisplayFooter are on, are fixed blocks of SelectPdf's

@@ -11,7 +11,7 @@ using Xunit;
 namespace RalroZo.Tests
 {
     /// <summary>
-    /// The invoice jobs of SaleApi.cs and SaleApi.2.cs: saving, deleting, reading and listing factors.
+    /// The invoice jobs of SaleApi.cs and SaleApi.FactorLookup.cs: saving, deleting, reading and listing factors.
     /// </summary>
     [Collection("Program")]
     public class SaleApi1FactorTests

@@ -10,7 +10,7 @@ using Xunit;
 namespace RalroZo.Tests
 {
     /// <summary>
-    /// The product, price, stock and barcode jobs of SaleApi.2.cs, SaleApi.3.cs and SaleApi.4.cs.
+    /// The product, price, stock and barcode jobs of SaleApi.FactorLookup.cs, SaleApi.Product.cs and SaleApi.ProductList.cs.
     /// </summary>
     [Collection("Program")]
     public class SaleApi1ProductTests

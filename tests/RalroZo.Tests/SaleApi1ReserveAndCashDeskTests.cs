@@ -10,7 +10,7 @@ using Xunit;
 namespace RalroZo.Tests
 {
     /// <summary>
-    /// The reserve, POS log and cash desk jobs of SaleApi.2.cs and SaleApi.5.cs.
+    /// The reserve, POS log and cash desk jobs of SaleApi.FactorLookup.cs and SaleApi.CashDesk.cs.
     /// </summary>
     [Collection("Program")]
     public class SaleApi1ReserveAndCashDeskTests
