@@ -42,11 +42,11 @@ namespace RalroZo.Controllers
             string result = Request.Form["result"];
             var data = Tools.Unescape(result);
             var parameters = data.ToStringEmpty().Split("|", System.StringSplitOptions.RemoveEmptyEntries);
-            var result1 = new RouteValueDictionary();
+            var postData = new RouteValueDictionary();
             // Each pair is split on the first "="; a pair with no "=" gets an empty value, and a
             // repeated key throws on Add.
-            parameters.ForEach(key => { var pair = key.Split("=", 2); result1.Add(pair[0], pair.Length > 1 ? pair[1] : string.Empty); });
-            return result1;
+            parameters.ForEach(key => { var pair = key.Split("=", 2); postData.Add(pair[0], pair.Length > 1 ? pair[1] : string.Empty); });
+            return postData;
         }
 
         protected string GetQuery(string param)
@@ -60,8 +60,7 @@ namespace RalroZo.Controllers
                 return string.Empty;
 
             string result = Request.Form["result"];
-            var data = Tools.Unescape(result);
-            return data;
+            return Tools.Unescape(result);
         }
 
         protected async Task<IActionResult> RedirectWithPostData(string url,
