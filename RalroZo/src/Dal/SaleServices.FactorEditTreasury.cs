@@ -132,24 +132,7 @@ namespace RalroZo.Dal
                 }
                 returnValue = await UpdatePosFactorAsync(connection, Ansanad, TrsRizSanad, RoundsanadValue);
                 if (returnValue.Result && documentTypeParentCode == (long)EnumManager.DocumentTypeParentCode.ReturnSale)
-                {
-                    List<HsArtikle> posInverseAccArticle = new List<HsArtikle>() { };
-                    long posDocumentTypeInverseCode = (await DataAccess.GetSqlResultAsync(connection, $@"SELECT C = dbo.Fn_Gn_GetKeyValue(N'AnbarSanadMoadelEnteghalAnbar',N'Public')")).ToLong(-1);
-                    AnDocument posAnDocumentInverse = Ansanad.MappingModel<AnDocument>();
-                    posAnDocumentInverse.Code = inverseFactorSerial;
-                    posAnDocumentInverse.SanadType.Code = posDocumentTypeInverseCode;
-                    await posAnDocumentInverse.SanadType.SetChildAsync(connection);
-                    posAnDocumentInverse.Date = posAnDocumentInverse.Date.AddSeconds(10);
-                    posAnDocumentInverse.Anbar.Code = posAnDocumentInverse.AnbarMoghabel.Code;
-                    await posAnDocumentInverse.Anbar.SetChildAsync(connection);
-                    posAnDocumentInverse.AnbarMoghabel.Code = -1;
-                    var posMainArticleList = await GetArticleListAsync(Ansanad.Code, Ansanad.Salmali, connection);
-                    posAnDocumentInverse.Details = MappingFactorArticleList(posMainArticleList, true);
-                    var posInverseReturnValue = await AnFactorSaveServicesAsync(connection, posAnDocumentInverse, null, RoundsanadValue, posInverseAccArticle, true);
-                    if (posInverseReturnValue.Result.Not()) { return posInverseReturnValue; }
-
-                    returnValue.FinalMessage.Add(string.Format(TextManager.GetInstance().Format_Factor_WithNumber_EditSuccessfully, posAnDocumentInverse.SanadType.Name, posAnDocumentInverse.Id));
-                }
+                    returnValue = await SaveInverseFactorAsync(connection, Ansanad, inverseFactorSerial, RoundsanadValue, new List<HsArtikle>(), returnValue);
                 return returnValue;
             }
             #endregion
@@ -267,22 +250,8 @@ namespace RalroZo.Dal
 
             if (Ansanad.SanadType.ParentCode == (long)EnumManager.DocumentTypeParentCode.ReturnSale)
             {
-                AnDocument anDocumentinverse = new AnDocument();
-                long documentTypeInverseCode = (await DataAccess.GetSqlResultAsync(connection, $@"SELECT C = dbo.Fn_Gn_GetKeyValue(N'AnbarSanadMoadelEnteghalAnbar',N'Public')")).ToLong(-1);
-                anDocumentinverse = Ansanad.MappingModel<AnDocument>();
-                anDocumentinverse.Code = inverseFactorSerial;
-                anDocumentinverse.SanadType.Code = documentTypeInverseCode;
-                await anDocumentinverse.SanadType.SetChildAsync(connection);
-                anDocumentinverse.Date = anDocumentinverse.Date.AddSeconds(10);
-                anDocumentinverse.Anbar.Code = anDocumentinverse.AnbarMoghabel.Code;
-                await anDocumentinverse.Anbar.SetChildAsync(connection);
-                anDocumentinverse.AnbarMoghabel.Code = -1;
-                var mainArticleList = await GetArticleListAsync(Ansanad.Code, Ansanad.Salmali, connection);
-                anDocumentinverse.Details = MappingFactorArticleList(mainArticleList, true);
-                var anInverseReturnValue = await AnFactorSaveServicesAsync(connection, anDocumentinverse, null, RoundsanadValue, factorAccArticle, true);
-                if (anInverseReturnValue.Result.Not()) { return anInverseReturnValue; }
-
-                returnValue.FinalMessage.Add(string.Format(TextManager.GetInstance().Format_Factor_WithNumber_EditSuccessfully, anDocumentinverse.SanadType.Name, anDocumentinverse.Id));
+                returnValue = await SaveInverseFactorAsync(connection, Ansanad, inverseFactorSerial, RoundsanadValue, factorAccArticle, returnValue);
+                if (returnValue.Result.Not()) { return returnValue; }
             }
 
             factorAccArticle.ForEach(item =>
@@ -391,6 +360,31 @@ namespace RalroZo.Dal
                 returnValue.ReturnValue = Ansanad.Code.ToString();
             }
 
+            return returnValue;
+        }
+
+        /// <summary>
+        /// Saves the inverse factor of a return invoice again, from the invoice's own lines, under the serial
+        /// it had; on success its message is added to returnValue.
+        /// </summary>
+        private static async Task<ResultModel> SaveInverseFactorAsync(SqlConnection connection, AnDocument Ansanad, long inverseFactorSerial, decimal RoundsanadValue, List<HsArtikle> factorAccArticle, ResultModel returnValue)
+        {
+            AnDocument anDocumentinverse = new AnDocument();
+            long documentTypeInverseCode = (await DataAccess.GetSqlResultAsync(connection, $@"SELECT C = dbo.Fn_Gn_GetKeyValue(N'AnbarSanadMoadelEnteghalAnbar',N'Public')")).ToLong(-1);
+            anDocumentinverse = Ansanad.MappingModel<AnDocument>();
+            anDocumentinverse.Code = inverseFactorSerial;
+            anDocumentinverse.SanadType.Code = documentTypeInverseCode;
+            await anDocumentinverse.SanadType.SetChildAsync(connection);
+            anDocumentinverse.Date = anDocumentinverse.Date.AddSeconds(10);
+            anDocumentinverse.Anbar.Code = anDocumentinverse.AnbarMoghabel.Code;
+            await anDocumentinverse.Anbar.SetChildAsync(connection);
+            anDocumentinverse.AnbarMoghabel.Code = -1;
+            var mainArticleList = await GetArticleListAsync(Ansanad.Code, Ansanad.Salmali, connection);
+            anDocumentinverse.Details = MappingFactorArticleList(mainArticleList, true);
+            var anInverseReturnValue = await AnFactorSaveServicesAsync(connection, anDocumentinverse, null, RoundsanadValue, factorAccArticle, true);
+            if (anInverseReturnValue.Result.Not()) { return anInverseReturnValue; }
+
+            returnValue.FinalMessage.Add(string.Format(TextManager.GetInstance().Format_Factor_WithNumber_EditSuccessfully, anDocumentinverse.SanadType.Name, anDocumentinverse.Id));
             return returnValue;
         }
 
