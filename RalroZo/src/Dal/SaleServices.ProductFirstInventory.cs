@@ -137,33 +137,7 @@ namespace RalroZo.Dal
                                 articleList.Add(article);
                             }
 
-                            // The edited document keeps its serial, number, date, time and
-                            // customer from the stored header. Only the lines, the document type
-                            // and the store are taken from this call.
-                            AnDocument factor = new AnDocument()
-                            {
-                                Code = factorSerial,
-                                Customer = new CorrespondentDto()
-                                {
-                                    Code = mainFactor.Header.CustomerCode,
-                                },
-                                CustomerDesc = mainFactor.Header.CustomerDesc,
-                                Date = mainFactor.Header.FactorDate.Value,
-                                SanadType = new DocumentTypeDto()
-                                {
-                                    Code = documentType
-                                },
-                                Salmali = currentYear,
-                                Id = mainFactor.Header.FactorNumber.ToLong(),
-                                Details = articleList,
-                                Anbar = new StoreDto()
-                                {
-                                    Code = item,
-                                },
-                                InsertTime = mainFactor.Header.FactorTime,
-                                SaveTedadi = true,
-                                SaleSystemCode = EnumManager.SaleSystem.Trade.ToInt(),
-                            };
+                            AnDocument factor = MappingOpeningFactor(factorSerial, mainFactor, documentType, currentYear, articleList, item);
 
 
                             returnValue = await EditAnSanadServisecAsync(connection, factor, new List<TrsDocumentArtiklDto>(), null);
@@ -298,30 +272,7 @@ namespace RalroZo.Dal
                                 deleteCodes.Add(codes[i]);
                                 continue;
                             }
-                            AnDocument factor = new AnDocument()
-                            {
-                                Code = codes[i],
-                                Customer = new CorrespondentDto()
-                                {
-                                    Code = mainFactor.Header.CustomerCode,
-                                },
-                                CustomerDesc = mainFactor.Header.CustomerDesc,
-                                Date = mainFactor.Header.FactorDate.Value,
-                                SanadType = new DocumentTypeDto()
-                                {
-                                    Code = documentType
-                                },
-                                Salmali = currentYear,
-                                Id = mainFactor.Header.FactorNumber.ToLong(),
-                                Details = articleList,
-                                Anbar = new StoreDto()
-                                {
-                                    Code = DataAccess.GetFieldValue(removeList, "StoreCode", i).ToLong(),
-                                },
-                                InsertTime = mainFactor.Header.FactorTime,
-                                SaveTedadi = true,
-                                SaleSystemCode = EnumManager.SaleSystem.Trade.ToInt(),
-                            };
+                            AnDocument factor = MappingOpeningFactor(codes[i], mainFactor, documentType, currentYear, articleList, DataAccess.GetFieldValue(removeList, "StoreCode", i).ToLong());
                             returnValue = await EditAnSanadServisecAsync(connection, factor, new List<TrsDocumentArtiklDto>(), null);
                             if (returnValue.Result.Not())
                                 return returnValue;
@@ -348,6 +299,39 @@ namespace RalroZo.Dal
 
             }
             return returnValue;
+        }
+
+        /// <summary>
+        /// The edited document keeps its serial, number, date, time and
+        /// customer from the stored header. Only the lines, the document type
+        /// and the store are taken from this call.
+        /// </summary>
+        private static AnDocument MappingOpeningFactor(long factorSerial, SaleDocumentModel mainFactor, long documentType, long currentYear, List<SaleDocumentArtiklDto> articleList, long storeCode)
+        {
+            return new AnDocument()
+            {
+                Code = factorSerial,
+                Customer = new CorrespondentDto()
+                {
+                    Code = mainFactor.Header.CustomerCode,
+                },
+                CustomerDesc = mainFactor.Header.CustomerDesc,
+                Date = mainFactor.Header.FactorDate.Value,
+                SanadType = new DocumentTypeDto()
+                {
+                    Code = documentType
+                },
+                Salmali = currentYear,
+                Id = mainFactor.Header.FactorNumber.ToLong(),
+                Details = articleList,
+                Anbar = new StoreDto()
+                {
+                    Code = storeCode,
+                },
+                InsertTime = mainFactor.Header.FactorTime,
+                SaveTedadi = true,
+                SaleSystemCode = EnumManager.SaleSystem.Trade.ToInt(),
+            };
         }
 
         /// <summary>
