@@ -205,6 +205,14 @@ namespace RalroZo
 
       var fieldArray = model.Columns.ToLower().Split(',').ToList();
       var titleList = model.Captions.Split(',').ToList();
+      // A column left out takes its caption with it, so the captions stay paired with the columns.
+      void RemoveColumn(int index)
+      {
+        fieldArray.RemoveAt(index);
+
+        if (index < titleList.Count)
+          titleList.RemoveAt(index);
+      }
 
       var name = System.Guid.NewGuid().ToString().Replace("-", "").Substring(0, 20) + ".xlsx";
       var tempFilePath = System.IO.Path.Combine(ObvoMex.Utils.ContextManager.WebRootPath, "temp_attachment", name);
@@ -232,12 +240,7 @@ namespace RalroZo
             var fieldIndex = fieldArray.IndexOf(fieldName.ToLower());
 
             if (fieldIndex >= 0)
-            {
-              fieldArray.RemoveAt(fieldIndex);
-
-              if (fieldIndex < titleList.Count)
-                titleList.RemoveAt(fieldIndex);
-            }
+              RemoveColumn(fieldIndex);
           }
         }
 
@@ -246,12 +249,7 @@ namespace RalroZo
           var fieldName = fieldArray[k].ToLower();
 
           if (fieldName == "__uid" || fieldName == "_status" || fieldName == "rowkey")
-          {
-            fieldArray.RemoveAt(k);
-
-            if (k < titleList.Count)
-              titleList.RemoveAt(k);
-          }
+            RemoveColumn(k);
         }
 
         model.Json = JsonConvert.SerializeObject(array);
