@@ -327,7 +327,17 @@ namespace ObvoMex
                 provider.Mappings[".apk"] = "application/vnd.android.package-archive";
             }
 
-            app.UseStaticFiles(new StaticFileOptions { ContentTypeProvider = provider });
+            app.UseStaticFiles(new StaticFileOptions
+            {
+                ContentTypeProvider = provider,
+                // پیوست های کاربران در temp_attachment (html، svg، xml) بدون اجرای اسکریپت نمایش داده می شوند
+                OnPrepareResponse = staticFile =>
+                {
+                    var contentType = staticFile.Context.Response.ContentType ?? "";
+                    if (staticFile.Context.Request.Path.StartsWithSegments("/temp_attachment") && (contentType.Contains("html") || contentType.Contains("svg") || contentType.Contains("xml")))
+                        staticFile.Context.Response.Headers["Content-Security-Policy"] = "sandbox";
+                }
+            });
             app.UseSession();
             app.UseCookiePolicy();
             app.UseAuthentication();

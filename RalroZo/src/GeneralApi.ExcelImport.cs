@@ -134,12 +134,13 @@ namespace RalroZo
                         artikl.ProductSerialNumber = dataTable.Rows[i][column++].ToString();
                     artikl.UnitName = dataTable.Rows[i][column++].ToString();
                     var unitData = allUnitList.FirstOrDefault(p => p.Name.Trim() == artikl.UnitName.Trim());
-                    // The tax row is matched by product id, and the result is read at the Tax and
-                    // Toll lines below without a null check, so every product id in the sheet
-                    // needs an entry in productTaxes.
+                    // The tax row is matched by product id; productTaxes holds a row for every
+                    // product, so a product id with no row is refused as a row error.
                     var productTax = productTaxes.FirstOrDefault(p => p.ProductId.Trim() == artikl.ProductId.Trim());
                     if (unitData == null)
                         return RaiseError<JsonResultModel>(new ErrorApiModel { Message = string.Format(ErrorManager.GetInstance().Format_Row_UnitNameNotValid.Message, i) });
+                    if (productTax == null)
+                        return RaiseError<JsonResultModel>(new ErrorApiModel { Message = string.Format(ErrorManager.GetInstance().Format_Row_ProductIdNotEnteredCorrectly.Message, i) });
                     artikl.UnitCode = unitData.Code;
 
                     artikl.Amount = dataTable.Rows[i][column++].ToDecimal();

@@ -163,6 +163,8 @@ namespace RalroZo
                     loginInfo = await GeneralServices.GetLoginInfoAsync(token);
                 if (loginInfo == null)
                 {
+                    // بدون لاگین، سرآیند کاربر از درخواست حذف می شود تا اطلاعات اتصال فرستاده شده به جای لاگین خوانده نشود
+                    context.Request.Headers.Remove("X-User-Token");
                     if (noAuthorized) return true;
                     if (isRequestApi)
                     {

@@ -33,7 +33,7 @@ namespace ObvoMex.Tests
         [Fact]
         public void GridSelectionIsAddedOnTheKeyFields()
         {
-            Assert.Equal("where 1=1 And (cast([Code] as nvarchar(max))+cast([Ty]]pe] as nvarchar(max)) in ('1A','2B'))",
+            Assert.Equal("where 1=1 And (cast([Code] as nvarchar(max))+cast([Ty]]pe] as nvarchar(max)) in (N'1A',N'2B'))",
                 Tools.GetCriteriaFromGridSql("", "Code,Ty]pe", "'1A','2B'"));
             Assert.Equal("where 1=1", Tools.GetCriteriaFromGridSql("", "Code", null));
         }

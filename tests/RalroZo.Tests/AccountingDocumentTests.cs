@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Threading.Tasks;
 using RalroZo.Models;
 using RalroZo.Services;
@@ -223,6 +226,17 @@ namespace RalroZo.Tests
             var message = await AccountingTestKit.Raised(() => api.GetAttachFileUrl(new GetAttachFileUrlParamModel { FileId = 44 }));
             Assert.Equal("خطا در اجرای عملیات©Value cannot be null. (Parameter 'bytes')", message);
             Assert.Equal(44L, _host.Param("@FileId"));
+        }
+
+        [Fact]
+        public async Task AnAttachmentPageIsServedFromTheAttachmentFolderWithoutRunningItsScripts()
+        {
+            var name = Guid.NewGuid().ToString("N");
+            var folder = Path.Combine(_host.ContentRoot, "wwwroot", "temp_attachment");
+            await File.WriteAllTextAsync(Path.Combine(folder, name + ".html"), "<p>note</p>");
+            await File.WriteAllBytesAsync(Path.Combine(folder, name + ".png"), new byte[] { 1 });
+            Assert.Equal("sandbox", (await _host.Client.GetAsync("temp_attachment/" + name + ".html")).Headers.GetValues("Content-Security-Policy").Single());
+            Assert.False((await _host.Client.GetAsync("temp_attachment/" + name + ".png")).Headers.Contains("Content-Security-Policy"));
         }
     }
 }

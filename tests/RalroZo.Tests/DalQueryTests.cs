@@ -30,9 +30,24 @@ namespace RalroZo.Tests
         {
             Assert.Equal("where ((cast([Name] as nvarchar(max)) like N'%ali%')) AND ((cast([Code] as nvarchar(max)) like N'%12%' OR cast([Name] as nvarchar(max)) like N'%12%')) OR [Code] = N'5'",
                 AppTools.GetCriteriaFromGrid("Name^ali^contains", "12", "5", null, "Code"));
-            Assert.Equal("where 1=1 And (cast([Code] as nvarchar(max)) in (1,2))", AppTools.GetCriteriaFromGrid("", selectionCriteria: "1,2", fieldId: "Code"));
+            Assert.Equal("where 1=1 And (cast([Code] as nvarchar(max)) in (N'1',N'2'))", AppTools.GetCriteriaFromGrid("", selectionCriteria: "1,2", fieldId: "Code"));
             Assert.Equal("(CASE WHEN Code = N'5' THEN 0 ELSE 1 END),Code DESC", AppTools.GetGridSort("", "Code DESC", "5"));
             Assert.Equal("Name", AppTools.GetGridSort("Name", "Code DESC"));
+        }
+
+        [Fact]
+        public async Task AValidatedProductIsInsertedWithItsBarcodeAndItsPartBarcodeApart()
+        {
+            var user = _host.User();
+            user.RegistrationSystem = new Models.DeviceDetailsModel();
+            _host.Create<GeneralApi>(user);
+            var product = new Models.ProductParamModel { Name = "Pen", Id = "P31", CodeGroup = 4, UnitCode = 5, TaxTypeCode = 1 };
+            product.Barcodes.Add(new Models.BarcodeModel { Barcode = "111" });
+            product.ProductPartPropertyName.NameProperty01 = "Colour";
+            product.ProductPartPropertyName.ProductPartProperty.Add(new Models.ProductPartProperty { Name = "Red", Barcode = "222" });
+            // The stand-in answers the insert with no code, so the job ends there.
+            await Assert.ThrowsAsync<System.NullReferenceException>(() => SaleServices.InsertProductAsync(product, true));
+            Assert.True(_host.SentMatching("INSERT INTO An_PartProperty", System.StringComparison.Ordinal, new (string, object)[] { ("@Barcode0", "111"), ("@BarcodePart0", "222") }));
         }
 
         [Fact]

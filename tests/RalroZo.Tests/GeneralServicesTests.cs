@@ -35,6 +35,17 @@ namespace RalroZo.Tests
         }
 
         [Fact]
+        public async Task SharedSystemDetailReadsEachScriptTypeFromItsOwnTable()
+        {
+            _host.Create<GeneralApi>();
+            using var connection = ConnectionManager.GetConnection(true);
+            await connection.OpenAsync();
+            await ObvoMex.Dal.SharedDataModule.GetSystemDetailAsync(connection, "Src", 3, false, null);
+            Assert.True(_host.SentMatching("Type='View' FROM Src..DG_ViewTypes", StringComparison.Ordinal, Array.Empty<(string, object)>()));
+            Assert.True(_host.SentMatching("Type='Trigger' FROM Src..DG_TriggerTypes", StringComparison.Ordinal, Array.Empty<(string, object)>()));
+        }
+
+        [Fact]
         public async Task GetArzPriceToDateAsksTheLastRateUpToTheDateAndGivesAZeroRateWithoutOne()
         {
             _host.Create<GeneralApi>();

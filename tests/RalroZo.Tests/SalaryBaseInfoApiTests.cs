@@ -1,4 +1,13 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
+using Microsoft.AspNetCore.Mvc;
+using Microsoft.AspNetCore.Mvc.Abstractions;
+using Microsoft.AspNetCore.Mvc.Controllers;
+using Microsoft.AspNetCore.Mvc.Filters;
+using Microsoft.AspNetCore.Mvc.Infrastructure;
+using Microsoft.AspNetCore.Routing;
+using Microsoft.Extensions.DependencyInjection;
 using RalroZo.Models;
 using RalroZo.Services;
 using RalroZo.Utils;
@@ -22,6 +31,29 @@ namespace RalroZo.Tests
         {
             Assert.Empty(await _host.Create<SalaryApi>().GetInsuranceJobs(new FilterParamModel { Filter = "Name^welder^contains", PageNo = 1 }));
             _host.PayrollSent("FROM Hd_InsurJobs", "like N'%welder%'");
+        }
+
+        [Fact]
+        public async Task GetInsuranceJobsRunsOnlyTheGridFilterAndAColumnSortThatTheClientSends()
+        {
+            // The program runs BaseApi's action filter before every API action.
+            var action = _host.Services.GetRequiredService<IActionDescriptorCollectionProvider>().ActionDescriptors.Items.OfType<ControllerActionDescriptor>()
+                .Single(x => x.ControllerTypeInfo == typeof(SalaryApi) && x.ActionName == nameof(SalaryApi.GetInsuranceJobs));
+            Assert.Contains(action.FilterDescriptors, x => x.Filter.GetType().Name == "ControllerActionFilter");
+
+            foreach (var (model, sent) in new[]
+            {
+                (new FilterParamModel { Filter = "Code = 21", Sort = "Name DESC, Code", PageNo = 1 }, "Name DESC, Code"),
+                (new FilterParamModel { Filter = "Name^welder^contains", Sort = "LEN(Name)", PageNo = 1 }, "like N'%welder%'")
+            })
+            {
+                var api = _host.Create<SalaryApi>();
+                api.OnActionExecuting(new ActionExecutingContext(new ActionContext(api.HttpContext, new RouteData(), new ActionDescriptor()),
+                    new List<IFilterMetadata>(), new Dictionary<string, object> { ["model"] = model }, api));
+                await api.GetInsuranceJobs(model);
+                _host.PayrollSent("FROM Hd_InsurJobs", sent);
+                Assert.DoesNotContain(_host.Database.Received, x => x.Sql.Contains("Code = 21") || x.Sql.Contains("LEN(Name)"));
+            }
         }
 
         [Fact]

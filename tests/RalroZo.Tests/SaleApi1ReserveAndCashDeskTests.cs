@@ -2,7 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Net.Http;
+using System.Text;
 using System.Threading.Tasks;
+using Newtonsoft.Json;
 using RalroZo.Models;
 using RalroZo.Services;
 using Xunit;
@@ -67,6 +70,22 @@ namespace RalroZo.Tests
             var api = _host.Create<SaleApi>();
             Assert.True(await api.SaveLogPos(new PosResultModel { ReturnCode = "00", SerialTransaction = "S1", PAN = "6037", TotalAmount = "1000", TraceNumber = "T1", TerminalNo = "TN", PosCode = "3" }));
             Assert.True(Sent("Insert Into Gn_PosLog", ("@Approve", "OK"), ("@ResponseCode", "S1"), ("@TransAmount", "1000"), ("@TransRefNum", "T1"), ("@CodePos", "3")));
+        }
+
+        [Fact]
+        public async Task SaveLogPosOverHttpWithoutALoginWritesToTheConfiguredDatabaseNotToOneTheTokenNames()
+        {
+            using var other = new SqlServerStandIn.TdsServer();
+            other.Start();
+            var user = _host.User();
+            user.ConnectionSection = JsonConvert.DeserializeObject<ObvoMex.Models.ConnectionSectionModel>(JsonConvert.SerializeObject(user.ConnectionSection));
+            user.ConnectionSection.Port = other.Port.ToString();
+            var request = new HttpRequestMessage(HttpMethod.Post, "SaleApi/SaveLogPos") { Content = new StringContent("{\"ReturnCode\":\"00\",\"PosCode\":\"4\"}", Encoding.UTF8, "application/json") };
+            request.Headers.Add("X-User-Token", JsonConvert.SerializeObject(user));
+            _host.Database.Clear();
+            (await _host.Client.SendAsync(request)).EnsureSuccessStatusCode();
+            Assert.DoesNotContain(other.Received, x => x.Sql.Contains("Gn_PosLog"));
+            Assert.True(Sent("Insert Into Gn_PosLog", ("@CodePos", "4")));
         }
 
         [Fact]

@@ -132,7 +132,7 @@ namespace RalroZo.Tests
         [Fact]
         public async Task GetProductsValidInStoreReadsTheStoresLinkedProducts()
         {
-            var list = await _host.Create<SaleApi>().GetProductsValidInStore(new GetProductsValidInStoreParamModel { StoreCode = 31, Valid = true, SelectionCriteria = "5,6", PageNo = 1 });
+            var list = await _host.Create<SaleApi>().GetProductsValidInStore(new GetProductsValidInStoreParamModel { StoreCode = 31, Valid = true, SelectionCriteria = "'5','6'", PageNo = 1 });
             Assert.Empty(list);
             SaleApi2.SentWith(_host, "AND EXISTS (", "@StoreCode", 31);
             SaleApi2.Sent(_host, "AND Code IN (5,6)", "Order By Code DESC");

@@ -605,7 +605,7 @@ namespace ObvoMex.Dal
 
             if (dependencies != null)
             {
-                procedures = procedures.Where(x => dependencies.Where(x => x.Type.ToUpper() == "P").Select(x => x.Name.ToLower()).Contains(x.Name.ToLower())).ToList();
+                procedures = procedures.Where(x => dependencies.Where(x => x.Type.Trim().ToUpper() == "P").Select(x => x.Name.ToLower()).Contains(x.Name.ToLower())).ToList();
             }
 
             sql = $@"
@@ -617,7 +617,7 @@ namespace ObvoMex.Dal
 
             if (dependencies != null)
             {
-                views = views.Where(x => dependencies.Where(x => x.Type.ToUpper() == "V").Select(x => x.Name.ToLower()).Contains(x.Name.ToLower())).ToList();
+                views = views.Where(x => dependencies.Where(x => x.Type.Trim().ToUpper() == "V").Select(x => x.Name.ToLower()).Contains(x.Name.ToLower())).ToList();
             }
 
             sql = $@"
@@ -647,18 +647,16 @@ namespace ObvoMex.Dal
 
             var ProcedureTypes = await DataAccess.GetTempDataSetAsync<ScriptModel>(sqlConnection, sql, null);
 
-            // The View type rows are read from DG_TriggerTypes, and the Trigger type rows from
-            // DG_ViewTypes.
             sql = $@"
             SELECT *,Type='View' 
-            FROM {dbName}..DG_TriggerTypes 
+            FROM {dbName}..DG_ViewTypes 
             ";
 
             var ViewTypes = await DataAccess.GetTempDataSetAsync<ScriptModel>(sqlConnection, sql, null);
 
             sql = $@"
             SELECT *,Type='Trigger' 
-            FROM {dbName}..DG_ViewTypes
+            FROM {dbName}..DG_TriggerTypes
             ";
 
             var triggerTypes = await DataAccess.GetTempDataSetAsync<ScriptModel>(sqlConnection, sql, null);

@@ -164,7 +164,7 @@ namespace ObvoMex.Utils
 
             var keyFields = keyField?.Split(",");
             result += keyFields != null && selectionCriteria.IsNotEmpty()
-                ? " And (" + keyFields.Select(fieldName => "cast([" + fieldName.Replace("]", "]]") + "] as nvarchar(max))").Join("+") + " in (" + selectionCriteria + "))"
+                ? " And (" + keyFields.Select(fieldName => "cast([" + fieldName.Replace("]", "]]") + "] as nvarchar(max))").Join("+") + " in (" + selectionCriteria.Split(',').Select(value => "N'" + value.Trim().Trim('\'').Replace("'", "''") + "'").Join(",") + "))"
                 : "";
 
             return result;

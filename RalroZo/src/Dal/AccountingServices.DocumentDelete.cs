@@ -376,8 +376,8 @@ namespace RalroZo.Dal
                     if(deleteAtach)
                         sqlResult.Append(@" 
                                             DELETE FROM Gn_Attachs 
-                                            WHERE GroupName = N"+((item.CodeSanadStateMain == 1) ? "'NoteSanad'" : "'Tblsanad'")+@" 
-                                            AND SanadKey = "+(item?.ToString()+";"+item.SalMaliMain).QuotedNullIf("null")+" ");
+                                            WHERE GroupName = N"+((item.CodeSanadStateMain == 1) ? "'HesabNote'" : "'Hesab'")+@" 
+                                            AND SanadKey = "+(item.CodeSanadMain+";"+item.SalMaliMain).QuotedNullIf("null")+" ");
                     sqlResult.Append(
                         string.Format($@" 
                                         DELETE FROM {((item.CodeSanadStateMain == 1) ? "NoteDetail" : "TblDetail")} 

@@ -126,7 +126,7 @@ namespace RalroZo.Dal
                         UPDATE An_PartProperty 
                            SET Name =@Name{i}
                               ,Codekala = @Code
-                              ,BarcodePart= @Barcode{i}
+                              ,BarcodePart= @BarcodePart{i}
                               ,Property01 = @Property01{i}
                               ,Property02 = @Property02{i}
                               ,Property03 = @Property03{i}
@@ -161,7 +161,7 @@ namespace RalroZo.Dal
                              VALUES
                                    (@Name{i}
                                    ,@Code
-                                   ,@Barcode{i}
+                                   ,@BarcodePart{i}
                                    ,@Property01{i}
                                    ,@Property02{i}
                                    ,@Property03{i}

@@ -265,7 +265,7 @@ namespace RalroZo.Dal
                 sqlParam.Add("Name" + i, dic["Name"]);
                 sqlParam.Add("Code" + i, dic["Code"]);
                 sqlParam.Add("SalePrice" + i, dic["SalePrice"]);
-                sqlParam.Add("Barcode" + i, dic["Barcode"]);
+                sqlParam.Add("BarcodePart" + i, dic["Barcode"]);
             }
 
             string sqlLog = GeneralQuery.InsertLogSql("Kala", "Code", null, "Ins", TextManager.GetInstance().InsertProduct, "@Code", sqlParam);

@@ -117,7 +117,7 @@ namespace RalroZo.Dal
                 sqlParam.Add("Name" + i, dic["Name"]);
                 sqlParam.Add("Code" + i, dic["Code"]);
                 sqlParam.Add("SalePrice" + i, dic["SalePrice"]);
-                sqlParam.Add("Barcode" + i, dic["Barcode"]);
+                sqlParam.Add("BarcodePart" + i, dic["Barcode"]);
             }
 
             // The log entry is added to the same batch, so it is saved only if the edit itself

@@ -130,12 +130,12 @@ namespace RalroZo.Dal
                     // the surrounding scope.
                     var tafsilReturnValue = await AccountingServices.InsertTafsilServiceAsync(tafsil, connection);
                     // On failure the method returns without calling Complete, so disposing the
-                    // scope rolls the ledger insert back; the returned result carries no message
-                    // of its own in that case.
+                    // scope rolls the ledger insert back; the ledger insert's result, with its
+                    // messages, is returned.
                     if (tafsilReturnValue.Result)
                         bank.TafsilCode = tafsil.Code;
                     else
-                        return returnValue;
+                        return tafsilReturnValue;
                 }
                 var sqlParam = AppTools.GetDictionary(bank);
                 // The log entry is keyed on @MaxCode, the code the insert script assigns, because

@@ -2897,7 +2897,7 @@ namespace RalroZo.Services
             return string.Join(",", items);
         }
 
-        private static string NumericSelectionCriteria(string criteria)
+        internal static string NumericSelectionCriteria(string criteria)
         {
             List<string> codes = criteria.Split(',')
                 .Select(x => x.Trim().Trim('\''))

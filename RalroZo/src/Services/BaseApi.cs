@@ -8,14 +8,40 @@ using RalroZo.Utils;
 using ObvoMex.Utils;
 using Newtonsoft.Json.Linq;
 using Microsoft.AspNetCore.SignalR;
+using Microsoft.AspNetCore.Mvc.Filters;
+using System.Text.RegularExpressions;
 
 namespace RalroZo.Services
 {
     [Produces("application/json")]
     [Route("[controller]/[action]")]
     [ApiController]
-    public class BaseApi : ControllerBase
+    public class BaseApi : ControllerBase, IActionFilter
     {
+        /// <summary>
+        /// فیلتر و ترتیب گرید که کاربر می فرستد، پیش از اجرای متد: فیلتر فقط در قالب گرید (^) شرط می شود و ترتیب
+        /// فقط نام ستون ها با ASC یا DESC است؛ جز آن، بدون فیلتر و با ترتیب پیش فرض
+        /// </summary>
+        [NonAction]
+        public void OnActionExecuting(ActionExecutingContext context)
+        {
+            foreach (var argument in context.ActionArguments.Values)
+            {
+                if (argument is FilterParamModel model)
+                {
+                    if (model.Filter.IsNotEmpty() && !model.Filter.Contains('^')) model.Filter = null;
+                    if (!IsGridSort(model.Sort)) model.Sort = null;
+                }
+                else if (argument is ProductPricesParamModel prices && !IsGridSort(prices.Sort))
+                    prices.Sort = null;
+            }
+        }
+
+        [NonAction]
+        public void OnActionExecuted(ActionExecutedContext context) { }
+
+        private static bool IsGridSort(string sort) =>
+            sort.IsEmpty() || Regex.IsMatch(sort, @"^\s*\[?[\w.]+\]?(\s+(asc|desc))?(\s*,\s*\[?[\w.]+\]?(\s+(asc|desc))?)*\s*$", RegexOptions.IgnoreCase);
 
         protected static TGn_LoginInfo LoginInfo
         {

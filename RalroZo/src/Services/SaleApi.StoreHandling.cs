@@ -316,7 +316,7 @@ namespace RalroZo.Services
                     crit = AppTools.GetCriteriaFromGrid(crit, fieldId: "Code");
 
                 if (model.SelectionCriteria.IsNotEmpty())
-                    crit += " AND Code IN (" + model.SelectionCriteria + ")";
+                    crit += " AND Code IN (" + AccountingApi.NumericSelectionCriteria(model.SelectionCriteria) + ")";
 
                 if (model.Sort.IsEmpty()) model.Sort = "Code DESC";
 

@@ -231,7 +231,7 @@ namespace RalroZo.Services
 
                 if (filter.IsEmpty() || filter.Contains('^')) filter = AppTools.GetCriteriaFromGrid(filter, fieldId: "Code");
 
-                if (model.SelectionCriteria.IsNotEmpty()) filter += " AND Code IN (" + model.SelectionCriteria + ")";
+                if (model.SelectionCriteria.IsNotEmpty()) filter += " AND Code IN (" + AccountingApi.NumericSelectionCriteria(model.SelectionCriteria) + ")";
 
                 model.MySelf ??= false;
 
