@@ -164,10 +164,20 @@ namespace ObvoMex.Utils
 
             var keyFields = keyField?.Split(",");
             result += keyFields != null && selectionCriteria.IsNotEmpty()
-                ? " And (" + keyFields.Select(fieldName => "cast([" + fieldName.Replace("]", "]]") + "] as nvarchar(max))").Join("+") + " in (" + selectionCriteria.Split(',').Select(value => "N'" + value.Trim().Trim('\'').Replace("'", "''") + "'").Join(",") + "))"
+                ? " And (" + keyFields.Select(fieldName => "cast([" + fieldName.Replace("]", "]]") + "] as nvarchar(max))").Join("+") + " in (" + QuoteSelectionCriteria(selectionCriteria) + "))"
                 : "";
 
             return result;
+        }
+
+        public static string QuoteSelectionCriteria(string criteria)
+        {
+            IEnumerable<string> items = criteria.Split(',')
+                .Select(x => x.Trim())
+                .Select(x => x.StartsWith("N'") ? x.Substring(1) : x)
+                .Select(x => x.Trim('\''))
+                .Select(x => "N'" + x.Replace("'", "''") + "'");
+            return string.Join(",", items);
         }
 
         private static string ToSqlNumber(string value)

@@ -1166,7 +1166,7 @@ namespace RalroZo.Services
                     model.Filter = AppTools.GetCriteriaFromGrid(model.Filter);
 
                 if (model.SelectionCriteria.IsNotEmpty())
-                    model.Filter += " AND CAST(Code AS nvarchar(max)) + (CASE WHEN IsNote = 0 THEN 'false' ELSE 'true' END) IN (" + QuoteSelectionCriteria(model.SelectionCriteria) + ")";
+                    model.Filter += " AND CAST(Code AS nvarchar(max)) + (CASE WHEN IsNote = 0 THEN 'false' ELSE 'true' END) IN (" + Tools.QuoteSelectionCriteria(model.SelectionCriteria) + ")";
 
                 List<DocumentHeaderViewModel> result =
                     await AccountingServices.GetSanadListAsync(
@@ -2887,16 +2887,6 @@ namespace RalroZo.Services
         #endregion
 
         #region Helper for Selection Criteria
-        private static string QuoteSelectionCriteria(string criteria)
-        {
-            IEnumerable<string> items = criteria.Split(',')
-                .Select(x => x.Trim())
-                .Select(x => x.StartsWith("N'") ? x.Substring(1) : x)
-                .Select(x => x.Trim('\''))
-                .Select(x => "N'" + x.Replace("'", "''") + "'");
-            return string.Join(",", items);
-        }
-
         internal static string NumericSelectionCriteria(string criteria)
         {
             List<string> codes = criteria.Split(',')
