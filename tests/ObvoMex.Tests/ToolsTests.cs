@@ -94,5 +94,32 @@ namespace ObvoMex.Tests
 
             Assert.True(DarkPixels("W8M3B") > DarkPixels("") + 1500);
         }
+
+        [Fact]
+        public async System.Threading.Tasks.Task AWebApiCallSendsOnlyItsOwnAuthorization()
+        {
+            var free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            free.Start();
+            var url = $"http://127.0.0.1:{((System.Net.IPEndPoint)free.LocalEndpoint).Port}/";
+            free.Stop();
+            using var listener = new System.Net.HttpListener();
+            listener.Prefixes.Add(url);
+            listener.Start();
+            var seen = new System.Collections.Generic.List<string>();
+            var serve = System.Threading.Tasks.Task.Run(async () =>
+            {
+                for (var i = 0; i < 2; i++)
+                {
+                    var context = await listener.GetContextAsync();
+                    seen.Add(context.Request.Headers["Authorization"]);
+                    context.Response.OutputStream.Write(System.Text.Encoding.UTF8.GetBytes("true"));
+                    context.Response.Close();
+                }
+            });
+            Assert.True(await Tools.ExecuteWebApiAsync<bool>(url, new { }, authType: "Basic", authData: "dTpw"));
+            Assert.True(await Tools.ExecuteWebApiAsync<bool>(url, new { }));
+            await serve;
+            Assert.Equal(new[] { "Basic dTpw", null }, seen);
+        }
     }
 }

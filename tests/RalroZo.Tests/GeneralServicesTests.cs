@@ -40,7 +40,8 @@ namespace RalroZo.Tests
             _host.Create<GeneralApi>();
             using var connection = ConnectionManager.GetConnection(true);
             await connection.OpenAsync();
-            await ObvoMex.Dal.SharedDataModule.GetSystemDetailAsync(connection, "Src", 3, false, null);
+            await ObvoMex.Dal.SharedDataModule.GetSystemDetailAsync(connection, "Src", 3, true, "Ref");
+            Assert.True(_host.SentMatching("SELECT Object_id('Ref..' + ClassName) FROM Src..Gn_ObjClasses", StringComparison.Ordinal, new[] { ("@SystemId", (object)3) }));
             Assert.True(_host.SentMatching("Type='View' FROM Src..DG_ViewTypes", StringComparison.Ordinal, Array.Empty<(string, object)>()));
             Assert.True(_host.SentMatching("Type='Trigger' FROM Src..DG_TriggerTypes", StringComparison.Ordinal, Array.Empty<(string, object)>()));
         }

@@ -577,7 +577,7 @@ namespace ObvoMex.Dal
             {
                 // Dependencies are only looked up when syncing to web. When null, the script lists
                 // below are exported unfiltered.
-                dependencies = await sqlConnection.GetSqlDependencies(refrenceDataBaseName, systemId);
+                dependencies = await sqlConnection.GetSqlDependencies(dbName, refrenceDataBaseName, systemId);
             }
 
             sql = $@"
@@ -675,7 +675,7 @@ namespace ObvoMex.Dal
             return importModel;
         }
 
-        public static async Task<List<ScriptModel>> GetSqlDependencies(this SqlConnection sqlConnection, string refrenceDataBaseName, int systemId)
+        public static async Task<List<ScriptModel>> GetSqlDependencies(this SqlConnection sqlConnection, string dbName, string refrenceDataBaseName, int systemId)
         {
             // Lists functions, procedures, views and triggers in the reference database whose SQL
             // references a table named after one of this system's classes. DISTINCT removes
@@ -687,7 +687,7 @@ namespace ObvoMex.Dal
                 ON so.object_id = sed.referencing_id 
              WHERE sed.referenced_id IN (
 							                SELECT Object_id('{refrenceDataBaseName}..' + ClassName)
-                                            FROM Talroza_SRCS..Gn_ObjClasses 
+                                            FROM {dbName}..Gn_ObjClasses 
                                             WHERE SystemIdA = @SystemId
                                          )  AND so.type IN ('FN','TF','IF','P','V','TR')
             ";

@@ -86,9 +86,10 @@ namespace ObvoMex.Utils
                     byteContent.Headers.Add(item.Key, item.Value);
             if (name.IsNotEmpty())
                 byteContent.Headers.Add("app", name);
+            using var request = new HttpRequestMessage(HttpMethod.Post, api) { Content = byteContent };
             if (authType.IsNotEmpty() && authData.IsNotEmpty())
-                Client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(authType, authData);
-            var result = await Client.PostAsync(api, byteContent);
+                request.Headers.Authorization = new AuthenticationHeaderValue(authType, authData);
+            var result = await Client.SendAsync(request);
             var output = await result.Content.ReadAsStringAsync();
             if (result.IsSuccessStatusCode)
                 return JsonConvert.DeserializeObject<T>(output);

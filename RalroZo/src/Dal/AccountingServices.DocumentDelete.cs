@@ -330,7 +330,7 @@ namespace RalroZo.Dal
                 if (item.Gatee && !(item.CodeSanadStateMain == 1))
                     returnValue.ErrorMessage.Add(string.Format(ErrorManager.GetInstance().Format_AccountingDocumentNumber_IsDefinitive_DeleteOrEditImpossible.Message , item.Code));
 
-                var json = Newtonsoft.Json.JsonConvert.SerializeObject(Document);
+                var json = Newtonsoft.Json.JsonConvert.SerializeObject(item);
                 byte[] image = System.Text.Encoding.UTF8.GetBytes(json);
                 var sqlParam = AppTools.GetDictionary(
                     new

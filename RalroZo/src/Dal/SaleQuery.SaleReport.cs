@@ -49,10 +49,10 @@ namespace RalroZo.Dal
                         SELECT * FROM ( SELECT 
                             ProductGroupCode = Gr.Code, 
                             ProductGroupName = Gr.Name, 
-                            Code = Rz.RZ_Code_kala, 
+                            Code = Ka.Code, 
                             Ka.Name, 
                             ProductId = Shenaseh, 
-                            ProductCode = Rz.RZ_Code_kala,
+                            ProductCode = Ka.Code,
                             UnitName = Un.Name,  
                             UnitDecimalCount = Un.DecimalCount,
                             DocumentCount = Rz.CountSanad,
